@@ -1,5 +1,4 @@
 using log4net;
-using Plus.Communication.Packets.Outgoing.Inventory.Achievements;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay.Autos;

@@ -1,20 +1,10 @@
 using System.Data.SqlClient;
 using Plus.Database.Interfaces;
-using Plus.HabboHotel.Misiones;
 using log4net;
 using Plus.HabboHotel.Users;
-using Plus.Communication.Packets.Outgoing.Inventory.Purse;
-using Plus.HabboRoleplay;
-using Plus.HabboHotel.Roleplay.Misiones;
-using Plus.Utilities;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Rooms;
-using Plus.HabboRoleplay.Games.Casino.Mines;
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Groups;
-using Plus.HabboHotel.Roleplay.Trade;
-using Plus.HabboHotel.Roleplay.Botex;
-using Plus.HabboRoleplay.Trade;
 
 namespace Plus.HabboHotel.Roleplay.Extras
 {

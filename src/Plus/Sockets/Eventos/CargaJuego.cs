@@ -1,10 +1,7 @@
 using Plus.Core;
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Roleplay.Items;
-using Plus.HabboHotel.Cache;
 
 using Plus.Database.Interfaces;
-using Plus.HabboHotel.Roleplay.Player;
 
 namespace Plus.Sockets.Eventos
 {

@@ -1,12 +1,8 @@
 using Plus.Core;
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Roleplay.Items;
-using Plus.HabboHotel.Cache;
 
 using Plus.Database.Interfaces;
 
-using Plus.HabboHotel.Roleplay.Player;
-using Plus.HabboHotel.Roleplay.Enfermedades;
 
 namespace Plus.Sockets.Eventos
 {

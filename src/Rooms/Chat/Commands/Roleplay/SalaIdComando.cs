@@ -1,5 +1,4 @@
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Roleplay.Economia.Dominaciones;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

@@ -1,0 +1,197 @@
+// Stand-in for the hotel core's furniture: definitions from the `furniture` table, floor items
+// from `items`, kept by the room they stand in.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using Plus.Communication.Packets.Outgoing.Rooms.Engine;
+using Plus.Database.Interfaces;
+using Plus.HabboHotel.GameClients;
+using Plus.HabboHotel.Rooms;
+
+namespace Plus.HabboHotel.Items
+{
+    public enum InteractionType
+    {
+        DEFAULT
+    }
+
+    public class ItemData
+    {
+        public int Id;
+        public int SpriteId;
+        public string ItemName;
+        public string PublicName;
+        public double Height;
+        public int Modes;
+        public InteractionType InteractionType;
+    }
+
+    public class ItemDataManager
+    {
+        private readonly Dictionary<int, ItemData> _items = new Dictionary<int, ItemData>();
+
+        public void Init()
+        {
+            _items.Clear();
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("SELECT * FROM furniture");
+                foreach (DataRow row in dbClient.GetTable().Rows)
+                {
+                    InteractionType type;
+                    Enum.TryParse(row["interaction_type"].ToString(), true, out type);
+                    _items[Convert.ToInt32(row["id"])] = new ItemData
+                    {
+                        Id = Convert.ToInt32(row["id"]),
+                        SpriteId = Convert.ToInt32(row["sprite_id"]),
+                        ItemName = row["item_name"].ToString(),
+                        PublicName = row["public_name"].ToString(),
+                        Height = Convert.ToDouble(row["stack_height"]),
+                        Modes = Convert.ToInt32(row["interaction_modes_count"]),
+                        InteractionType = type
+                    };
+                }
+            }
+        }
+
+        public bool GetItem(int id, out ItemData item)
+        {
+            return _items.TryGetValue(id, out item);
+        }
+    }
+
+    public class Item
+    {
+        public int Id;
+        public int BaseItem;
+        public string ExtraData;
+        public int UserID;
+        public int RoomId;
+        public int Rotation;
+        private int _x;
+        private int _y;
+        private double _z;
+        private Room _room;
+
+        public Item(int Id, int RoomId, int BaseItem, string ExtraData, int X, int Y, double Z, int Rot, int Userid, int Group, int limitedNumber, int limitedStack, string wallCoord, Room room)
+        {
+            this.Id = Id;
+            this.RoomId = RoomId;
+            this.BaseItem = BaseItem;
+            this.ExtraData = ExtraData;
+            this.UserID = Userid;
+            this.Rotation = Rot;
+            _x = X;
+            _y = Y;
+            _z = Z;
+            _room = room;
+        }
+
+        public int GetX
+        {
+            get { return _x; }
+        }
+
+        public int GetY
+        {
+            get { return _y; }
+        }
+
+        public ItemData GetBaseItem()
+        {
+            ItemData data;
+            PlusEnvironment.GetGame().GetItemManager().GetItem(BaseItem, out data);
+            return data;
+        }
+
+        public Room GetRoom()
+        {
+            return _room ?? PlusEnvironment.GetGame().GetRoomManager().LoadRoom(RoomId);
+        }
+
+        // The tile the item faces.
+        public Point SquareInFront
+        {
+            get
+            {
+                switch (Rotation)
+                {
+                    case 2: return new Point(_x + 1, _y);
+                    case 4: return new Point(_x, _y + 1);
+                    case 6: return new Point(_x - 1, _y);
+                    default: return new Point(_x, _y - 1);
+                }
+            }
+        }
+
+        public void UpdateState()
+        {
+            UpdateState(true, true);
+        }
+
+        // Stores the state and shows it to the room.
+        public void UpdateState(bool inDb, bool inRoom)
+        {
+            if (inDb)
+            {
+                using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+                {
+                    dbClient.SetQuery("UPDATE items SET extra_data = @data WHERE id = @id");
+                    dbClient.AddParameter("data", ExtraData);
+                    dbClient.AddParameter("id", Id);
+                    dbClient.RunQuery();
+                }
+            }
+            if (inRoom && GetRoom() != null)
+            {
+                GetRoom().SendPacket(new ObjectUpdateComposer(this, UserID));
+            }
+        }
+    }
+
+    // The floor items of one room.
+    public class RoomItemHandling
+    {
+        private readonly Room _room;
+        private readonly ConcurrentDictionary<int, Item> _floorItems = new ConcurrentDictionary<int, Item>();
+
+        public RoomItemHandling(Room room)
+        {
+            _room = room;
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("SELECT * FROM items WHERE room_id = @room");
+                dbClient.AddParameter("room", room.Id);
+                foreach (DataRow row in dbClient.GetTable().Rows)
+                {
+                    Item item = new Item(Convert.ToInt32(row["id"]), room.Id, Convert.ToInt32(row["base_item"]), row["extra_data"].ToString(), Convert.ToInt32(row["x"]), Convert.ToInt32(row["y"]), Convert.ToDouble(row["z"]), Convert.ToInt32(row["rot"]), Convert.ToInt32(row["user_id"]), 0, 0, 0, "", room);
+                    _floorItems[item.Id] = item;
+                }
+            }
+        }
+
+        public ICollection<Item> GetFloor
+        {
+            get { return _floorItems.Values; }
+        }
+
+        public Item GetItem(int id)
+        {
+            Item item;
+            return _floorItems.TryGetValue(id, out item) ? item : null;
+        }
+    }
+}
+
+namespace Plus.HabboHotel.Items.Interactor
+{
+    public interface IFurniInteractor
+    {
+        void OnPlace(GameClient Session, Item Item);
+        void OnRemove(GameClient Session, Item Item);
+        void OnTrigger(GameClient Session, Item Item, int Request, bool HasRights);
+        void OnWiredTrigger(Item Item);
+    }
+}

@@ -1,0 +1,373 @@
+// Stand-in for the hotel core's rooms: a room is a `rooms` row with a plain grid of tiles; it
+// holds its users at their tiles and walks them one tile every half second towards their goal.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using Plus.Communication.Packets.Outgoing;
+using Plus.Communication.Packets.Outgoing.Rooms.Chat;
+using Plus.Communication.Packets.Outgoing.Rooms.Engine;
+using Plus.Database.Interfaces;
+using Plus.HabboHotel.GameClients;
+using Plus.HabboHotel.Items;
+
+namespace Plus.HabboHotel.Rooms
+{
+    public class RoomData
+    {
+        public int Id;
+        public string Name;
+        public string Description;
+        public int OwnerId;
+        public int Width;
+        public int Height;
+        public int DoorX;
+        public int DoorY;
+
+        public RoomData(DataRow row)
+        {
+            Id = Convert.ToInt32(row["id"]);
+            Name = row["caption"].ToString();
+            Description = row["description"].ToString();
+            OwnerId = Convert.ToInt32(row["owner"]);
+            Width = Convert.ToInt32(row["width"]);
+            Height = Convert.ToInt32(row["height"]);
+            DoorX = Convert.ToInt32(row["door_x"]);
+            DoorY = Convert.ToInt32(row["door_y"]);
+        }
+    }
+
+    public class RoomManager
+    {
+        private readonly ConcurrentDictionary<int, Room> _rooms = new ConcurrentDictionary<int, Room>();
+
+        // The loaded room, or the room read from the database; null when no row has that id.
+        public Room LoadRoom(int id)
+        {
+            Room room;
+            if (_rooms.TryGetValue(id, out room))
+            {
+                return room;
+            }
+            RoomData data = GenerateRoomData(id);
+            if (data == null)
+            {
+                return null;
+            }
+            return _rooms.GetOrAdd(id, new Room(data));
+        }
+
+        public RoomData GenerateRoomData(int id)
+        {
+            Room room;
+            if (_rooms.TryGetValue(id, out room))
+            {
+                return room.RoomData;
+            }
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("SELECT * FROM rooms WHERE id = @id LIMIT 1");
+                dbClient.AddParameter("id", id);
+                DataRow row = dbClient.GetRow();
+                return row == null ? null : new RoomData(row);
+            }
+        }
+
+        public bool TryGetRoom(int id, out Room room)
+        {
+            return _rooms.TryGetValue(id, out room);
+        }
+    }
+
+    public class Room
+    {
+        public RoomData RoomData;
+        private readonly Gamemap _gameMap;
+        private readonly RoomItemHandling _itemHandler;
+        private readonly RoomUserManager _userManager;
+        private readonly Timer _cycle;
+
+        public Room(RoomData data)
+        {
+            RoomData = data;
+            _gameMap = new Gamemap(this);
+            _itemHandler = new RoomItemHandling(this);
+            _userManager = new RoomUserManager(this);
+            _cycle = new Timer(state => _userManager.OnCycle(), null, 500, 500);
+        }
+
+        public int Id
+        {
+            get { return RoomData.Id; }
+        }
+
+        public int RoomId
+        {
+            get { return RoomData.Id; }
+        }
+
+        public string Name
+        {
+            get { return RoomData.Name; }
+        }
+
+        public string Description
+        {
+            get { return RoomData.Description; }
+        }
+
+        public int OwnerId
+        {
+            get { return RoomData.OwnerId; }
+        }
+
+        public Gamemap GetGameMap()
+        {
+            return _gameMap;
+        }
+
+        public RoomItemHandling GetRoomItemHandler()
+        {
+            return _itemHandler;
+        }
+
+        public RoomUserManager GetRoomUserManager()
+        {
+            return _userManager;
+        }
+
+        // Sends the packet to every player in the room.
+        public void SendPacket(ServerPacket packet, bool withRightsOnly = false)
+        {
+            foreach (RoomUser user in _userManager.GetRoomUsers())
+            {
+                if (!user.IsBot && user.GetClient() != null)
+                {
+                    user.GetClient().SendPacket(packet);
+                }
+            }
+        }
+    }
+
+    public class Gamemap
+    {
+        private readonly Room _room;
+
+        public Gamemap(Room room)
+        {
+            _room = room;
+        }
+
+        public static bool TilesTouching(int x1, int y1, int x2, int y2)
+        {
+            return Math.Abs(x1 - x2) <= 1 && Math.Abs(y1 - y2) <= 1;
+        }
+
+        public bool ValidTile(int x, int y)
+        {
+            return x >= 0 && y >= 0 && x < _room.RoomData.Width && y < _room.RoomData.Height;
+        }
+    }
+
+    public class RoomUserManager
+    {
+        private readonly Room _room;
+        private readonly ConcurrentDictionary<int, RoomUser> _users = new ConcurrentDictionary<int, RoomUser>();
+        private int _nextVirtualId;
+
+        public RoomUserManager(Room room)
+        {
+            _room = room;
+        }
+
+        // The player enters at the door; the player is shown the room and the others see the
+        // player come in. A player in another room leaves it first.
+        public RoomUser AddUser(GameClient client)
+        {
+            if (client.GetHabbo().CurrentRoom != null)
+            {
+                client.GetHabbo().CurrentRoom.GetRoomUserManager().RemoveUserFromRoom(client, false, false);
+            }
+            RoomUser user = new RoomUser(client.GetHabbo().Id, _room, Interlocked.Increment(ref _nextVirtualId));
+            user.X = _room.RoomData.DoorX;
+            user.Y = _room.RoomData.DoorY;
+            _users[user.VirtualId] = user;
+            client.GetHabbo().CurrentRoom = _room;
+            UpdateUserCount();
+            client.SendPacket(new RoomReadyComposer(_room));
+            foreach (RoomUser other in GetRoomUsers())
+            {
+                if (other != user && !other.IsBot && other.GetClient() != null)
+                {
+                    other.GetClient().SendPacket(new UsersComposer(user));
+                }
+            }
+            return user;
+        }
+
+        public void RemoveUserFromRoom(GameClient client, bool notifyClient, bool notifyKick)
+        {
+            RoomUser user = GetRoomUserByHabbo(client.GetHabbo().Id);
+            if (user == null)
+            {
+                return;
+            }
+            RoomUser removed;
+            _users.TryRemove(user.VirtualId, out removed);
+            client.GetHabbo().CurrentRoom = null;
+            UpdateUserCount();
+            _room.SendPacket(new UserRemoveComposer(user));
+        }
+
+        private void UpdateUserCount()
+        {
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("UPDATE rooms SET users_now = @count WHERE id = @id");
+                dbClient.AddParameter("count", _users.Values.Count(u => !u.IsBot));
+                dbClient.AddParameter("id", _room.Id);
+                dbClient.RunQuery();
+            }
+        }
+
+        public RoomUser GetRoomUserByHabbo(int id)
+        {
+            return _users.Values.FirstOrDefault(u => !u.IsBot && u.HabboId == id);
+        }
+
+        public RoomUser GetRoomUserByHabbo(string name)
+        {
+            return _users.Values.FirstOrDefault(u => !u.IsBot && string.Equals(u.GetUsername(), name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public RoomUser GetRoomUserByVirtualId(int virtualId)
+        {
+            RoomUser user;
+            return _users.TryGetValue(virtualId, out user) ? user : null;
+        }
+
+        // A copy, so users can leave while a caller goes through it.
+        public List<RoomUser> GetRoomUsers()
+        {
+            return _users.Values.OrderBy(u => u.VirtualId).ToList();
+        }
+
+        // Each walking user takes one step towards its goal.
+        public void OnCycle()
+        {
+            foreach (RoomUser user in GetRoomUsers())
+            {
+                if (user.IsWalking)
+                {
+                    user.Step();
+                }
+            }
+        }
+    }
+
+    public class RoomUser
+    {
+        public int VirtualId;
+        public int HabboId;
+        public int RoomId;
+        public int X;
+        public int Y;
+        public double Z;
+        public int RotBody;
+        public int RotHead;
+        public bool CanWalk = true;
+        public bool Frozen;
+        public bool IsWalking;
+        public bool IsBot;
+        public int GoalX;
+        public int GoalY;
+
+        private readonly Room _room;
+
+        public RoomUser(int habboId, Room room, int virtualId)
+        {
+            HabboId = habboId;
+            RoomId = room.Id;
+            VirtualId = virtualId;
+            _room = room;
+        }
+
+        public GameClient GetClient()
+        {
+            return IsBot ? null : PlusEnvironment.GetGame().GetClientManager().GetClientByUserID(HabboId);
+        }
+
+        public string GetUsername()
+        {
+            GameClient client = GetClient();
+            return client == null ? "" : client.GetHabbo().Username;
+        }
+
+        public Point Coordinate
+        {
+            get { return new Point(X, Y); }
+        }
+
+        public void MoveTo(Point point)
+        {
+            MoveTo(point.X, point.Y);
+        }
+
+        // Sets the goal; a frozen user, or one that can't walk, stays where it is.
+        public void MoveTo(int x, int y)
+        {
+            if (Frozen || !CanWalk || !_room.GetGameMap().ValidTile(x, y))
+            {
+                return;
+            }
+            GoalX = x;
+            GoalY = y;
+            IsWalking = X != x || Y != y;
+        }
+
+        public void Step()
+        {
+            if (Frozen || !CanWalk)
+            {
+                IsWalking = false;
+                return;
+            }
+            int dx = Math.Sign(GoalX - X);
+            int dy = Math.Sign(GoalY - Y);
+            X += dx;
+            Y += dy;
+            RotBody = RotHead = Rotation(dx, dy);
+            IsWalking = X != GoalX || Y != GoalY;
+            _room.SendPacket(new UserUpdateComposer(this));
+        }
+
+        private static int Rotation(int dx, int dy)
+        {
+            if (dx == 0)
+            {
+                return dy < 0 ? 0 : 4;
+            }
+            if (dx > 0)
+            {
+                return dy < 0 ? 1 : dy == 0 ? 2 : 3;
+            }
+            return dy > 0 ? 5 : dy == 0 ? 6 : 7;
+        }
+
+        // Says the line to everyone in the room.
+        public void OnChat(int colour, string message, bool shout)
+        {
+            if (shout)
+            {
+                _room.SendPacket(new ShoutComposer(VirtualId, message, 0, colour));
+            }
+            else
+            {
+                _room.SendPacket(new ChatComposer(VirtualId, message, 0, colour));
+            }
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Threading;
+using Plus;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Plus.Tests
+{
+    /// <summary>
+    /// Starts the server once, as Program does, on the database that .ci/run loads, and runs
+    /// console lines through Consola, giving back what the players received.
+    /// </summary>
+    public static class Servidor
+    {
+        private static readonly object Cerrojo = new object();
+        private static bool Iniciado;
+
+        public static void Iniciar()
+        {
+            lock (Cerrojo)
+            {
+                if (Iniciado)
+                {
+                    return;
+                }
+                string Carpeta = AppContext.BaseDirectory;
+                while (!File.Exists(Path.Combine(Carpeta, "config.ini")))
+                {
+                    Carpeta = Path.GetDirectoryName(Carpeta);
+                }
+                Inicio.Iniciar(Program.LeerConfiguracion(Path.Combine(Carpeta, "config.ini")));
+                Iniciado = true;
+            }
+        }
+
+        /// <summary>
+        /// Runs the lines and returns the output they produced, waiting the given milliseconds
+        /// afterwards for timers and walks.
+        /// </summary>
+        public static string Ejecutar(int Espera, params string[] Lineas)
+        {
+            Iniciar();
+            StringWriter Salida = new StringWriter();
+            TextWriter Antes = Console.Out;
+            Console.SetOut(TextWriter.Synchronized(Salida));
+            try
+            {
+                foreach (string Linea in Lineas)
+                {
+                    Consola.Ejecutar(Linea);
+                }
+                Thread.Sleep(Espera);
+            }
+            finally
+            {
+                Console.SetOut(Antes);
+            }
+            return Salida.ToString();
+        }
+
+        public static string Ejecutar(params string[] Lineas)
+        {
+            return Ejecutar(0, Lineas);
+        }
+    }
+}
