@@ -6,6 +6,7 @@ using Plus.HabboHotel.Items.Interactor;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Rooms.Chat.Commands;
 using Plus.HabboHotel.Rooms.Chat.Commands.Roleplay;
+using Plus.HabboHotel.Rooms.Chat.Commands.User;
 
 namespace Plus
 {
@@ -26,8 +27,18 @@ namespace Plus
 
         public static void RegistrarComandos(CommandManager Comandos)
         {
+            Comandos.Register("armas", new ArmasComando());
+            Comandos.Register("autos", new AutosComando());
             Comandos.Register("cancelarventaterreno", new CancelarVentaTerrenoComando());
+            Comandos.Register("ciudadano", new CiudadanoComando());
+            Comandos.Register("conectados", new ConectadosComando());
+            Comandos.Register("mapa", new MapaComando());
+            Comandos.Register("mochila", new MochilaComando());
+            Comandos.Register("precios", new PreciosComando());
             Comandos.Register("salaid", new SalaIdComando());
+            Comandos.Register("salasactivas", new SalasActivasComando());
+            Comandos.Register("tiempos", new TiemposComando());
+            Comandos.Register("yo", new YoComando());
             
         }
 

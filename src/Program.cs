@@ -2,6 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using log4net;
+using log4net.Config;
+using Plus.HabboHotel.Roleplay;
+using Plus.HabboHotel.Roleplay.Asaltos;
+using Plus.HabboHotel.Roleplay.Combate;
+using Plus.HabboHotel.Roleplay.Comida;
+using Plus.HabboHotel.Roleplay.Mafias;
+using Plus.HabboHotel.Roleplay.Tiempo;
+using Plus.Sockets;
 
 namespace Plus
 {
@@ -43,12 +54,14 @@ namespace Plus
     }
 
     /// <summary>
-    /// Une las partes del servidor: el núcleo, los comandos y los objetos con su interacción.
+    /// Une las partes del servidor: el núcleo, el rol, el websocket y los comandos.
     /// </summary>
     public static class Inicio
     {
         public static void Iniciar(Dictionary<string, string> Configuracion)
         {
+            BasicConfigurator.Configure(LogManager.GetRepository(Assembly.GetEntryAssembly() ?? typeof(Inicio).Assembly));
+
             // Los números que se pegan en el SQL llevan punto decimal.
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -56,6 +69,21 @@ namespace Plus
             PlusEnvironment.Initialize("Server=" + Configuracion["db.hostname"] + ";Port=" + Configuracion["db.port"] +
                 ";User Id=" + Configuracion["db.username"] + ";Password=" + Configuracion["db.password"] +
                 ";Database=" + Configuracion["db.name"] + ";SslMode=None;Pooling=true");
+
+            // Antes de que entre ningún jugador: los catálogos, los registros del rol, los 48
+            // ajustes de Juego (su inicializador también arranca los incendios) y el reloj.
+            PlusEnvironment.GetGame().CargarCatalogos();
+            AdmComida.Init();
+            AdmTerritorios.Init();
+            AdmCombate.Init();
+            AdmAsaltos.Init();
+            RuntimeHelpers.RunClassConstructor(typeof(Juego).TypeHandle);
+            Tiempo.SacarHoraGuardada();
+            Tiempo.EmpezarTiempo();
+
+            WebSockets.webSocketsIp = Configuracion["websocket.host"];
+            WebSockets.webSocketsPort = Convert.ToInt32(Configuracion["websocket.port"]);
+            new WebSockets().Init();
 
             Consola.RegistrarComandos(PlusEnvironment.GetGame().GetChatManager().GetCommands());
         }

@@ -2,7 +2,6 @@
 // and run when the player holds the right the command names.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms.Chat.Commands;
 
@@ -58,12 +57,6 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands
             }
             command.Execute(session, session.GetHabbo().CurrentRoom, split);
             return true;
-        }
-
-        // The words from index start on, joined by spaces.
-        public static string MergeParams(string[] Params, int Start)
-        {
-            return string.Join(" ", Params.Skip(Start));
         }
     }
 }

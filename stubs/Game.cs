@@ -1,5 +1,7 @@
 // Stand-in for the hotel core's game: it creates the managers of the running server.
+using Plus.HabboHotel.Achievements;
 using Plus.HabboHotel.GameClients;
+using Plus.HabboHotel.Groups;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Permissions;
 using Plus.HabboHotel.Quests;
@@ -15,6 +17,8 @@ namespace Plus.HabboHotel
         private readonly ItemDataManager _itemDataManager = new ItemDataManager();
         private readonly ChatManager _chatManager = new ChatManager();
         private readonly QuestManager _questManager = new QuestManager();
+        private readonly AchievementManager _achievementManager = new AchievementManager();
+        private readonly GroupManager _groupManager = new GroupManager();
 
         public Game()
         {
@@ -45,6 +49,16 @@ namespace Plus.HabboHotel
         public QuestManager GetQuestManager()
         {
             return _questManager;
+        }
+
+        public AchievementManager GetAchievementManager()
+        {
+            return _achievementManager;
+        }
+
+        public GroupManager GetGroupManager()
+        {
+            return _groupManager;
         }
     }
 }

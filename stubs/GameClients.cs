@@ -73,6 +73,14 @@ namespace Plus.HabboHotel.GameClients
             PlusEnvironment.GetGame().GetClientManager().Remove(this);
         }
 
+        // Where the roleplay half of the class loads the player's state as the session opens.
+        partial void OnLogin();
+
+        public void Login()
+        {
+            OnLogin();
+        }
+
         // Where the roleplay half of the class stores the player's state before the session ends.
         partial void OnDisconnect();
     }
@@ -96,6 +104,7 @@ namespace Plus.HabboHotel.GameClients
                 return null;
             }
             client = new GameClient(habbo);
+            client.Login();
             _clients[habbo.Id] = client;
             habbo.Save(true);
             return client;
@@ -121,6 +130,18 @@ namespace Plus.HabboHotel.GameClients
         public ICollection<GameClient> GetClients
         {
             get { return _clients.Values; }
+        }
+
+        // Tells every player holding the right "mod_tool" what a staff member did.
+        public void StaffAlert(GameClient session, string message, int exclude = 0, bool withName = false)
+        {
+            foreach (GameClient client in _clients.Values)
+            {
+                if (client.GetHabbo().Id != exclude && client.GetHabbo().GetPermissions().HasRight("mod_tool"))
+                {
+                    client.SendNotification((withName && session != null ? session.GetHabbo().Username + ": " : "") + message);
+                }
+            }
         }
     }
 }

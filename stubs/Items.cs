@@ -9,18 +9,21 @@ using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
+using Plus.HabboHotel.Rooms.PathFinding;
+using Plus.HabboHotel.Users;
 
 namespace Plus.HabboHotel.Items
 {
     public enum InteractionType
     {
-        DEFAULT
+        DEFAULT,
+        MOODLIGHT,
+        AUTOMOVIL
     }
 
     public class ItemData
     {
         public int Id;
-        public int SpriteId;
         public string ItemName;
         public string PublicName;
         public double Height;
@@ -45,7 +48,6 @@ namespace Plus.HabboHotel.Items
                     _items[Convert.ToInt32(row["id"])] = new ItemData
                     {
                         Id = Convert.ToInt32(row["id"]),
-                        SpriteId = Convert.ToInt32(row["sprite_id"]),
                         ItemName = row["item_name"].ToString(),
                         PublicName = row["public_name"].ToString(),
                         Height = Convert.ToDouble(row["stack_height"]),
@@ -62,12 +64,29 @@ namespace Plus.HabboHotel.Items
         }
     }
 
+    public static partial class ItemFactory
+    {
+        // A new item of that definition in the player's inventory.
+        public static Item CreateSingleItem(ItemData data, Habbo habbo, string extraData, string displayFlags, int groupId = 0, int limitedNumber = 0, int limitedStack = 0)
+        {
+            int id;
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("INSERT INTO items (user_id, base_item, room_id, extra_data) VALUES (@user, @base, 0, @extra)");
+                dbClient.AddParameter("user", habbo.Id);
+                dbClient.AddParameter("base", data.Id);
+                dbClient.AddParameter("extra", extraData);
+                id = (int)dbClient.InsertQuery();
+            }
+            return new Item(id, 0, data.Id, extraData, 0, 0, 0, 0, habbo.Id, groupId, limitedNumber, limitedStack, "", null);
+        }
+    }
+
     public class Item
     {
         public int Id;
         public int BaseItem;
         public string ExtraData;
-        public int UserID;
         public int RoomId;
         public int Rotation;
         private int _x;
@@ -81,7 +100,6 @@ namespace Plus.HabboHotel.Items
             this.RoomId = RoomId;
             this.BaseItem = BaseItem;
             this.ExtraData = ExtraData;
-            this.UserID = Userid;
             this.Rotation = Rot;
             _x = X;
             _y = Y;
@@ -97,6 +115,33 @@ namespace Plus.HabboHotel.Items
         public int GetY
         {
             get { return _y; }
+        }
+
+        public double GetZ
+        {
+            get { return _z; }
+        }
+
+        public ItemData Data
+        {
+            get { return GetBaseItem(); }
+        }
+
+        // Every item covers its own tile.
+        public Dictionary<int, ThreeDCoord> GetAffectedTiles
+        {
+            get { return new Dictionary<int, ThreeDCoord> { { 0, new ThreeDCoord(_x, _y, 0) } }; }
+        }
+
+        // Puts the item on a tile of a room.
+        public void Place(Room room, int x, int y, double z, int rot)
+        {
+            _room = room;
+            RoomId = room.Id;
+            _x = x;
+            _y = y;
+            _z = z;
+            Rotation = rot;
         }
 
         public ItemData GetBaseItem()
@@ -131,6 +176,12 @@ namespace Plus.HabboHotel.Items
             UpdateState(true, true);
         }
 
+        // Shows the item's present state to its room.
+        public void ProcessUpdates()
+        {
+            UpdateState(false, true);
+        }
+
         // Stores the state and shows it to the room.
         public void UpdateState(bool inDb, bool inRoom)
         {
@@ -146,7 +197,7 @@ namespace Plus.HabboHotel.Items
             }
             if (inRoom && GetRoom() != null)
             {
-                GetRoom().SendPacket(new ObjectUpdateComposer(this, UserID));
+                GetRoom().SendPacket(new ObjectUpdateComposer(this, GetRoom().OwnerId));
             }
         }
     }
@@ -181,6 +232,35 @@ namespace Plus.HabboHotel.Items
         {
             Item item;
             return _floorItems.TryGetValue(id, out item) ? item : null;
+        }
+
+        // Places the item on the tile and stores where it stands.
+        public bool SetFloorItem(GameClient session, Item item, int x, int y, int rot, bool newItem, bool onRoller, bool sendMessage, bool updateRoomUserStatuses, double height)
+        {
+            item.Place(_room, x, y, height, rot);
+            _floorItems[item.Id] = item;
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("UPDATE items SET room_id = @room, x = @x, y = @y, z = @z, rot = @rot WHERE id = @id");
+                dbClient.AddParameter("room", _room.Id);
+                dbClient.AddParameter("x", x);
+                dbClient.AddParameter("y", y);
+                dbClient.AddParameter("z", height);
+                dbClient.AddParameter("rot", rot);
+                dbClient.AddParameter("id", item.Id);
+                dbClient.RunQuery();
+            }
+            _room.SendPacket(new ObjectAddComposer(item));
+            return true;
+        }
+
+        public void RemoveFurniture(GameClient session, int id, bool wasPicked = true)
+        {
+            Item item;
+            if (_floorItems.TryRemove(id, out item))
+            {
+                _room.SendPacket(new ObjectRemoveComposer(id));
+            }
         }
     }
 }

@@ -1,9 +1,11 @@
 // Stand-in for the hotel core's outgoing packets. Nothing is encoded: every packet a player
 // receives is printed on the console as one readable line (GameClient.SendPacket).
+using System.Collections.Generic;
 using System.Linq;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Rooms;
+using Plus.HabboHotel.Rooms.AI;
 
 namespace Plus.Communication.Packets.Outgoing
 {
@@ -60,6 +62,21 @@ namespace Plus.Communication.Packets.Outgoing.Rooms.Chat
         public override string ToText(GameClient receiver)
         {
             return "shout " + NameOf(receiver, _virtualId) + ": " + _message;
+        }
+    }
+
+    public class FloodControlComposer : ServerPacket
+    {
+        private readonly int _seconds;
+
+        public FloodControlComposer(int seconds)
+        {
+            _seconds = seconds;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "flood: wait " + _seconds + " s";
         }
     }
 
@@ -122,6 +139,23 @@ namespace Plus.Communication.Packets.Outgoing.Notifications
 
 namespace Plus.Communication.Packets.Outgoing.Navigator
 {
+    public class FlatCreatedComposer : ServerPacket
+    {
+        private readonly int _id;
+        private readonly string _name;
+
+        public FlatCreatedComposer(int id, string name)
+        {
+            _id = id;
+            _name = name;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "room created: " + _id + " " + _name;
+        }
+    }
+
     public class GetGuestRoomResultComposer : ServerPacket
     {
         private readonly RoomData _data;
@@ -201,17 +235,100 @@ namespace Plus.Communication.Packets.Outgoing.Rooms.Engine
         private readonly string _name;
         private readonly int _x;
         private readonly int _y;
+        private readonly string _statusses;
 
         public UserUpdateComposer(RoomUser user)
         {
             _name = user.GetUsername();
             _x = user.X;
             _y = user.Y;
+            _statusses = string.Join(" ", user.Statusses.Keys);
         }
 
         public override string ToText(GameClient receiver)
         {
-            return "moves: " + _name + " to " + _x + "," + _y;
+            return "moves: " + _name + " to " + _x + "," + _y + (_statusses == "" ? "" : " (" + _statusses + ")");
+        }
+    }
+
+    public class UserNameChangeComposer : ServerPacket
+    {
+        private readonly int _virtualId;
+        private readonly string _name;
+
+        public UserNameChangeComposer(int virtualId, string name)
+        {
+            _virtualId = virtualId;
+            _name = name;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "name " + NameOf(receiver, _virtualId) + ": " + _name;
+        }
+    }
+
+    public class CarryObjectComposer : ServerPacket
+    {
+        private readonly int _virtualId;
+        private readonly int _item;
+
+        public CarryObjectComposer(int virtualId, int item)
+        {
+            _virtualId = virtualId;
+            _item = item;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "carries " + NameOf(receiver, _virtualId) + ": " + _item;
+        }
+    }
+
+    public class ObjectAddComposer : ServerPacket
+    {
+        private readonly Item _item;
+
+        public ObjectAddComposer(Item item)
+        {
+            _item = item;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "item " + _item.Id + " placed at " + _item.GetX + "," + _item.GetY;
+        }
+    }
+
+    public class ObjectRemoveComposer : ServerPacket
+    {
+        private readonly int _id;
+
+        public ObjectRemoveComposer(int id)
+        {
+            _id = id;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "item " + _id + " removed";
+        }
+    }
+
+    public class UserChangeComposer : ServerPacket
+    {
+        private readonly int _virtualId;
+        private readonly string _motto;
+
+        public UserChangeComposer(RoomUser user, bool self)
+        {
+            _virtualId = user.VirtualId;
+            _motto = user.GetClient() == null ? "" : user.GetClient().GetHabbo().Motto;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "changes " + NameOf(receiver, _virtualId) + ": " + _motto;
         }
     }
 
@@ -229,6 +346,157 @@ namespace Plus.Communication.Packets.Outgoing.Rooms.Engine
         public override string ToText(GameClient receiver)
         {
             return "item " + _id + " state: " + _state;
+        }
+    }
+}
+
+namespace Plus.Communication.Packets.Outgoing.Inventory.Purse
+{
+    public class CreditBalanceComposer : ServerPacket
+    {
+        private readonly int _credits;
+
+        public CreditBalanceComposer(int credits)
+        {
+            _credits = credits;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "credits: " + _credits;
+        }
+    }
+
+    public class HabboActivityPointNotificationComposer : ServerPacket
+    {
+        private readonly int _balance;
+        private readonly int _change;
+        private readonly int _type;
+
+        public HabboActivityPointNotificationComposer(int balance, int change, int type = 0)
+        {
+            _balance = balance;
+            _change = change;
+            _type = type;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "points " + _type + ": " + _balance + " (" + (_change >= 0 ? "+" : "") + _change + ")";
+        }
+    }
+}
+
+namespace Plus.Communication.Packets.Outgoing.Inventory.Furni
+{
+    public class FurniListAddComposer : ServerPacket
+    {
+        private readonly Item _item;
+
+        public FurniListAddComposer(Item item)
+        {
+            _item = item;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "inventory add: item " + _item.Id;
+        }
+    }
+
+    public class FurniListNotificationComposer : ServerPacket
+    {
+        private readonly int _id;
+
+        public FurniListNotificationComposer(int id, int type)
+        {
+            _id = id;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "inventory new: item " + _id;
+        }
+    }
+
+    public class FurniListUpdateComposer : ServerPacket
+    {
+        public override string ToText(GameClient receiver)
+        {
+            return "inventory update";
+        }
+    }
+}
+
+namespace Plus.Communication.Packets.Outgoing.Inventory.Pets
+{
+    public class PetInventoryComposer : ServerPacket
+    {
+        private readonly string _pets;
+
+        public PetInventoryComposer(ICollection<Pet> pets)
+        {
+            _pets = string.Join(", ", pets.Select(p => p.Name));
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "pets: " + _pets;
+        }
+    }
+}
+
+namespace Plus.Communication.Packets.Outgoing.Rooms.Avatar
+{
+    public class AvatarAspectUpdateComposer : ServerPacket
+    {
+        private readonly string _look;
+
+        public AvatarAspectUpdateComposer(string look, string gender)
+        {
+            _look = look;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "look: " + _look;
+        }
+    }
+
+    public class AvatarEffectComposer : ServerPacket
+    {
+        private readonly int _virtualId;
+        private readonly int _effectId;
+
+        public AvatarEffectComposer(int virtualId, int effectId)
+        {
+            _virtualId = virtualId;
+            _effectId = effectId;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "effect " + NameOf(receiver, _virtualId) + ": " + _effectId;
+        }
+    }
+}
+
+namespace Plus.Communication.Packets.Outgoing.Rooms.Notifications
+{
+    public class RoomNotificationComposer : ServerPacket
+    {
+        private readonly string _title;
+        private readonly string _message;
+
+        public RoomNotificationComposer(string title, string message, string image, string hotelName = "", string hotelUrl = "")
+        {
+            _title = title;
+            _message = message;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "notification " + _title + ": " + _message;
         }
     }
 }

@@ -8,11 +8,15 @@ using System.Drawing;
 using System.Linq;
 using System.Threading;
 using Plus.Communication.Packets.Outgoing;
+using Plus.Communication.Packets.Outgoing.Rooms.Avatar;
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
+using Plus.HabboHotel.Items.Data.Moodlight;
+using Plus.HabboHotel.Items.Data.Toner;
+using Plus.HabboHotel.Rooms.AI;
 
 namespace Plus.HabboHotel.Rooms
 {
@@ -76,6 +80,27 @@ namespace Plus.HabboHotel.Rooms
             }
         }
 
+        public int Count
+        {
+            get { return _rooms.Count; }
+        }
+
+        // A new room of the caller's, with the default grid and its door at the corner.
+        public RoomData CreateRoom(GameClient session, string name, string description, string model, int category, int maxUsers, int tradeSettings,
+            string wallpaper, string floor, string landscape, int wallThickness, int floorThickness)
+        {
+            int id;
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("INSERT INTO rooms (caption, description, owner) VALUES (@caption, @description, @owner)");
+                dbClient.AddParameter("caption", name);
+                dbClient.AddParameter("description", description);
+                dbClient.AddParameter("owner", session.GetHabbo().Id);
+                id = (int)dbClient.InsertQuery();
+            }
+            return GenerateRoomData(id);
+        }
+
         public bool TryGetRoom(int id, out Room room)
         {
             return _rooms.TryGetValue(id, out room);
@@ -85,6 +110,8 @@ namespace Plus.HabboHotel.Rooms
     public class Room
     {
         public RoomData RoomData;
+        public MoodlightData MoodlightData;
+        public TonerData TonerData = new TonerData();
         private readonly Gamemap _gameMap;
         private readonly RoomItemHandling _itemHandler;
         private readonly RoomUserManager _userManager;
@@ -170,6 +197,16 @@ namespace Plus.HabboHotel.Rooms
         {
             return x >= 0 && y >= 0 && x < _room.RoomData.Width && y < _room.RoomData.Height;
         }
+
+        public bool SquareHasUsers(int x, int y)
+        {
+            return _room.GetRoomUserManager().GetRoomUsers().Any(u => u.X == x && u.Y == y);
+        }
+
+        // Who stands where is read from the users themselves, so there is no tile index to move.
+        public void UpdateUserMovement(Point from, Point to, RoomUser user)
+        {
+        }
     }
 
     public class RoomUserManager
@@ -222,6 +259,15 @@ namespace Plus.HabboHotel.Rooms
             _room.SendPacket(new UserRemoveComposer(user));
         }
 
+        public void RemoveBot(int virtualId, bool InGame)
+        {
+            RoomUser bot;
+            if (_users.TryRemove(virtualId, out bot))
+            {
+                _room.SendPacket(new UserRemoveComposer(bot));
+            }
+        }
+
         private void UpdateUserCount()
         {
             using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
@@ -255,7 +301,7 @@ namespace Plus.HabboHotel.Rooms
             return _users.Values.OrderBy(u => u.VirtualId).ToList();
         }
 
-        // Each walking user takes one step towards its goal.
+        // Each walking user takes its step; users that changed are shown to the room.
         public void OnCycle()
         {
             foreach (RoomUser user in GetRoomUsers())
@@ -264,11 +310,16 @@ namespace Plus.HabboHotel.Rooms
                 {
                     user.Step();
                 }
+                if (user.UpdateNeeded)
+                {
+                    user.UpdateNeeded = false;
+                    _room.SendPacket(new UserUpdateComposer(user));
+                }
             }
         }
     }
 
-    public class RoomUser
+    public partial class RoomUser
     {
         public int VirtualId;
         public int HabboId;
@@ -281,7 +332,18 @@ namespace Plus.HabboHotel.Rooms
         public bool CanWalk = true;
         public bool Frozen;
         public bool IsWalking;
+        public bool SetStep;
+        public bool FastWalking;
+        public bool SuperFastWalking;
+        public bool UpdateNeeded;
+        public bool isLying;
+        public bool isSitting;
+        // The stand-in has no idle timer, so users never fall asleep.
+        public bool IsAsleep;
         public bool IsBot;
+        public bool IsPet;
+        public Pet PetData;
+        public Dictionary<string, string> Statusses = new Dictionary<string, string>();
         public int GoalX;
         public int GoalY;
 
@@ -311,6 +373,17 @@ namespace Plus.HabboHotel.Rooms
             get { return new Point(X, Y); }
         }
 
+        // The tile the user faces.
+        public Point SquareInFront
+        {
+            get
+            {
+                int dx = RotBody >= 1 && RotBody <= 3 ? 1 : RotBody >= 5 && RotBody <= 7 ? -1 : 0;
+                int dy = RotBody == 7 || RotBody <= 1 ? -1 : RotBody >= 3 && RotBody <= 5 ? 1 : 0;
+                return new Point(X + dx, Y + dy);
+            }
+        }
+
         public void MoveTo(Point point)
         {
             MoveTo(point.X, point.Y);
@@ -328,20 +401,62 @@ namespace Plus.HabboHotel.Rooms
             IsWalking = X != x || Y != y;
         }
 
+        // One step towards the goal; fast walkers take two, or three.
         public void Step()
         {
-            if (Frozen || !CanWalk)
+            for (int i = SuperFastWalking ? 3 : FastWalking ? 2 : 1; i > 0 && IsWalking; i--)
             {
-                IsWalking = false;
-                return;
+                if (Frozen || !CanWalk)
+                {
+                    IsWalking = false;
+                    return;
+                }
+                int dx = Math.Sign(GoalX - X);
+                int dy = Math.Sign(GoalY - Y);
+                X += dx;
+                Y += dy;
+                RotBody = RotHead = Rotation(dx, dy);
+                IsWalking = X != GoalX || Y != GoalY;
             }
-            int dx = Math.Sign(GoalX - X);
-            int dy = Math.Sign(GoalY - Y);
-            X += dx;
-            Y += dy;
-            RotBody = RotHead = Rotation(dx, dy);
-            IsWalking = X != GoalX || Y != GoalY;
-            _room.SendPacket(new UserUpdateComposer(this));
+            UpdateNeeded = true;
+        }
+
+        public void ClearMovement(bool update)
+        {
+            IsWalking = false;
+            GoalX = X;
+            GoalY = Y;
+            if (update)
+            {
+                UpdateNeeded = true;
+            }
+        }
+
+        public void UnlockWalking()
+        {
+            CanWalk = true;
+        }
+
+        public void RemoveStatus(string key)
+        {
+            if (Statusses.Remove(key))
+            {
+                UpdateNeeded = true;
+            }
+        }
+
+        public void ApplyEffect(int effectId)
+        {
+            if (GetClient() != null)
+            {
+                GetClient().GetHabbo().Effects().CurrentEffect = effectId;
+            }
+            _room.SendPacket(new AvatarEffectComposer(VirtualId, effectId));
+        }
+
+        public void CarryItem(int item)
+        {
+            _room.SendPacket(new CarryObjectComposer(VirtualId, item));
         }
 
         private static int Rotation(int dx, int dy)

@@ -41,17 +41,28 @@ namespace Plus.Tests
         /// </summary>
         public static string Ejecutar(int Espera, params string[] Lineas)
         {
-            Iniciar();
-            StringWriter Salida = new StringWriter();
-            TextWriter Antes = Console.Out;
-            Console.SetOut(TextWriter.Synchronized(Salida));
-            try
+            return Capturar(() =>
             {
                 foreach (string Linea in Lineas)
                 {
                     Consola.Ejecutar(Linea);
                 }
                 Thread.Sleep(Espera);
+            });
+        }
+
+        /// <summary>
+        /// Runs the action and returns what the players received meanwhile.
+        /// </summary>
+        public static string Capturar(Action Accion)
+        {
+            Iniciar();
+            StringWriter Salida = new StringWriter();
+            TextWriter Antes = Console.Out;
+            Console.SetOut(TextWriter.Synchronized(Salida));
+            try
+            {
+                Accion();
             }
             finally
             {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Plus.Communication.Packets.Outgoing;
-using Plus.HabboHotel.Roleplay.Robos;
 
 namespace Plus.Sockets
 {

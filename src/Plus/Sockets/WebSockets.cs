@@ -9,11 +9,8 @@ using Plus.Database.Interfaces;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
-using Plus.HabboHotel.Roleplay.Player;
 using Plus.Sockets.Entradas;
 
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
-using Plus.Communication.Packets.Outgoing.Messenger;
 using Plus.Communication.Packets.Outgoing.Inventory.Furni;
 using Plus.Core;
 
@@ -22,7 +19,6 @@ using Newtonsoft.Json;
 using log4net;
 using log4net.Appender;
 using log4net.Core;
-using Plus.HabboHotel.Rooms.Chat.Messages;
 using Plus.Communication.Packets.Outgoing;
 
 namespace Plus.Sockets

@@ -2,7 +2,6 @@ using log4net;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Asaltos;
 using Plus.HabboHotel.Roleplay.Asaltos.Tipos;
-using Plus.HabboHotel.Roleplay.Gangsters;
 using System;
 using System.Collections.Generic;
 

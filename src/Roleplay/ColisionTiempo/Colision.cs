@@ -1,7 +1,5 @@
 using Plus.HabboHotel.Rooms.AI;
-using Plus.HabboHotel.Rooms.AI.Speech;
 using Plus.HabboHotel.Items;
-using Plus.HabboHotel.Users.Messenger;
 using System.Threading;
 using Plus.HabboHotel.GameClients;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Plus.HabboHotel.Rooms.AI;
-using Plus.HabboHotel.Rooms.AI.Speech;
 using Plus.HabboHotel.Items;
-using Plus.HabboHotel.Users.Messenger;
 
 namespace Plus.HabboHotel.Roleplay.ColisionTiempo
 {

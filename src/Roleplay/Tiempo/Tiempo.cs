@@ -43,26 +43,25 @@ namespace Plus.HabboHotel.Roleplay.Tiempo
         }
 
         /// <summary>
-        /// Each unit rolls over when it reaches its limit minus one: 59 seconds, 59 minutes, 30
-        /// days, 12 months. So a minute holds 59 ticks (0 to 58), about 14.75 real seconds, and
-        /// displayed values never reach 59, 30 or 12.
+        /// Each unit rolls over past its limit: 60 seconds, 60 minutes, 24 hours, 30 days, 12
+        /// months. A minute holds 60 ticks, 15 real seconds.
         /// </summary>
         public static void IncrementarHora(object sender, ElapsedEventArgs e)
         {
             Rol_Segundos = checked(Rol_Segundos +1);
-            if (Rol_Segundos >= 59) { Rol_Minutos = checked(Rol_Minutos + 1); Rol_Segundos = 0;
+            if (Rol_Segundos >= 60) { Rol_Minutos = checked(Rol_Minutos + 1); Rol_Segundos = 0;
                 // Broadcast and lighting run only on a minute change. Both run before the hour
-                // rollover, so they see minute 59 for one call at most.
+                // rollover, so they see minute 60 for one call at most.
                 ActualizarTiempo.EnviarTiempo();
                 EstadoDias.LlamarFuncionesEstadosDias();
             }
 
             // Runs on every tick, not only on minute changes, so this also corrects values loaded
             // from storage.
-            if (Rol_Minutos >= 59) { Rol_Horas = checked(Rol_Horas + 1); Rol_Minutos = 0; }
+            if (Rol_Minutos >= 60) { Rol_Horas = checked(Rol_Horas + 1); Rol_Minutos = 0; }
             if (Rol_Horas >= 24) { Rol_Dias = checked(Rol_Dias + 1); Rol_Horas = 0; }
-            if (Rol_Dias >= 30) { Rol_Mes = checked(Rol_Mes + 1); Rol_Dias = 1; }
-            if (Rol_Mes >= 12) { Rol_Anos = checked(Rol_Anos + 1); Rol_Mes = 1; }
+            if (Rol_Dias > 30) { Rol_Mes = checked(Rol_Mes + 1); Rol_Dias = 1; }
+            if (Rol_Mes > 12) { Rol_Anos = checked(Rol_Anos + 1); Rol_Mes = 1; }
         }
 
         public static void EmpezarTiempo()

@@ -1,22 +1,14 @@
 using System;
-using Plus.Communication.Packets.Incoming;
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Core;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.Achievements;
-using Plus.HabboHotel.Catalog;
-using Plus.HabboHotel.Cache.Type;
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Users;
 using Plus.HabboHotel.Items;
-using Plus.Communication.Packets.Outgoing.Avatar;
 using Plus.HabboHotel.Roleplay;
 using Plus.Core.Settings;
-using Plus.Communication.Packets.Outgoing.Moderation;
-using Plus.HabboHotel.AI;
-using Plus.Communication.Packets.Outgoing.Rooms.Instance;
 
 namespace Plus.Sockets.Entradas
 {

@@ -1,8 +1,6 @@
-using Plus.HabboHotel.Cache;
 using Plus.HabboHotel.Groups;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Roleplay.Tiempo;
 
 

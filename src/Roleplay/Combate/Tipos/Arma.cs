@@ -10,7 +10,6 @@ using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Groups;
 using Plus.HabboHotel.Items;
-using Plus.HabboHotel.Roleplay.Alertas;
 using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Rooms.AI;
@@ -18,7 +17,6 @@ using Plus.HabboHotel.Roleplay.Extras;
 using Plus.HabboHotel.Users;
 using Plus.HabboHotel.Roleplay.Armas;
 using Plus.HabboHotel.Roleplay.Mafias;
-using Plus.HabboHotel.Roleplay.Misiones;
 using Plus.Sockets;
 using Plus.Sockets.Eventos;
 
@@ -277,7 +275,7 @@ internal class Arma : ICombate
 							// lower position.
 							if (Objetivo.GetHabbo().CurrentRoom.Description.Contains("ciudad"))
 							{
-								Juego.Estacionar(Objetivo, Objetivo.GetHabbo().GetRoomUser(), Objetivo.GetHabbo().CurrentRoom, "", UsarPosAbajo: true);
+								Juego.Estacionar(Objetivo, Objetivo.GetHabbo().GetRoomUser(), Objetivo.GetHabbo().CurrentRoom, "", Ciudad: true);
 							}
 							else
 							{

@@ -14,8 +14,6 @@ using Plus.Database.Interfaces;
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;
 using Plus.Communication.Packets.Outgoing.Inventory.Furni;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
-using Plus.Communication.Packets.Outgoing.Catalog;
-using Plus.Communication.Packets.Outgoing.Structure;
 using Plus.Communication.Packets.Outgoing.Inventory.Pets;
 
 namespace Plus.HabboHotel.Roleplay.Combate.Tipos

@@ -1,6 +1,4 @@
-using ConnectionManager;
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;
-using Plus.Communication.Packets.Outgoing.Moderation;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using System;

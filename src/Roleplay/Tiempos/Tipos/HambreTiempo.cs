@@ -172,10 +172,6 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                             Client.SendWhisper("Estas perdiendo salud por falta de comida.");
                             Client.GetRoleplay().Vida -= RestarHambre;
                         }
-
-                        // After starvation damage or death the timer always ends, so another
-                        // hunger tick needs a new timer.
-                        Finalizar();
                     }
                 }
             }

@@ -1,5 +1,4 @@
 using Plus.Communication.Packets.Outgoing.Notifications;
-using Plus.Communication.Packets.Outgoing.Nux;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using System;

@@ -3,7 +3,7 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Groups;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Mafias;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 using Plus.Communication.Packets.Outgoing.Notifications;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
@@ -68,9 +68,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 }
                 else
                 {
-                    // For non-staff callers both lines print the target's bank account value,
-                    // shown only when the caller's VIPRank is above 1.
-                    Esta.Append("Billetera: " + (Session.GetHabbo().VIPRank > 1 ? ("$" + Usuario.GetRoleplay().CuentaBancaria) : "Informacion no disponible") + "\n\n");
+                    // For non-staff callers the wallet and bank lines are shown only when the
+                    // caller's VIPRank is above 1.
+                    Esta.Append("Billetera: " + (Session.GetHabbo().VIPRank > 1 ? ("$" + Usuario.GetHabbo().Credits) : "Informacion no disponible") + "\n\n");
                     Esta.Append("Cuenta Bancaria: " + (Session.GetHabbo().VIPRank > 1 ? ("$" + Usuario.GetRoleplay().CuentaBancaria) : "Informacion no disponible") + "\n\n");
                 }
 
@@ -157,8 +157,6 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 // level adds 10 to maximum health.
                 Esta.Append("Nivel de Fuerza: " + Usuario.GetRoleplay().FuerzaNivel + " (bonus +" + checked(Usuario.GetRoleplay().FuerzaNivel * 3) + " por golpes)\n");
                 Esta.Append("Nivel de Defensa: " + Usuario.GetRoleplay().DefensaNivel + " (bonus +" + checked(Usuario.GetRoleplay().DefensaNivel * 10) + " vida maxima)\n");
-                // This line reads the caller's strength level, not the target's.
-                Esta.Append("Nivel de Fuerza: " + Session.GetRoleplay().FuerzaNivel + " (bonus +" + checked(Session.GetRoleplay().FuerzaNivel * 3) + " por golpes)\n");
                 Esta.Append("Ultimo Libro Leido: " + (Usuario.GetRoleplay().Libro != "" ? (Usuario.GetRoleplay().Libro + "\n") : "No a leido ningun libro aun\n\n"));
                 if(Session.GetHabbo().Rank > 5) {
                     // Training levels cap at 10; below that, progress is shown toward

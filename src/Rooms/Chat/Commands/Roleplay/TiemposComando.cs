@@ -5,36 +5,21 @@ using Plus.HabboHotel.Users;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay.Tiempo;
 using Plus.HabboHotel.Rooms.Chat.Commands;
-using Plus.HabboHotel.Subscriptions;
 using Plus.Communication.Packets.Outgoing;
-using Plus.Communication.Packets.Outgoing.Catalog;
-using Plus.Communication.Packets.Outgoing.Moderation;
-using Plus.Communication.Packets.Outgoing.Quests;
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
 using Plus.Communication.Packets.Outgoing.Rooms.Avatar;
 using Plus.Communication.Packets.Outgoing.Inventory.Furni;
-using Plus.Communication.Packets.Outgoing.Sound;
-using Plus.Communication.Packets.Outgoing.Handshake;
 using Plus.Communication.Packets.Outgoing.Navigator;
 
 using Plus.Utilities;
-using Plus.HabboHotel.Misc;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Quests;
-using Plus.HabboHotel.Rooms.Games.Freeze;
-using Plus.HabboHotel.Rooms.Games.Teams;
 using Plus.HabboHotel.Rooms.AI;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Rooms.PathFinding;
 using Plus.HabboHotel.Rooms.Chat;
-using Plus.Communication.Packets.Incoming;
-using Plus.Communication.Packets.Incoming.Rooms.Connection;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Bank;
-using Plus.HabboHotel.Roleplay.Police;
 using Plus.Communication.Packets.Outgoing.Notifications;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
@@ -70,8 +55,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             Comandos.Append("Tiempos:\n\n");
             // The date is printed day/month/year from the static game clock.
             Comandos.Append("Fecha: " + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Dias + "/" + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Mes + "/" + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Anos + "\n");
-            // The parts are printed in the order minutes, hours, seconds as written here.
-            Comandos.Append("Hora: " + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Minutos + ":" + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Horas + ":" + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Segundos + "\n");
+            Comandos.Append("Hora: " + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Horas + ":" + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Minutos + ":" + Plus.HabboHotel.Roleplay.Tiempo.Tiempo.Rol_Segundos + "\n");
             // Only the first true state in this chain is reported; a player both working and
             // arrested sees only the work countdown.
             if (Session.GetRoleplay().Trabajando)
@@ -83,7 +67,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             else if (Session.GetRoleplay().RobandoBoveda)
                 Comandos.Append(Session.GetRoleplay().BovedaTiempo + " minutos para terminar el robo al banco.");
             else if (Session.GetRoleplay().RobandoCajero)
-                Comandos.Append(Session.GetRoleplay().RobandoCajero + " minutos para terminar el robo al cajero.");
+                Comandos.Append(Session.GetRoleplay().CajeroTiempo + " minutos para terminar el robo al cajero.");
             else if (Session.GetRoleplay().RobandoSala)
                 Comandos.Append(Session.GetRoleplay().RoboSalaTiempo + " minutos para terminar el robo a la sala.");
             else if (Session.GetRoleplay().Leyendo)

@@ -1,15 +1,13 @@
-using Plus.Communication.Packets.Outgoing.Catalog;
-using Plus.Communication.Packets.Outgoing.Embeds;
 using Plus.Communication.Packets.Outgoing.Notifications;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Roleplay.Player;
 using Plus.HabboHotel.Rooms;
 using System.Linq;
 using System.Text;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.User
 {
+    using Roleplay = Plus.HabboHotel.Roleplay;
     /// <summary>
     /// Shows the player's weapons in a notification window, one name per line.
     /// </summary>

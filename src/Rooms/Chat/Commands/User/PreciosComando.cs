@@ -1,5 +1,3 @@
-using Plus.Communication.Packets.Outgoing.Catalog;
-using Plus.Communication.Packets.Outgoing.Embeds;
 using Plus.Communication.Packets.Outgoing.Notifications;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
@@ -10,6 +8,7 @@ using System.Text;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.User
 {
+    using Roleplay = Plus.HabboHotel.Roleplay;
     /// <summary>
     /// Shows the price list for the shop room the player stands in. Room ids are compared in this
     /// order and the first match wins.

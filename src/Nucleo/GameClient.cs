@@ -1,0 +1,43 @@
+using Plus.HabboHotel.Roleplay;
+using Plus.HabboHotel.Roleplay.ColisionTiempo;
+using Plus.HabboHotel.Roleplay.Tiempos;
+using Plus.HabboHotel.Rooms;
+
+namespace Plus.HabboHotel.GameClients
+{
+    /// <summary>
+    /// La parte de rol de la sesión: el jugador de rol, sus tiempos y sus esperas viven lo que
+    /// dura la sesión.
+    /// </summary>
+    public partial class GameClient
+    {
+        private Rol Roleplay;
+        private Colision Colisiones;
+        public bool Desconectado;
+
+        public Rol GetRoleplay()
+        {
+            return Roleplay;
+        }
+
+        public RoomUser GetRoomUser()
+        {
+            return GetHabbo().GetRoomUser();
+        }
+
+        partial void OnLogin()
+        {
+            Roleplay = new Rol(this);
+            Roleplay.AdmTiempos = new AdmTiempos(this);
+            Colisiones = new Colision(this);
+        }
+
+        partial void OnDisconnect()
+        {
+            Desconectado = true;
+            Colisiones.stopTimer();
+            Roleplay.AdmTiempos.FinalizarTiempos();
+            Roleplay.Guardar();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Plus.HabboHotel.GameClients;
+
+namespace Plus.HabboHotel.Rooms.AI
+{
+    /// <summary>
+    /// La parte de rol de una mascota: su vida y a quién ataca cuando sale a pasear.
+    /// </summary>
+    public partial class Pet
+    {
+        public int VidaActual;
+        public int VidaMaxima;
+        public bool Paseo;
+        public bool Atacando;
+        public GameClient Objetivo;
+    }
+}

@@ -1,0 +1,24 @@
+using Plus.HabboHotel.GameClients;
+
+namespace Plus.HabboHotel.Roleplay.Eventos
+{
+    /// <summary>
+    /// Los modos de evento.
+    /// </summary>
+    public enum Eventos
+    {
+        None,
+        UnoVsUno,
+        Nascar,
+        SoloQueueGuns
+    }
+
+    /// <summary>
+    /// Un evento en curso en el que participa el jugador (Rol.Evento).
+    /// </summary>
+    public interface IEvento
+    {
+        Eventos GetGameMode();
+        void RemovePlayerFromGame(GameClient player, bool Winner = false);
+    }
+}
