@@ -1,4 +1,3 @@
-using Plus.Database.Interfaces;
 using Xunit;
 
 namespace Plus.Tests
@@ -9,15 +8,6 @@ namespace Plus.Tests
     /// </summary>
     public class NucleoTests
     {
-        private static string Consulta(string Sql)
-        {
-            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
-            {
-                dbClient.SetQuery(Sql);
-                return dbClient.GetString();
-            }
-        }
-
         [Fact]
         public void DosJugadoresEntranCaminanYSeOyen()
         {
@@ -49,25 +39,25 @@ namespace Plus.Tests
         [Fact]
         public void UnDobleClicCambiaElObjetoAlLadoYCaminaHastaElDeLejos()
         {
-            string Antes = Consulta("SELECT extra_data FROM items WHERE id = 1");
+            string Antes = Servidor.Consulta("SELECT extra_data FROM items WHERE id = 1");
             string Lejos = Servidor.Ejecutar(3500, "login ana", "ana enter 1", "ana use 1");
             string Cerca = Servidor.Ejecutar("ana use 1", "ana logout");
 
             Assert.Contains("[ana] moves: ana to 5,6", Lejos);
             Assert.DoesNotContain("state", Lejos);
             Assert.Contains("[ana] item 1 state: " + (Antes == "1" ? "0" : "1"), Cerca);
-            Assert.NotEqual(Antes, Consulta("SELECT extra_data FROM items WHERE id = 1"));
+            Assert.NotEqual(Antes, Servidor.Consulta("SELECT extra_data FROM items WHERE id = 1"));
         }
 
         [Fact]
         public void SoloElDuenoQuitaSuCasaDeLaVenta()
         {
-            Consulta("UPDATE rol_casas SET forsale = '1' WHERE id = 1");
+            Servidor.Consulta("UPDATE rol_casas SET forsale = '1' WHERE id = 1");
             string Salida = Servidor.Ejecutar("login bob", "bob enter 3", "bob say :cancelarventaterreno");
-            Assert.Equal("1", Consulta("SELECT forsale FROM rol_casas WHERE id = 1"));
+            Assert.Equal("1", Servidor.Consulta("SELECT forsale FROM rol_casas WHERE id = 1"));
 
             Salida += Servidor.Ejecutar("login ana", "ana enter 3", "ana say :cancelarventaterreno", "ana logout", "bob logout");
-            Assert.Equal("0", Consulta("SELECT forsale FROM rol_casas WHERE id = 1"));
+            Assert.Equal("0", Servidor.Consulta("SELECT forsale FROM rol_casas WHERE id = 1"));
             Assert.Contains("[ana] whisper: Dejaste de vender tu terreno/casa.", Salida);
         }
     }

@@ -1,5 +1,4 @@
 using System.Threading;
-using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Tiempo;
@@ -17,15 +16,6 @@ namespace Plus.Tests
         private static GameClient Cliente(string Nombre)
         {
             return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
-        }
-
-        private static string Consulta(string Sql)
-        {
-            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
-            {
-                dbClient.SetQuery(Sql);
-                return dbClient.GetString();
-            }
         }
 
         [Fact]
@@ -171,27 +161,25 @@ namespace Plus.Tests
         [Fact]
         public void UnJugadorNuevoRecibeSuFilaAlEntrar()
         {
-            Servidor.Iniciar();
-            Consulta("DELETE FROM rol_usuarios WHERE id = 5");
-            Consulta("DELETE FROM rol_estadisticas WHERE id = 5");
+            Servidor.Consulta("DELETE FROM rol_usuarios WHERE id = 5");
+            Servidor.Consulta("DELETE FROM rol_estadisticas WHERE id = 5");
             Servidor.Ejecutar("login eva");
 
             Assert.Equal(1, Cliente("eva").GetRoleplay().Nivel);
             Assert.Equal(100, Cliente("eva").GetRoleplay().Hambre);
-            Assert.Equal("1", Consulta("SELECT COUNT(*) FROM rol_usuarios WHERE id = 5"));
+            Assert.Equal("1", Servidor.Consulta("SELECT COUNT(*) FROM rol_usuarios WHERE id = 5"));
             Servidor.Ejecutar("eva logout");
         }
 
         [Fact]
         public void ElRelojAvanzaYSeGuarda()
         {
-            Servidor.Iniciar();
-            string Antes = Consulta("SELECT CONCAT(rol_hours, ':', rol_minutes) FROM rol_tiempo");
+            string Antes = Servidor.Consulta("SELECT CONCAT(rol_hours, ':', rol_minutes) FROM rol_tiempo");
             string Ahora = Antes;
             for (int i = 0; i < 40 && Ahora == Antes; i++)
             {
                 Thread.Sleep(500);
-                Ahora = Consulta("SELECT CONCAT(rol_hours, ':', rol_minutes) FROM rol_tiempo");
+                Ahora = Servidor.Consulta("SELECT CONCAT(rol_hours, ':', rol_minutes) FROM rol_tiempo");
             }
 
             Assert.NotEqual(Antes, Ahora);

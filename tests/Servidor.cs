@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using Plus;
+using Plus.Database.Interfaces;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -74,6 +75,19 @@ namespace Plus.Tests
         public static string Ejecutar(params string[] Lineas)
         {
             return Ejecutar(0, Lineas);
+        }
+
+        /// <summary>
+        /// The first value the SQL returns, or null.
+        /// </summary>
+        public static string Consulta(string Sql)
+        {
+            Iniciar();
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery(Sql);
+                return dbClient.GetString();
+            }
         }
     }
 }

@@ -5,7 +5,7 @@ using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using System.Drawing;
 using Plus.Communication.Packets.Outgoing;
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 
 namespace Plus.HabboHotel.Rooms.AI.Types
 {

@@ -1,7 +1,7 @@
 using Plus.Communication.Packets.Outgoing.Sound;
 using Plus.HabboHotel.Groups.Forums;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 using Plus.HabboHotel.Rooms.Games;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 using Plus.Sockets;
 using Plus.Sockets.Eventos;
 using Plus.Utilities;

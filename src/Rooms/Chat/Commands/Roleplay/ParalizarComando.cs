@@ -2,7 +2,7 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Combate;
 using Plus.HabboHotel.Roleplay.Players;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 using Plus.HabboHotel.Roleplay.Trabajos;
 using Plus.HabboHotel.Rooms.Chat.Commands;
 

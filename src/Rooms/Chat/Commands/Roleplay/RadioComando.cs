@@ -1,6 +1,6 @@
 using Plus.HabboHotel.GameClients;
 using Plus.Utilities;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 using Plus.HabboHotel.Roleplay.Trabajos;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.Roleplay;

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Plus.HabboHotel.GameClients;
 using Plus.Utilities;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 using Plus.HabboHotel.Roleplay.Trabajos;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.Roleplay;

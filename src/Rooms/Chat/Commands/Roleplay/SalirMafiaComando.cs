@@ -1,7 +1,7 @@
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

@@ -1,6 +1,6 @@
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Rol;
+using static Plus.HabboHotel.Roleplay.Rol;
 using Plus.HabboHotel.Users;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
