@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -25,7 +26,7 @@ namespace Plus.HabboHotel.Roleplay
     /// </summary>
     public class Rol
     {
-        #region Enumeraciones
+        #region Tipos
         public enum ObjetoMochila
         {
             Ninguna, Botiquines, Energizantes, Protecciones, Marihuana, Heroina, Extasis, Lsd, Cocaina, Hongos,
@@ -47,12 +48,24 @@ namespace Plus.HabboHotel.Roleplay
         {
             Ninguna, Fuerza, Defensa
         }
+
+        /// <summary>
+        /// Las esperas de los comandos: los comandos las agregan mientras el contador de cada
+        /// segundo las recorre, así que la colección tiene que aguantar las dos cosas a la vez.
+        /// </summary>
+        public class Esperas : ConcurrentDictionary<string, int>
+        {
+            public void Add(string Clave, int Valor)
+            {
+                TryAdd(Clave, Valor);
+            }
+        }
         #endregion
 
         #region Datos
         public GameClient Usuario;
         public AdmTiempos AdmTiempos;
-        public Dictionary<string, int> MultiplesColisiones = new Dictionary<string, int>();
+        public Esperas MultiplesColisiones = new Esperas();
         public int CoolDown;
         public bool CheckingCoolDown;
         public bool CheckingMultiCooldown;
