@@ -39,7 +39,6 @@ namespace Plus
             Comandos.Register("salasactivas", new SalasActivasComando());
             Comandos.Register("tiempos", new TiemposComando());
             Comandos.Register("yo", new YoComando());
-            
         }
 
         /// <summary>
