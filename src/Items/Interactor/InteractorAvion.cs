@@ -4,19 +4,12 @@ using Plus.Database.Interfaces;
 using System.Data;
 using Plus.Communication.Packets.Outgoing.Inventory.Furni;
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;
-using Plus.Communication.Packets.Outgoing.Inventory.AvatarEffects;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
-using Plus.Communication.Packets.Outgoing.Catalog;
-using Plus.Communication.Packets.Outgoing.Quests;
-using Plus.Communication.Packets.Outgoing.Rooms.AI;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items.Data.Toner;
 using Plus.HabboHotel.Rooms;
-using Plus.HabboHotel.Cache;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Rooms.Chat.Styles;
-using Plus.Communication.Packets.Outgoing.WebSocket;
 
 namespace Plus.HabboHotel.Items.Interactor
 {

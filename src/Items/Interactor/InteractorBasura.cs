@@ -1,12 +1,10 @@
 using System;
 
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Quests;
 using Plus.HabboHotel.Roleplay;
 
-using Logger = Plus.Core.Logger;
 using log4net.Plugin;
 
 namespace Plus.HabboHotel.Items.Interactor

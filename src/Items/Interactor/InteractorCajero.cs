@@ -1,13 +1,9 @@
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Quests;
 
 using Plus.Database.Interfaces;
 using Plus.Communication.Packets.Outgoing;
-using Plus.HabboHotel.Rooms.Games;
-using Logger = Plus.Core.Logger;
-using Plus.Communication.Packets.Outgoing.Users;
 using Fleck;
 using Plus.Sockets.Eventos;
 

@@ -1,12 +1,9 @@
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Quests;
 
 using Plus.Database.Interfaces;
 using Plus.Communication.Packets.Outgoing;
-using Plus.HabboHotel.Rooms.Games;
-using Logger = Plus.Core.Logger;
 
 namespace Plus.HabboHotel.Items.Interactor
 {

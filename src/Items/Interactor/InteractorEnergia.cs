@@ -1,16 +1,12 @@
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Quests;
 
 using Plus.Database.Interfaces;
 using Plus.Communication.Packets.Outgoing;
-using Plus.HabboHotel.Rooms.Games;
-using Logger = Plus.Core.Logger;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel;
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;
-using Plus.Roleplay.Admins.Gestiones;
 
 namespace Plus.HabboHotel.Items.Interactor
 {

@@ -1,4 +1,3 @@
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Quests;
 

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Text;
 
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Roleplay.Autos;
 

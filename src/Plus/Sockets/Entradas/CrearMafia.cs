@@ -1,5 +1,4 @@
 using System;
-using Plus.Communication.Packets.Incoming;
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Core;
 using Plus.Database.Interfaces;

@@ -3,7 +3,6 @@ using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay.Cine;
 
-using Plus.Database.Exceptions;
 
 
 namespace Plus.Sockets.Eventos

@@ -4,7 +4,6 @@ using Plus.HabboHotel.Achievements;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Roleplay.Mafias;
-using Plus.Communication.Packets.Outgoing.Rooms.Nux;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Empleos;
 

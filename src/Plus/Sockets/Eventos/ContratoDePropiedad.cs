@@ -4,7 +4,6 @@ using System.Data;
 
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Roleplay.House;
 
 namespace Plus.Sockets.Eventos
 {

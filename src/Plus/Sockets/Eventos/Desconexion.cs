@@ -1,6 +1,5 @@
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Tiempo;
-using Plus.HabboHotel.Roleplay.Gangs;
 
 using Plus.Communication.Packets.Outgoing.Rooms.Avatar;
 
@@ -8,8 +7,6 @@ using log4net;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
-using Plus.HabboHotel.Rooms.Chat.Messages;
-using Plus.HabboHotel.Roleplay.Player;
 
 namespace Plus.Sockets.Eventos
 {

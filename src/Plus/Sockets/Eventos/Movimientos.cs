@@ -1,11 +1,8 @@
 using Plus.Core;
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Roleplay.Items;
-using Plus.HabboHotel.Cache;
 
 using Plus.Database.Interfaces;
 
-using Plus.HabboHotel.Roleplay.Player;
 
 using Plus.Sockets.Entradas;
 

@@ -1,6 +1,5 @@
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Trabajos;
 using System;
 using System.Data;
 

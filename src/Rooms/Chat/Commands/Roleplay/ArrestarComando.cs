@@ -1,8 +1,5 @@
-using Plus.Communication.Packets.Outgoing.Sound;
-using Plus.HabboHotel.Groups.Forums;
 using Plus.HabboHotel.Roleplay;
 using static Plus.HabboHotel.Roleplay.Rol;
-using Plus.HabboHotel.Rooms.Games;
 using System;
 using System.Collections.Generic;
 using System.Linq;

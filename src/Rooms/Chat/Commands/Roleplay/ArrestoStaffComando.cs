@@ -1,12 +1,9 @@
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Communication.Packets.Outgoing.Inventory.Pets;
-using Plus.Communication.Packets.Outgoing.Moderation;
 using Plus.HabboHotel.Rooms.Chat.Commands.Roleplay;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
 using System;
 using System.Linq;
-using Plus.Communication.Packets.Outgoing.Users;
-using Plus.HabboHotel.Users.Messenger;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel;
 

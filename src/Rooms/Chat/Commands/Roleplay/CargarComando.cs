@@ -1,6 +1,5 @@
 using System;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Coches;
 using Plus.HabboHotel.Roleplay.Extras;
 using Plus.HabboHotel.Users;
 

@@ -2,7 +2,6 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Users;
-using Plus.HabboHotel.Roles;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Roleplay.Comida;
 using Plus.Database.Interfaces;

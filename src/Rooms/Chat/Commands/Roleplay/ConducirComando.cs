@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Plus.HabboHotel.Roleplay;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
-using Plus.Communication.Packets.Outgoing.Rooms.Session;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

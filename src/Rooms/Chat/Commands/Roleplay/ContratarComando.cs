@@ -1,13 +1,10 @@
 using Plus.Communication.Packets.Outgoing;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
-using Plus.Communication.Packets.Outgoing.Avatar;
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;
 using Plus.Communication.Packets.Outgoing.Notifications;
-using Plus.Communication.Packets.Outgoing.Handshake;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.Communication.Packets.Outgoing.Rooms.Avatar;
-using Plus.HabboHotel.Pets;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Rooms.AI;

@@ -4,15 +4,8 @@ using Plus.HabboHotel.Users;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms.Chat.Commands;
 using Plus.Communication.Packets.Outgoing.Notifications;
-using Plus.Storage;
 
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Items;
-using Plus.HabboHotel.Roleplay.Bank;
-using Plus.HabboHotel.Roleplay.Police;
-using Plus.HabboHotel.Roleplay.Gym;
-using Plus.HabboHotel.Rooms.Games.Teams;
-using Plus.HabboHotel.Pets;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

@@ -1,5 +1,4 @@
 using Plus.Communication.Packets.Outgoing.Inventory.Pets;
-using Plus.HabboHotel.Pets;
 using System;
 using Plus.HabboHotel.Roleplay;
 

@@ -1,7 +1,6 @@
 using System;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Coches;
 using Plus.HabboHotel.Roleplay.Extras;
 using Plus.Communication.Packets.Outgoing.Inventory.Furni;
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;

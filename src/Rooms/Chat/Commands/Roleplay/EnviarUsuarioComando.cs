@@ -1,5 +1,4 @@
 using Plus.Communication.Packets.Outgoing.Inventory.Pets;
-using Plus.HabboHotel.Pets.Commands;
 using Plus.HabboHotel.Roleplay;
 using System;
 

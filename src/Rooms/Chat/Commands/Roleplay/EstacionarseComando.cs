@@ -1,7 +1,5 @@
 using System;
 using Plus.HabboHotel.Roleplay;
-using Plus.Communication.Packets.Outgoing.Rooms.Session;
-using Plus.HabboHotel.Users.Process;
 using Plus.Database;
 using System.Data;
 using Plus.Database.Interfaces;

@@ -2,16 +2,12 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Users;
-using Plus.HabboHotel.Pathfinding;
-using Plus.HabboHotel.Roleplay.Gangs;
 using Plus.Communication.Packets.Outgoing;
 using Plus;
-using Plus.Communication.Packets.Incoming;
 using System;
 using System.Linq;
 using Plus.HabboHotel.Items;
 using Plus.Database.Interfaces;
-using Plus.HabboHotel.Roleplay.Tasks.Administrativo;
 using Plus.Utilities;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay

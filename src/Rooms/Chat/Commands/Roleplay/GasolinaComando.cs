@@ -1,9 +1,5 @@
 using Plus.HabboHotel.Roleplay;
-using Plus.Communication.Packets.Outgoing.Rooms.Session;
-using Plus.HabboHotel.Users.Process;
-using HabboEncryption;
 using Plus.Sockets;
-using Plus.Sockets.Connections;
 using Plus.Sockets.Eventos;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay

@@ -1,6 +1,5 @@
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Achievements;
-using Plus.HabboHotel.Rooms.Chat.Styles;
 using Plus.Roleplay.Representations;
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

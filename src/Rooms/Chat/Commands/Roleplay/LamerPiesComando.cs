@@ -1,7 +1,6 @@
 using System;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Achievements;
-using Plus.HabboHotel.Rooms.Chat.Styles;
 using Plus.Roleplay.Representations;
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

@@ -1,10 +1,8 @@
 using Plus.HabboHotel.GameClients;
 using Plus.Utilities;
 using static Plus.HabboHotel.Roleplay.Rol;
-using Plus.HabboHotel.Roleplay.Trabajos;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Players;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

@@ -3,7 +3,6 @@
 using System.Text;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
-using Plus.Communication.Packets.Outgoing.Talents;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
 
 #endregion

@@ -5,7 +5,6 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.Communication.Packets.Outgoing.Inventory.Pets;
 using Plus.Database.Interfaces;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Roleplay.Autos;
 
 #endregion

@@ -1,5 +1,4 @@
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;
-using Plus.HabboHotel.Cache.Type;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Mejoras;
 using System.Linq;

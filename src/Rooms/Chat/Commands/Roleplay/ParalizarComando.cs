@@ -1,9 +1,7 @@
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Combate;
-using Plus.HabboHotel.Roleplay.Players;
 using static Plus.HabboHotel.Roleplay.Rol;
-using Plus.HabboHotel.Roleplay.Trabajos;
 using Plus.HabboHotel.Rooms.Chat.Commands;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay

@@ -1,27 +1,19 @@
-using Plus.Communication.Encryption.Crypto.Prng;
 using Plus.HabboHotel;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.GameClients;
-using Plus.HabboHotel.Rooms.User;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Items;
-using Plus.HabboHotel.Pathfinding;
 using Plus.Communication.Packets.Outgoing;
-using Plus.Communication.Packets.Incoming;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.Users;
 using Plus.Core;
-using Plus.HabboHotel.Users.Inventory.Items;
 using Plus.Communication.Packets.Outgoing.Inventory.Purse;
 using Plus.Database;
 using Plus.Communication.Packets.Outgoing.Notifications;
 using Plus.Communication.Packets.Outgoing.Navigator;
-using Plus.HabboHotel.Moderation;
 using Plus.HabboHotel.Rooms.Chat;
 using Plus.HabboHotel.Users.Effects;
 using Plus.Communication.Packets.Outgoing.Rooms.Avatar;
-using Plus.HabboHotel.Users.Badges;
-using Plus.HabboHotel.Rooms.Chat.Pets.Commands;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

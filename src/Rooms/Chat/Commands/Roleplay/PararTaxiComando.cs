@@ -2,12 +2,8 @@ using Plus.HabboHotel.Users;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms.Chat.Commands;
 using Plus.Communication.Packets.Outgoing.Notifications;
-using Plus.Storage;
 
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Items;
-using Plus.HabboHotel.Roleplay.Bank;
-using Plus.HabboHotel.Roleplay.Police;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

@@ -1,35 +1,17 @@
 using Plus.HabboHotel.Users;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms.Chat.Commands;
-using Plus.HabboHotel.Catalog;
 using Plus.HabboHotel.Groups;
-using Plus.HabboHotel.Items.Utilities;
-using Plus.HabboHotel.Rooms.Games.Teams;
 using Plus.HabboHotel.Items.Data.Toner;
 using Plus.HabboHotel.Items;
 using Plus.Communication.Packets.Outgoing.Notifications;
 using Plus.Core;
-using Plus.Storage;
 
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Items;
-using Plus.HabboHotel.Roleplay.Bank;
-using Plus.HabboHotel.Roleplay.Labos;
 using Plus.HabboHotel.Roleplay.Mafias;
 using Plus.HabboHotel.Roleplay.Empleos;
-using Plus.HabboHotel.Roleplay.Negocios;
-using Plus.HabboHotel.Roleplay.Fiscalia;
-using Plus.HabboHotel.Roleplay.Educacion;
-using Plus.HabboHotel.Roleplay.Tazmanians;
-using Plus.HabboHotel.Roleplay.Vehiculos;
-using Plus.HabboHotel.Roleplay.Zonas;
 using Plus.HabboHotel.Roleplay.Tiempo;
-using Plus.HabboHotel.Roleplay.Convenio;
 
-using Plus.HabboHotel.Roleplay.Police;
-using Plus.HabboHotel.Roleplay.BugReport;
-using Plus.HabboHotel.Roleplay.Gym;
-using Plus.HabboHotel.Roleplay.Achievements;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

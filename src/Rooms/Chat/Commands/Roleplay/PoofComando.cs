@@ -1,36 +1,21 @@
 using Plus.HabboHotel.Users;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms.Chat.Commands;
-using Plus.HabboHotel.Subscriptions;
 using Plus.Communication.Packets.Outgoing;
-using Plus.Communication.Packets.Outgoing.Catalog;
-using Plus.Communication.Packets.Outgoing.Moderation;
-using Plus.Communication.Packets.Outgoing.Quests;
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
 using Plus.Communication.Packets.Outgoing.Rooms.Avatar;
 using Plus.Communication.Packets.Outgoing.Inventory.Furni;
-using Plus.Communication.Packets.Outgoing.Sound;
-using Plus.Communication.Packets.Outgoing.Handshake;
 using Plus.Communication.Packets.Outgoing.Navigator;
 
 using Plus.Utilities;
-using Plus.HabboHotel.Misc;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Quests;
-using Plus.HabboHotel.Rooms.Games.Freeze;
-using Plus.HabboHotel.Rooms.Games.Teams;
 using Plus.HabboHotel.Rooms.AI;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Rooms.PathFinding;
 using Plus.HabboHotel.Rooms.Chat;
-using Plus.Communication.Packets.Incoming;
-using Plus.Communication.Packets.Incoming.Rooms.Connection;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Bank;
-using Plus.HabboHotel.Roleplay.Police;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {

@@ -2,7 +2,6 @@ using Plus.HabboHotel.GameClients;
 using Plus.Communication.Packets.Outgoing.Notifications;
 using System;
 using System.Collections.Generic;
-using Plus.HabboHotel.Chat;
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
 

@@ -1,4 +1,3 @@
-using Plus.Communication.Packets.Outgoing.Sound;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;

@@ -1,4 +1,3 @@
-using Plus.Communication.Packets.Outgoing.Inventory.AvatarEffects;
 using Plus.Communication.Packets.Outgoing.Notifications;
 using Plus.HabboHotel.Roleplay;
 using System;

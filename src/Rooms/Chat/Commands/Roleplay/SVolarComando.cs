@@ -4,7 +4,6 @@ using System.Linq;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Users;
-using Plus.HabboHotel.Roles;
 using Plus.HabboHotel.Items;
 using Plus.Database.Interfaces;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;

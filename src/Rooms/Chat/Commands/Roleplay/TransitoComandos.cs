@@ -9,14 +9,10 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Plus.Database.Interfaces;
-using Plus.Communication.Packets.Outgoing.Rooms.Furni;
 using Plus.Communication.Packets.Outgoing.Notifications;
 using Plus.Communication.Packets.Outgoing.Rooms.Avatar;
 using Plus.Communication.Packets.Outgoing.Inventory.Furni;
 using Plus.HabboHotel.Rooms.AI;
-using Plus.Communication.Packets.Outgoing.Rooms.Session;
-using Plus.Communication.Packets.Outgoing.Rooms.AI;
-using Plus.HabboRoleplay;
 using Plus.HabboHotel.Roleplay;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay

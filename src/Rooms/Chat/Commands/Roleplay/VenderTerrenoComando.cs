@@ -2,7 +2,6 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Users;
-using Plus.HabboHotel.Roles;
 using Plus.Database.Interfaces;
 using System.Data;
 

@@ -2,12 +2,8 @@ using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Estados;
-using Plus.HabboHotel.Roleplay.Player;
 using Plus.HabboHotel.Rooms;
-using Plus.HabboHotel.Rooms.Chat.Logs;
 using Plus.Sockets;
 using Plus.Sockets.Eventos;
 

@@ -1,16 +1,10 @@
-using Plus.Communication.Packets.Outgoing.Catalog;
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
-using Plus.Communication.Packets.Outgoing.Rooms.FloorPlan;
 using Plus.Communication.Packets.Outgoing.Rooms.Notifications;
 using Plus.Database.Interfaces;
-using Plus.HabboHotel.Catalog;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Estados;
-using Plus.HabboHotel.Roleplay.Player;
 using Plus.HabboHotel.Rooms;
 using Plus.Sockets;
 using Plus.Sockets.Eventos;

@@ -4,11 +4,8 @@ using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Combate;
-using Plus.HabboHotel.Roleplay.Estados;
-using Plus.HabboHotel.Roleplay.Player;
 using Plus.HabboHotel.Rooms;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.User

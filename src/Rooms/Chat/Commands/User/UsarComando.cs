@@ -1,10 +1,7 @@
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.HabboHotel.Items;
-using Plus.HabboHotel.Pets;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Estados;
-using Plus.HabboHotel.Roleplay.Player;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Roleplay.Armas;
