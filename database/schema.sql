@@ -1,5 +1,5 @@
 -- Tables of the server: those of the hotel core's stand-in (users, rooms, furniture, items,
--- server_settings, permissions_commands) and the roleplay's rol_* tables.
+-- server_settings, wordfilter, permissions_commands) and the roleplay's rol_* tables.
 SET NAMES utf8mb4;
 
 CREATE TABLE users (
@@ -13,7 +13,9 @@ CREATE TABLE users (
     credits INT NOT NULL DEFAULT 0,
     duckets INT NOT NULL DEFAULT 0,
     diamonds INT NOT NULL DEFAULT 0,
+    gotw_points INT NOT NULL DEFAULT 0,
     home_room INT NOT NULL DEFAULT 0,
+    account_created DOUBLE NOT NULL DEFAULT 0,
     last_online DOUBLE NOT NULL DEFAULT 0,
     online ENUM('0','1') NOT NULL DEFAULT '0'
 );
@@ -35,6 +37,7 @@ CREATE TABLE furniture (
     id INT NOT NULL PRIMARY KEY,
     item_name VARCHAR(100) NOT NULL,
     public_name VARCHAR(100) NOT NULL,
+    sprite_id INT NOT NULL DEFAULT 0,
     stack_height DOUBLE NOT NULL DEFAULT 1,
     interaction_type VARCHAR(50) NOT NULL DEFAULT 'default',
     interaction_modes_count INT NOT NULL DEFAULT 1
@@ -55,6 +58,12 @@ CREATE TABLE items (
 CREATE TABLE server_settings (
     `key` VARCHAR(100) NOT NULL PRIMARY KEY,
     `value` TEXT NOT NULL
+);
+
+-- The chat filter's words, with the user who added each.
+CREATE TABLE wordfilter (
+    word VARCHAR(100) NOT NULL PRIMARY KEY,
+    addedby INT NOT NULL DEFAULT 0
 );
 
 -- A right is held from rank group_id and VIP level subscription_id up.
@@ -168,6 +177,13 @@ CREATE TABLE rol_usuarios_mochila (
     objeto VARCHAR(20) NOT NULL,
     cantidad INT NOT NULL DEFAULT 0,
     PRIMARY KEY (usuario_id, objeto)
+);
+
+-- bloqueado_id: a player that usuario_id blocked (:bloquear).
+CREATE TABLE rol_usuarios_bloqueados (
+    usuario_id INT NOT NULL,
+    bloqueado_id INT NOT NULL,
+    PRIMARY KEY (usuario_id, bloqueado_id)
 );
 
 CREATE TABLE rol_usuarios_armas (

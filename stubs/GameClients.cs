@@ -132,6 +132,18 @@ namespace Plus.HabboHotel.GameClients
             get { return _clients.Values; }
         }
 
+        // Sends the packet to every player holding the right, or to everyone when none is named.
+        public void SendPacket(ServerPacket packet, string right = "", bool global = true)
+        {
+            foreach (GameClient client in _clients.Values)
+            {
+                if (right == "" || client.GetHabbo().GetPermissions().HasRight(right))
+                {
+                    client.SendPacket(packet);
+                }
+            }
+        }
+
         // Tells every player holding the right "mod_tool" what a staff member did.
         public void StaffAlert(GameClient session, string message, int exclude = 0, bool withName = false)
         {

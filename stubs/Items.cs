@@ -24,6 +24,7 @@ namespace Plus.HabboHotel.Items
     public class ItemData
     {
         public int Id;
+        public int SpriteId;
         public string ItemName;
         public string PublicName;
         public double Height;
@@ -48,6 +49,7 @@ namespace Plus.HabboHotel.Items
                     _items[Convert.ToInt32(row["id"])] = new ItemData
                     {
                         Id = Convert.ToInt32(row["id"]),
+                        SpriteId = Convert.ToInt32(row["sprite_id"]),
                         ItemName = row["item_name"].ToString(),
                         PublicName = row["public_name"].ToString(),
                         Height = Convert.ToDouble(row["stack_height"]),
@@ -89,6 +91,10 @@ namespace Plus.HabboHotel.Items
         public string ExtraData;
         public int RoomId;
         public int Rotation;
+        public int UserID;
+        // Set, the room shows the item's state once UpdateCounter cycles have passed.
+        public bool UpdateNeeded;
+        public int UpdateCounter;
         private int _x;
         private int _y;
         private double _z;
@@ -101,6 +107,7 @@ namespace Plus.HabboHotel.Items
             this.BaseItem = BaseItem;
             this.ExtraData = ExtraData;
             this.Rotation = Rot;
+            this.UserID = Userid;
             _x = X;
             _y = Y;
             _z = Z;
@@ -120,6 +127,12 @@ namespace Plus.HabboHotel.Items
         public double GetZ
         {
             get { return _z; }
+        }
+
+        // Where the item's top is.
+        public double TotalHeight
+        {
+            get { return _z + GetBaseItem().Height; }
         }
 
         public ItemData Data
@@ -168,6 +181,15 @@ namespace Plus.HabboHotel.Items
                     case 6: return new Point(_x - 1, _y);
                     default: return new Point(_x, _y - 1);
                 }
+            }
+        }
+
+        public void RequestUpdate(int cycles, bool setUpdate)
+        {
+            UpdateCounter = cycles;
+            if (setUpdate)
+            {
+                UpdateNeeded = true;
             }
         }
 
@@ -226,6 +248,33 @@ namespace Plus.HabboHotel.Items
         public ICollection<Item> GetFloor
         {
             get { return _floorItems.Values; }
+        }
+
+        // The stand-in has no wall items.
+        public ICollection<Item> GetWallAndFloor
+        {
+            get { return _floorItems.Values; }
+        }
+
+        // Items due for an update count down one cycle; when due, their state is shown.
+        public void OnCycle()
+        {
+            foreach (Item item in _floorItems.Values)
+            {
+                if (!item.UpdateNeeded)
+                {
+                    continue;
+                }
+                if (item.UpdateCounter > 0)
+                {
+                    item.UpdateCounter--;
+                }
+                else
+                {
+                    item.UpdateNeeded = false;
+                    item.ProcessUpdates();
+                }
+            }
         }
 
         public Item GetItem(int id)

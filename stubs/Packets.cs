@@ -463,6 +463,23 @@ namespace Plus.Communication.Packets.Outgoing.Rooms.Avatar
         }
     }
 
+    public class SleepComposer : ServerPacket
+    {
+        private readonly string _name;
+        private readonly bool _asleep;
+
+        public SleepComposer(RoomUser user, bool asleep)
+        {
+            _name = user.GetUsername();
+            _asleep = asleep;
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return (_asleep ? "sleeps: " : "wakes up: ") + _name;
+        }
+    }
+
     public class AvatarEffectComposer : ServerPacket
     {
         private readonly int _virtualId;
@@ -497,6 +514,24 @@ namespace Plus.Communication.Packets.Outgoing.Rooms.Notifications
         public override string ToText(GameClient receiver)
         {
             return "notification " + _title + ": " + _message;
+        }
+    }
+}
+
+namespace Plus.Communication.Packets.Outgoing.Groups
+{
+    public class GroupCreationWindowComposer : ServerPacket
+    {
+        private readonly string _rooms;
+
+        public GroupCreationWindowComposer(List<RoomData> rooms)
+        {
+            _rooms = string.Join(", ", rooms.Select(r => r.Id + " " + r.Name));
+        }
+
+        public override string ToText(GameClient receiver)
+        {
+            return "group creation, rooms: " + _rooms;
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the hotel core's rooms: a room is a `rooms` row with a plain grid of tiles; it
-// holds its users at their tiles and walks them one tile every half second towards their goal.
+// holds its users and bots at their tiles, walks them one tile every half second towards their
+// goal and gives the bots' AIs their turn.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -105,6 +106,12 @@ namespace Plus.HabboHotel.Rooms
         {
             return _rooms.TryGetValue(id, out room);
         }
+
+        // The loaded rooms.
+        public List<Room> GetRooms()
+        {
+            return _rooms.Values.ToList();
+        }
     }
 
     public class Room
@@ -123,7 +130,11 @@ namespace Plus.HabboHotel.Rooms
             _gameMap = new Gamemap(this);
             _itemHandler = new RoomItemHandling(this);
             _userManager = new RoomUserManager(this);
-            _cycle = new Timer(state => _userManager.OnCycle(), null, 500, 500);
+            _cycle = new Timer(state =>
+            {
+                _userManager.OnCycle();
+                _itemHandler.OnCycle();
+            }, null, 500, 500);
         }
 
         public int Id
@@ -179,7 +190,7 @@ namespace Plus.HabboHotel.Rooms
         }
     }
 
-    public class Gamemap
+    public partial class Gamemap
     {
         private readonly Room _room;
 
@@ -206,6 +217,19 @@ namespace Plus.HabboHotel.Rooms
         // Who stands where is read from the users themselves, so there is no tile index to move.
         public void UpdateUserMovement(Point from, Point to, RoomUser user)
         {
+        }
+
+        // The floor item that reaches highest on the tile.
+        public bool GetHighestItemForSquare(Point square, out Item highest)
+        {
+            highest = _room.GetRoomItemHandler().GetFloor.Where(i => i.GetX == square.X && i.GetY == square.Y).OrderByDescending(i => i.TotalHeight).FirstOrDefault();
+            return highest != null;
+        }
+
+        // Every tile of the grid can be walked on.
+        public Point getRandomWalkableSquare()
+        {
+            return new Point(Random.Shared.Next(_room.RoomData.Width), Random.Shared.Next(_room.RoomData.Height));
         }
     }
 
@@ -241,7 +265,24 @@ namespace Plus.HabboHotel.Rooms
                 {
                     other.GetClient().SendPacket(new UsersComposer(user));
                 }
+                if (other.BotAI != null)
+                {
+                    other.BotAI.OnUserEnterRoom(user);
+                }
             }
+            return user;
+        }
+
+        // Puts the bot in the room at its tile; its AI, if it has one, is tied to it by BotAI.Init.
+        public RoomUser DeployBot(RoomBot bot)
+        {
+            RoomUser user = new RoomUser(0, _room, Interlocked.Increment(ref _nextVirtualId));
+            user.IsBot = true;
+            user.BotData = bot;
+            user.X = bot.X;
+            user.Y = bot.Y;
+            _users[user.VirtualId] = user;
+            _room.SendPacket(new UsersComposer(user));
             return user;
         }
 
@@ -257,6 +298,13 @@ namespace Plus.HabboHotel.Rooms
             client.GetHabbo().CurrentRoom = null;
             UpdateUserCount();
             _room.SendPacket(new UserRemoveComposer(user));
+            foreach (RoomUser bot in GetRoomUsers())
+            {
+                if (bot.BotAI != null)
+                {
+                    bot.BotAI.OnUserLeaveRoom(client);
+                }
+            }
         }
 
         public void RemoveBot(int virtualId, bool InGame)
@@ -264,6 +312,10 @@ namespace Plus.HabboHotel.Rooms
             RoomUser bot;
             if (_users.TryRemove(virtualId, out bot))
             {
+                if (bot.BotAI != null)
+                {
+                    bot.BotAI.OnSelfLeaveRoom(false);
+                }
                 _room.SendPacket(new UserRemoveComposer(bot));
             }
         }
@@ -289,6 +341,23 @@ namespace Plus.HabboHotel.Rooms
             return _users.Values.FirstOrDefault(u => !u.IsBot && string.Equals(u.GetUsername(), name, StringComparison.OrdinalIgnoreCase));
         }
 
+        // The players of that rank or higher.
+        public List<RoomUser> GetRoomUserByRank(int rank)
+        {
+            return GetRoomUsers().Where(u => !u.IsBot && u.GetClient() != null && u.GetClient().GetHabbo().Rank >= rank).ToList();
+        }
+
+        // Bots and pets alike.
+        public RoomUser GetBotByName(string name)
+        {
+            return _users.Values.FirstOrDefault(u => u.IsBot && string.Equals(u.GetUsername(), name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public RoomUser GetPetByName(string name)
+        {
+            return _users.Values.FirstOrDefault(u => u.IsPet && string.Equals(u.PetData.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
         public RoomUser GetRoomUserByVirtualId(int virtualId)
         {
             RoomUser user;
@@ -301,11 +370,16 @@ namespace Plus.HabboHotel.Rooms
             return _users.Values.OrderBy(u => u.VirtualId).ToList();
         }
 
-        // Each walking user takes its step; users that changed are shown to the room.
+        // Each walking user takes its step, each bot's AI its turn; users that changed are shown
+        // to the room.
         public void OnCycle()
         {
             foreach (RoomUser user in GetRoomUsers())
             {
+                if (user.BotAI != null)
+                {
+                    user.BotAI.OnTimerTick();
+                }
                 if (user.IsWalking)
                 {
                     user.Step();
@@ -331,7 +405,11 @@ namespace Plus.HabboHotel.Rooms
         public int RotHead;
         public bool CanWalk = true;
         public bool Frozen;
+        public bool Freezed;
         public bool IsWalking;
+        // Set, the next MoveTo puts the user on the tile at once.
+        public bool TeleportEnabled;
+        public bool RidingHorse;
         public bool SetStep;
         public bool FastWalking;
         public bool SuperFastWalking;
@@ -342,7 +420,11 @@ namespace Plus.HabboHotel.Rooms
         public bool IsAsleep;
         public bool IsBot;
         public bool IsPet;
+        public RoomBot BotData;
+        public BotAI BotAI;
         public Pet PetData;
+        // The bubble of the user's last line.
+        public int LastBubble;
         public Dictionary<string, string> Statusses = new Dictionary<string, string>();
         public int GoalX;
         public int GoalY;
@@ -357,6 +439,11 @@ namespace Plus.HabboHotel.Rooms
             _room = room;
         }
 
+        public int UserId
+        {
+            get { return HabboId; }
+        }
+
         public GameClient GetClient()
         {
             return IsBot ? null : PlusEnvironment.GetGame().GetClientManager().GetClientByUserID(HabboId);
@@ -364,6 +451,10 @@ namespace Plus.HabboHotel.Rooms
 
         public string GetUsername()
         {
+            if (IsBot)
+            {
+                return BotData.Name;
+            }
             GameClient client = GetClient();
             return client == null ? "" : client.GetHabbo().Username;
         }
@@ -396,9 +487,28 @@ namespace Plus.HabboHotel.Rooms
             {
                 return;
             }
+            if (TeleportEnabled)
+            {
+                X = GoalX = x;
+                Y = GoalY = y;
+                IsWalking = false;
+                UpdateNeeded = true;
+                return;
+            }
             GoalX = x;
             GoalY = y;
             IsWalking = X != x || Y != y;
+        }
+
+        // Turns the head, and the body too unless headOnly.
+        public void SetRot(int rotation, bool headOnly)
+        {
+            RotHead = rotation;
+            if (!headOnly)
+            {
+                RotBody = rotation;
+            }
+            UpdateNeeded = true;
         }
 
         // One step towards the goal; fast walkers take two, or three.
@@ -472,9 +582,17 @@ namespace Plus.HabboHotel.Rooms
             return dy > 0 ? 5 : dy == 0 ? 6 : 7;
         }
 
-        // Says the line to everyone in the room.
+        public void Chat(string message, bool shout, int colour)
+        {
+            OnChat(colour, message, shout);
+        }
+
+        // Says the line, through the word filter, to everyone in the room; the bots' AIs hear a
+        // player's line.
         public void OnChat(int colour, string message, bool shout)
         {
+            LastBubble = colour;
+            message = PlusEnvironment.GetGame().GetChatManager().GetFilter().CheckMessage(message);
             if (shout)
             {
                 _room.SendPacket(new ShoutComposer(VirtualId, message, 0, colour));
@@ -482,6 +600,24 @@ namespace Plus.HabboHotel.Rooms
             else
             {
                 _room.SendPacket(new ChatComposer(VirtualId, message, 0, colour));
+            }
+            if (IsBot)
+            {
+                return;
+            }
+            foreach (RoomUser bot in _room.GetRoomUserManager().GetRoomUsers())
+            {
+                if (bot.BotAI != null)
+                {
+                    if (shout)
+                    {
+                        bot.BotAI.OnUserShout(this, message);
+                    }
+                    else
+                    {
+                        bot.BotAI.OnUserSay(this, message);
+                    }
+                }
             }
         }
     }

@@ -30,6 +30,13 @@ namespace Plus.HabboHotel.Users
         public int Credits;
         public int Duckets;
         public int Diamonds;
+        public int GOTWPoints;
+        public int HomeRoom;
+        // Unix seconds.
+        public double AccountCreated;
+        public string IPUser;
+        public string MachineId;
+        public bool IgnorePublicWhispers;
 
         public Room CurrentRoom;
         public bool IsTeleporting;
@@ -73,6 +80,13 @@ namespace Plus.HabboHotel.Users
             habbo.Credits = Convert.ToInt32(row["credits"]);
             habbo.Duckets = Convert.ToInt32(row["duckets"]);
             habbo.Diamonds = Convert.ToInt32(row["diamonds"]);
+            habbo.GOTWPoints = Convert.ToInt32(row["gotw_points"]);
+            habbo.HomeRoom = Convert.ToInt32(row["home_room"]);
+            habbo.AccountCreated = Convert.ToDouble(row["account_created"]);
+            // The console has no network: each player's session counts as its own machine, at its
+            // own address.
+            habbo.IPUser = "consola:" + habbo.Username;
+            habbo.MachineId = "consola:" + habbo.Username;
             habbo._permissions = new PermissionComponent(habbo);
             habbo._effects = new EffectsComponent(habbo);
             habbo._inventory = new InventoryComponent(habbo);
@@ -104,12 +118,13 @@ namespace Plus.HabboHotel.Users
         {
             using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
             {
-                dbClient.SetQuery("UPDATE users SET online = @online, last_online = @now, credits = @credits, duckets = @duckets, diamonds = @diamonds, look = @look, motto = @motto WHERE id = @id");
+                dbClient.SetQuery("UPDATE users SET online = @online, last_online = @now, credits = @credits, duckets = @duckets, diamonds = @diamonds, gotw_points = @gotw, look = @look, motto = @motto WHERE id = @id");
                 dbClient.AddParameter("online", PlusEnvironment.BoolToEnum(online));
                 dbClient.AddParameter("now", PlusEnvironment.GetUnixTimestamp());
                 dbClient.AddParameter("credits", Credits);
                 dbClient.AddParameter("duckets", Duckets);
                 dbClient.AddParameter("diamonds", Diamonds);
+                dbClient.AddParameter("gotw", GOTWPoints);
                 dbClient.AddParameter("look", Look);
                 dbClient.AddParameter("motto", Motto);
                 dbClient.AddParameter("id", Id);
@@ -174,6 +189,11 @@ namespace Plus.HabboHotel.Users.Inventory
         public void TryAddPet(Pet pet)
         {
             _pets[pet.PetId] = pet;
+        }
+
+        public bool TryGetPet(int id, out Pet pet)
+        {
+            return _pets.TryGetValue(id, out pet);
         }
 
         public ICollection<Pet> GetPets()

@@ -3,12 +3,14 @@ using Plus.HabboHotel.GameClients;
 namespace Plus.HabboHotel.Rooms.AI
 {
     /// <summary>
-    /// La parte de rol de una mascota: su vida y a quién ataca cuando sale a pasear.
+    /// La parte de rol de una mascota: su vida, su nivel de ataque (desde 1) y a quién ataca
+    /// cuando sale a pasear.
     /// </summary>
     public partial class Pet
     {
         public int VidaActual;
         public int VidaMaxima;
+        public int AtaqueNivel = 1;
         public bool Paseo;
         public bool Atacando;
         public GameClient Objetivo;

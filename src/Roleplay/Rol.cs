@@ -13,6 +13,7 @@ using Plus.HabboHotel.Roleplay.Aviones;
 using Plus.HabboHotel.Roleplay.Empleos;
 using Plus.HabboHotel.Roleplay.Eventos;
 using Plus.HabboHotel.Roleplay.Mafias;
+using Plus.HabboHotel.Roleplay.Mejoras;
 using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
 using Plus.Sockets;
@@ -47,6 +48,11 @@ namespace Plus.HabboHotel.Roleplay
         public enum TiposEntrenamiento
         {
             Ninguna, Fuerza, Defensa
+        }
+
+        public enum TipoOferta
+        {
+            Ninguna, Armas, Autos, Aviones, Droga, Medicina, Proteccion, Mafia, Novios, Matrimonio, Divorcio
         }
 
         /// <summary>
@@ -90,6 +96,8 @@ namespace Plus.HabboHotel.Roleplay
         public string MiRopa;
         public int PuntosPurga;
         public int RelacionId;
+        public int TipoRelacion;
+        public List<int> Bloqueados = new List<int>();
 
         public RolEmpleo Empresa;
         public RolMafia MiMafia;
@@ -110,22 +118,44 @@ namespace Plus.HabboHotel.Roleplay
 
         #region Estados
         public bool Muerto, Arrestado, Fugado, Esposado, Paralizado, Buscado, Sancionado, Motin, Inmunidad, Curado, Paramedico;
-        public bool Trabajando, StaffLaborando, Entrenando, Leyendo, Pescando, Lago, Minando, PicandoPiedra, Cultivando, Manguera;
+        public bool Jurado, EnJuicio, EnTransporte, AnclajeUsuario, AnclajeTrabajo, Desconexion, Tienda, CambioArma;
+        public bool Trabajando, StaffLaborando, EmbajadorLaborando, BotLaborando, Entrenando, Leyendo, Pescando, Lago, Minando, PicandoPiedra, Cultivando, Manguera;
         public bool RobandoBoveda, RobandoCajero, RobandoSala, RobandoAuto, CapturandoTerritorio, Recompensa;
-        public bool Conduciendo, Volando, Patrulla, EnPatrulla, Ambulancia, CamionSwat, CamionValores, CamionCarga, CamionBomberos, SolicitandoTaxi;
+        public bool Conduciendo, Volando, Patrulla, EnPatrulla, PatrullaTransito, Ambulancia, CamionSwat, CamionValores, CamionCarga, CamionBomberos, CamionBasura, SolicitandoTaxi;
         public bool Recargando, Recargar;
-        public bool SocketsBarras, SocketsCuadros, SocketsSonido;
+        public bool SocketsBarras, SocketsCuadros, SocketsSonido, SocketsPantallas, Radio, Movil;
 
         public int ArrestadoDurante, NivelBuscado, UltimaSala, SancionTiempo, MuerteTiempo;
         public int TrabajoTiempo, EntrenamientoTiempo, LecturaTiempo, MinaTiempo, MinaFurni, Cultivo, CultivoTiempo, Taxi, TaxiTiempo;
         public int BovedaTiempo, CajeroTiempo, RoboSalaTiempo, RoboAutoTiempo, RoboAutoAId, RoboAutoPId, RoboAutoFurni;
         public int TerritorioMafia, TerritorioTiempo, ValoresCarga, ValoresTiempo, PremioRecompensa;
+        public int Sobredosis, CasinoTiempo, VentaRobo, VentaRoboFurni, AncladoUsuarioId, AncladoTrabajadorId, Garage;
+        public double EmpleoAccion;
 
         public string CausaMuerte = "";
         public string Combate = "";
         public string MotivoBuscado = "";
         public string MisionEstatica = "";
+        public string Hangar = "";
+        public string RadioStaff = "";
+        public string UltimaLlamada = "";
         public TiposEntrenamiento TipoEntrenamiento = TiposEntrenamiento.Ninguna;
+        #endregion
+
+        #region Ofertas
+        /// <summary>
+        /// La última oferta recibida, la que acepta :aceptar; cada tipo guarda lo ofrecido en su campo.
+        /// </summary>
+        public TipoOferta UltimaOferta = TipoOferta.Ninguna;
+        public bool OfertaDroga, OfertaMedicina, OfertaProteccion;
+        public ObjetoMochila DrogaOferta = ObjetoMochila.Ninguna;
+        public ObjetoMochila MedicinaOferta = ObjetoMochila.Ninguna;
+        public EstructuraArma OfertaArma;
+        public EstructuraAuto OfertaAuto;
+        public EstructuraAvion OfertaAvion;
+        public EstructuraMejora OfertaMejora;
+        public int OfertaMafia;
+        public int OfertaRelacion;
         #endregion
 
         #region Carga
@@ -174,6 +204,7 @@ namespace Plus.HabboHotel.Roleplay
                 MiRopa = Fila["ropa"].ToString();
                 PuntosPurga = Convert.ToInt32(Fila["puntos_purga"]);
                 RelacionId = Convert.ToInt32(Fila["id_relacion"]);
+                TipoRelacion = Convert.ToInt32(Fila["relacion"]);
                 MafiaPuesto = Convert.ToInt32(Fila["id_mafia_puesto"]);
                 int EmpresaId = Convert.ToInt32(Fila["id_empleo"]);
                 int PuestoId = Convert.ToInt32(Fila["id_empleo_puesto"]);
@@ -201,6 +232,13 @@ namespace Plus.HabboHotel.Roleplay
                     {
                         Mochila[Tipo] = Convert.ToInt32(Objeto["cantidad"]);
                     }
+                }
+
+                dbClient.SetQuery("SELECT bloqueado_id FROM rol_usuarios_bloqueados WHERE usuario_id = @id");
+                dbClient.AddParameter("id", Id);
+                foreach (DataRow Bloqueado in dbClient.GetTable().Rows)
+                {
+                    Bloqueados.Add(Convert.ToInt32(Bloqueado["bloqueado_id"]));
                 }
 
                 dbClient.SetQuery("SELECT * FROM rol_usuarios_armas WHERE usuario_id = @id");
@@ -312,7 +350,8 @@ namespace Plus.HabboHotel.Roleplay
                 dbClient.SetQuery("UPDATE rol_usuarios SET nivel = @nivel, experiencia = @experiencia, vida_actual = @vida, vida_maxima = @vida_maxima, " +
                     "energia = @energia, energia_maxima = @energia_maxima, hambre = @hambre, cuenta_bancaria = @banco, proteccion = @proteccion, " +
                     "conocimiento = @conocimiento, fuerza_nivel = @fuerza_nivel, fuerza_experiencia = @fuerza_experiencia, defensa_nivel = @defensa_nivel, " +
-                    "defensa_experiencia = @defensa_experiencia, libro = @libro, ropa = @ropa, puntos_purga = @purga WHERE id = @id");
+                    "defensa_experiencia = @defensa_experiencia, libro = @libro, ropa = @ropa, puntos_purga = @purga, id_relacion = @relacion_id, " +
+                    "relacion = @relacion WHERE id = @id");
                 dbClient.AddParameter("nivel", Nivel);
                 dbClient.AddParameter("experiencia", Experiencia);
                 dbClient.AddParameter("vida", Vida);
@@ -330,6 +369,8 @@ namespace Plus.HabboHotel.Roleplay
                 dbClient.AddParameter("libro", Libro);
                 dbClient.AddParameter("ropa", MiRopa);
                 dbClient.AddParameter("purga", PuntosPurga);
+                dbClient.AddParameter("relacion_id", RelacionId);
+                dbClient.AddParameter("relacion", TipoRelacion);
                 dbClient.AddParameter("id", Id);
                 dbClient.RunQuery();
 
@@ -469,6 +510,48 @@ namespace Plus.HabboHotel.Roleplay
                 dbClient.RunQuery();
             }
         }
+
+        /// <summary>
+        /// Guarda el empleo (ninguno si Empresa es null) y los turnos que lleva en él.
+        /// </summary>
+        public void GuardarEstadoEmpleo()
+        {
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("UPDATE rol_usuarios SET id_empleo = @empleo, id_empleo_puesto = @puesto WHERE id = @id");
+                dbClient.AddParameter("empleo", Empresa == null ? 0 : Empresa.Id);
+                dbClient.AddParameter("puesto", Empresa == null ? 0 : Empresa.Puesto);
+                dbClient.AddParameter("id", Usuario.GetHabbo().Id);
+                dbClient.RunQuery();
+                dbClient.SetQuery("UPDATE rol_estadisticas SET turnos = @turnos WHERE id = @id");
+                dbClient.AddParameter("turnos", Turnos);
+                dbClient.AddParameter("id", Usuario.GetHabbo().Id);
+                dbClient.RunQuery();
+            }
+        }
+
+        /// <summary>
+        /// Agrega (Bloquear) o quita a un jugador de la lista de bloqueados y lo guarda.
+        /// </summary>
+        public void MisBloqueado(bool Bloquear, int UsuarioId)
+        {
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                if (Bloquear)
+                {
+                    Bloqueados.Add(UsuarioId);
+                    dbClient.SetQuery("REPLACE INTO rol_usuarios_bloqueados (usuario_id, bloqueado_id) VALUES (@id, @bloqueado)");
+                }
+                else
+                {
+                    Bloqueados.Remove(UsuarioId);
+                    dbClient.SetQuery("DELETE FROM rol_usuarios_bloqueados WHERE usuario_id = @id AND bloqueado_id = @bloqueado");
+                }
+                dbClient.AddParameter("id", Usuario.GetHabbo().Id);
+                dbClient.AddParameter("bloqueado", UsuarioId);
+                dbClient.RunQuery();
+            }
+        }
         #endregion
 
         #region Pertenencias
@@ -537,6 +620,41 @@ namespace Plus.HabboHotel.Roleplay
             get { return MisAutos.Values.ToList(); }
         }
 
+        public IEnumerable<RolAviones> ObAviones
+        {
+            get { return MisAviones.Values.ToList(); }
+        }
+
+        /// <summary>
+        /// Pone la mejora del catálogo en el arma, auto o avión equipado de su categoría y lo guarda.
+        /// </summary>
+        public void HacerMejora(EstructuraMejora Mejora)
+        {
+            if (Mejora.Categoria == "Arma" && ArmaEquipada != null)
+            {
+                ArmaEquipada.Mejora = Mejora.CodigoMejora;
+                if (Mejora.Efecto > 0) ArmaEquipada.Efecto = Mejora.Efecto;
+                if (Mejora.Imagen != "") ArmaEquipada.Imagen = Mejora.Imagen;
+                GuardarArmas(ArmaEquipada);
+            }
+            else if (Mejora.Categoria == "Auto" && AutoEquipado != null)
+            {
+                AutoEquipado.Mejora = Mejora.CodigoMejora;
+                AutoEquipado.Efecto = Mejora.Efecto;
+                AutoEquipado.FurniId = Mejora.Furni;
+                AutoEquipado.Imagen = Mejora.Imagen;
+                GuardarAutos(AutoEquipado);
+            }
+            else if (Mejora.Categoria == "Avion" && AvionEquipado != null)
+            {
+                AvionEquipado.Mejora = Mejora.CodigoMejora;
+                AvionEquipado.Efecto = Mejora.Efecto;
+                AvionEquipado.FurniId = Mejora.Furni;
+                AvionEquipado.Imagen = Mejora.Imagen;
+                GuardarAviones(AvionEquipado);
+            }
+        }
+
         public int MisObjetos(ObjetoMochila Objeto)
         {
             int Cantidad;
@@ -546,6 +664,36 @@ namespace Plus.HabboHotel.Roleplay
         public void AgregarObjeto(ObjetoMochila Objeto, int Cantidad)
         {
             Mochila[Objeto] = MisObjetos(Objeto) + Cantidad;
+        }
+
+        public void EliminarObjeto(ObjetoMochila Objeto, int Cantidad)
+        {
+            Mochila[Objeto] = MisObjetos(Objeto) - Cantidad;
+        }
+
+        /// <summary>
+        /// Precio de una unidad en las ventas entre jugadores y en las tiendas; lo que no se vende vale 0.
+        /// </summary>
+        public int PrecioObjeto(ObjetoMochila Objeto)
+        {
+            switch (Objeto)
+            {
+                case ObjetoMochila.Botiquines:
+                case ObjetoMochila.Energizantes:
+                case ObjetoMochila.Protecciones:
+                case ObjetoMochila.Cocaina:
+                    return 20;
+                case ObjetoMochila.Marihuana:
+                case ObjetoMochila.Hongos:
+                    return 10;
+                case ObjetoMochila.Extasis:
+                case ObjetoMochila.Lsd:
+                    return 15;
+                case ObjetoMochila.Heroina:
+                    return 25;
+                default:
+                    return 0;
+            }
         }
         #endregion
 
@@ -558,6 +706,11 @@ namespace Plus.HabboHotel.Roleplay
         public void AgregarEstadistica(TipoEstadistica Tipo, int Cantidad = 1)
         {
             Estadisticas[Tipo] += Cantidad;
+        }
+
+        public void PonerEstadistica(TipoEstadistica Tipo, int Cantidad)
+        {
+            Estadisticas[Tipo] = Cantidad;
         }
 
         public int CuentaSemanal(TipoSemanales Tipo)
@@ -588,9 +741,61 @@ namespace Plus.HabboHotel.Roleplay
                 }
             }
         }
+
+        /// <summary>
+        /// Llena la vida y la energía si se pide (al comenzar o ganar un evento) y manda las barras del jugador.
+        /// </summary>
+        public void ActualizarEstadisticas(bool Vida = false, bool Energia = false)
+        {
+            if (Vida)
+            {
+                this.Vida = VidaMaxima;
+            }
+            if (Energia)
+            {
+                this.Energia = EnergiaMaxima;
+            }
+            ActualizarEstadisticas(Usuario, null);
+        }
         #endregion
 
         #region Acciones
+        /// <summary>
+        /// El jugador puede actuar: no está arrestado (salvo fugado o en motín), paralizado, esposado
+        /// ni muerto. Si no, se le dice por qué.
+        /// </summary>
+        public bool PoderCombatir()
+        {
+            RoomUser SalaUsuario = Usuario.GetRoomUser();
+            if (Arrestado && !Fugado && !Motin)
+            {
+                Usuario.SendWhisper("Estas arrestado.", 1);
+                return false;
+            }
+            if (SalaUsuario == null || SalaUsuario.Frozen || Esposado || Muerto)
+            {
+                Usuario.SendWhisper("No puedes hacer esto ahora.", 1);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Solo las cuentas de tres días o más pueden pasar dinero a otros.
+        /// </summary>
+        public bool TransferirDinero()
+        {
+            return PlusEnvironment.GetUnixTimestamp() - Usuario.GetHabbo().AccountCreated >= 259200;
+        }
+
+        /// <summary>
+        /// El jugador puede jugar a la máquina traga monedas: la misma condición que para actuar.
+        /// </summary>
+        public bool TragaMonedas()
+        {
+            return PoderCombatir();
+        }
+
         /// <summary>
         /// Corta lo que el jugador estaba haciendo; cada tiempo se termina solo al ver su estado apagado.
         /// </summary>
@@ -666,6 +871,16 @@ namespace Plus.HabboHotel.Roleplay
         #endregion
 
         #region Distancias
+        public RoomUser GetRoomUser
+        {
+            get { return Usuario.GetRoomUser(); }
+        }
+
+        public static RoomUser UsuarioSala(GameClient Usuario)
+        {
+            return Usuario.GetRoomUser();
+        }
+
         /// <summary>
         /// Hay en la sala un objeto de esa base a Distancia casillas o menos del jugador.
         /// </summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Plus.HabboHotel.GameClients;
 
 namespace Plus.HabboHotel.Roleplay.Eventos
@@ -19,6 +20,14 @@ namespace Plus.HabboHotel.Roleplay.Eventos
     public interface IEvento
     {
         Eventos GetGameMode();
+        bool Finished();
+        bool HasGameStarted();
+        bool IsGameStarting();
+        int GetPlayerCount();
+        int GetMaxPlayers();
+        EquiposEventos GetTeam(string teamName);
+        List<int> GetPlayers();
+        bool AddPlayerToGame(GameClient player, EquiposEventos team);
         void RemovePlayerFromGame(GameClient player, bool Winner = false);
     }
 }

@@ -169,7 +169,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos
             CrearTiempo("hambre", 1000, true); 
         }
 
-        public TiempoRol CrearTiempo(string Tipo, int Tiempo, bool Duracion, params object[] Parametros)
+        public TiempoRol CrearTiempo(string Tipo, int Tiempo, bool Duracion = false, params object[] Parametros)
         {
             // Check-then-add is not atomic. Two callers racing can both build a timer, but only
             // one is stored.

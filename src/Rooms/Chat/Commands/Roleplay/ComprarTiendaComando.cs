@@ -2,6 +2,7 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {
+    using Armas = Plus.HabboHotel.Roleplay.Armas;
     /// <summary>
     /// Shop purchase command; only the fishing rod is sold, spelled with or without the ñ.
     /// </summary>

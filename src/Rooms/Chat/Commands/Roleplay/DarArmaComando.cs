@@ -2,6 +2,7 @@ using Plus.HabboHotel.Roleplay;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {
+    using Armas = Plus.HabboHotel.Roleplay.Armas;
     /// <summary>
     /// Staff command that adds a catalogue weapon to an online player's collection.
     /// </summary>

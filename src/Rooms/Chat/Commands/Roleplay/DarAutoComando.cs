@@ -3,6 +3,7 @@ using System;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {
+    using Autos = Plus.HabboHotel.Roleplay.Autos;
     /// <summary>
     /// Staff command that gives a catalogue car to an online player, equipping it when the player
     /// is in a room for cars.

@@ -3,6 +3,7 @@ using System;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 {
+    using Aviones = Plus.HabboHotel.Roleplay.Aviones;
     /// <summary>
     /// Staff command that gives a catalogue plane; unlike the car command, the target must be in
     /// the caller's room.

@@ -11,6 +11,7 @@ using Plus.Sockets.Eventos;
 
 namespace Plus.HabboHotel.Rooms.Chat.Commands.User
 {
+    using Roleplay = Plus.HabboHotel.Roleplay;
     /// <summary>
     /// Holsters the equipped weapon back into the backpack.
     /// </summary>
