@@ -20,7 +20,7 @@ namespace Plus.Tests
             GameClient Bob = PlusEnvironment.GetGame().GetClientManager().GetClientByUsername("bob");
             using (ClientWebSocket Pagina = new ClientWebSocket())
             {
-                Pagina.ConnectAsync(new Uri("ws://127.0.0.1:8181/2"), CancellationToken.None).Wait();
+                Pagina.ConnectAsync(new Uri("ws://127.0.0.1:" + Plus.Sockets.WebSockets.webSocketsPort + "/2"), CancellationToken.None).Wait();
                 byte[] Evento = Encoding.UTF8.GetBytes("{\"UsuarioId\":2,\"Evento\":\"Mover Usuario\",\"Datos\":\"Sur\"}");
                 Pagina.SendAsync(new ArraySegment<byte>(Evento), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
                 for (int i = 0; i < 30 && Bob.GetRoomUser().Y == 0; i++)
