@@ -263,3 +263,97 @@ INSERT INTO rol_tiempo (rol_day, rol_month, rol_year, rol_hours, rol_minutes, ro
 INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
     (1, 0),
     (3, 0);
+
+-- Everyday city commands: bank, phone, relations, houses, taxi, emotes, food, study, gym
+-- Fabio is a bank teller, Hector a waiter who serves food but not drinks, Gema a citizen.
+INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room, account_created) VALUES
+    (600, 'fabio', 1, 'Ciudadano', 'M', 5000, 1, UNIX_TIMESTAMP() - 864000),
+    (601, 'gema', 1, 'Ciudadano', 'F', 5000, 1, UNIX_TIMESTAMP() - 864000),
+    (602, 'hector', 1, 'Ciudadano', 'M', 5000, 1, UNIX_TIMESTAMP() - 864000);
+
+INSERT INTO rooms (id, caption, description, owner, mapa, width, height, door_x, door_y) VALUES
+    (600, 'Casa de Fabio', 'casa', 600, '0', 8, 8, 0, 0),
+    (601, 'Restaurante', 'restaurante taxi', 3, '0', 10, 10, 0, 0);
+
+INSERT IGNORE INTO furniture (id, item_name, public_name, stack_height, interaction_type, interaction_modes_count) VALUES
+    (900388, 'rol_pesas', 'Pesas', 1, 'default', 1),
+    (9048, 'rol_caminadora', 'Caminadora', 1, 'default', 1);
+
+INSERT INTO furniture (id, item_name, public_name, stack_height, interaction_type, interaction_modes_count) VALUES
+    (60000, 'rol_table_restaurante', 'Mesa del Restaurante', 1, 'default', 1);
+
+-- An ATM in the bank, the weights and the treadmill in the gym, a table in the restaurant.
+INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES
+    (60000, 3, 1000001, 8, '0', 8, 8, 0, 0),
+    (60001, 3, 900388, 14, '0', 2, 2, 0, 0),
+    (60002, 3, 9048, 14, '0', 5, 2, 0, 0),
+    (60003, 3, 60000, 601, '0', 3, 3, 0, 0);
+
+INSERT INTO `groups` (id, name, badge) VALUES
+    (600, 'Banco', 'b0601X'),
+    (601, 'Restaurante', 'b0602X');
+
+INSERT INTO rol_empresas (id, empresa, sala) VALUES
+    (600, 'Banco', '8'),
+    (601, 'Restaurante', '601');
+
+INSERT INTO rol_empresas_puestos (id_empleo, id_empleo_puesto, puesto_nombre, puesto_mision, pago, comandos) VALUES
+    (600, 1, 'Cajero', 'Atender a los clientes del banco', 40, 'banco'),
+    (601, 1, 'Mesero', 'Servir la comida', 30, 'servir,comida');
+
+INSERT INTO rol_usuarios (id, id_empleo, id_empleo_puesto, cuenta_bancaria) VALUES
+    (600, 600, 1, 2000),
+    (601, 0, 0, 1000),
+    (602, 601, 1, 0);
+
+INSERT INTO rol_estadisticas (id) VALUES (600), (601), (602);
+
+INSERT INTO rol_usuarios_mochila (usuario_id, objeto, cantidad) VALUES
+    (601, 'Botiquines', 2),
+    (601, 'Energizantes', 1);
+
+INSERT INTO rol_casas (id, item_id, roomId, owner_id, forsale, price, insideRoom) VALUES
+    (600, 0, 1, 600, '0', 0, 600);
+
+INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
+    ('comando_banco_cambiar_moneda', 1, 0),
+    ('comando_banco_depositar', 1, 0),
+    ('comando_banco_retirar', 1, 0),
+    ('comando_banco_saldo', 1, 0),
+    ('comando_casas_vender', 1, 0),
+    ('comando_comida_comer', 1, 0),
+    ('comando_comida_servir', 1, 0),
+    ('comando_estudios_leer', 1, 0),
+    ('comando_estudios_parar_lectura', 1, 0),
+    ('comando_general_buscados', 1, 0),
+    ('comando_general_dar', 1, 0),
+    ('comando_general_fianza', 1, 0),
+    ('comando_general_modo', 1, 0),
+    ('comando_general_parar_taxi', 1, 0),
+    ('comando_general_policia', 1, 0),
+    ('comando_general_poof', 1, 0),
+    ('comando_general_recompensa', 1, 0),
+    ('comando_general_salir', 1, 0),
+    ('comando_general_taxi', 1, 0),
+    ('comando_gimnasio_correr', 1, 0),
+    ('comando_gimnasio_entrenar', 1, 0),
+    ('comando_gimnasio_pesas', 1, 0),
+    ('comando_interacciones_abrazo', 1, 0),
+    ('comando_interacciones_autografo', 1, 0),
+    ('comando_interacciones_besar', 1, 0),
+    ('comando_interacciones_bloquear', 1, 0),
+    ('comando_interacciones_bofetada', 1, 0),
+    ('comando_interacciones_desbloquear', 1, 0),
+    ('comando_interacciones_escupir', 1, 0),
+    ('comando_interacciones_girar', 1, 0),
+    ('comando_interacciones_lamer_pies', 1, 0),
+    ('comando_interacciones_moco', 1, 0),
+    ('comando_interacciones_patear', 1, 0),
+    ('comando_interacciones_respirar', 1, 0),
+    ('comando_interacciones_saltar', 1, 0),
+    ('comando_interacciones_suicidarse', 1, 0),
+    ('comando_interacciones_usar_medicina', 1, 0),
+    ('comando_interacciones_vomitar', 1, 0),
+    ('comando_movil', 1, 0),
+    ('comando_movil_responder', 1, 0),
+    ('comando_relaciones_relacion', 1, 0);

@@ -27,17 +27,58 @@ namespace Plus
 
         public static void RegistrarComandos(CommandManager Comandos)
         {
+            Comandos.Register("abrazo", new AbrazoComando());
             Comandos.Register("armas", new ArmasComando());
+            Comandos.Register("autografo", new AutografoComando());
             Comandos.Register("autos", new AutosComando());
+            Comandos.Register("besar", new BesarComando());
+            Comandos.Register("bloquear", new BloquearComando());
+            Comandos.Register("bofetada", new BofetadaComando());
+            Comandos.Register("buscados", new BuscadosComando());
+            Comandos.Register("cambiarmodo", new ModoComando());
+            Comandos.Register("cambiarmoneda", new CambiarMonedaComando());
             Comandos.Register("cancelarventaterreno", new CancelarVentaTerrenoComando());
             Comandos.Register("ciudadano", new CiudadanoComando());
+            Comandos.Register("comer", new ComerComando());
             Comandos.Register("conectados", new ConectadosComando());
+            Comandos.Register("correr", new CorrerComando());
+            Comandos.Register("dar", new DarComando());
+            Comandos.Register("depositar", new DepositarComando());
+            Comandos.Register("desbloquear", new DesbloquearComando());
+            Comandos.Register("entrenar", new EntrenarComando());
+            Comandos.Register("escupir", new EscupirComando());
+            Comandos.Register("fianza", new FianzaComando());
+            Comandos.Register("girar", new GirarComando());
+            Comandos.Register("lamerpies", new LamerPiesComando());
+            Comandos.Register("leer", new LeerComando());
             Comandos.Register("mapa", new MapaComando());
+            Comandos.Register("medicina", new UsarMedicinaComando());
             Comandos.Register("mochila", new MochilaComando());
+            Comandos.Register("moco", new MocoComando());
+            Comandos.Register("movil", new MovilComando());
+            Comandos.Register("pararlectura", new PararLecturaComando());
+            Comandos.Register("parartaxi", new PararTaxiComando());
+            Comandos.Register("patada", new PatearComando());
+            Comandos.Register("pesas", new PesasComando());
+            Comandos.Register("policia", new PoliciaComando());
+            Comandos.Register("poof", new PoofComando());
             Comandos.Register("precios", new PreciosComando());
+            Comandos.Register("recompensa", new RecompensaComando());
+            Comandos.Register("relacion", new RelacionComando());
+            Comandos.Register("respirar", new RespirarComando());
+            Comandos.Register("responder", new ResponderComando());
+            Comandos.Register("retirar", new RetirarComando());
             Comandos.Register("salaid", new SalaIdComando());
             Comandos.Register("salasactivas", new SalasActivasComando());
+            Comandos.Register("saldo", new SaldoComando());
+            Comandos.Register("salir", new SalirComando());
+            Comandos.Register("saltar", new SaltarComando());
+            Comandos.Register("servir", new ServirComando());
+            Comandos.Register("suicidarse", new SuicidarseComando());
+            Comandos.Register("taxi", new TaxiComando());
             Comandos.Register("tiempos", new TiemposComando());
+            Comandos.Register("vendercasa", new VenderTerrenoComando());
+            Comandos.Register("vomitar", new VomitarComando());
             Comandos.Register("yo", new YoComando());
         }
 
