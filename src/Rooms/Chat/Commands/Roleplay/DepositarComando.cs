@@ -45,9 +45,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     return;
                 }
 
-                // Convert.ToInt32 throws on text that is not a number, and the ATM form stops
-                // before the cooldown below is set.
-                var cantidad = Params.Length >= 1 ? Convert.ToInt32(Params[1]) : 0;
+                // Text that is not a number counts as 0, and the ATM form stops before the
+                // cooldown below is set.
+                int.TryParse(Params[1], out var cantidad);
 
                 if (cantidad < 1)
                 {
@@ -95,7 +95,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     }
 
                     var otrousuario = Params.Length >= 1 ? Params[1] : string.Empty;
-                    var cantidad = Params.Length >= 2 ? Convert.ToInt32(Params[2]) : 0;
+                    int.TryParse(Params[2], out var cantidad);
 
                     if (string.IsNullOrEmpty(otrousuario) || cantidad < 1)
                     {

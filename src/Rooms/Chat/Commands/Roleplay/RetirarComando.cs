@@ -53,8 +53,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     return;
                 }
 
-                // Convert.ToInt32 throws on text that is not a number or is outside the int range.
-                int Cantidad = Params.Length >= 1 ? Convert.ToInt32(Params[1]) : 0;
+                // Text that is not a number, or is outside the int range, counts as 0.
+                int.TryParse(Params[1], out int Cantidad);
 
                 if (Cantidad < 1)
                 {
@@ -105,10 +105,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                         return;
                     }
 
-                    // Params.Length is already known to be 3, so these conditional fallbacks never
-                    // apply.
+                    // Params.Length is already known to be 3, so this conditional fallback never
+                    // applies.
                     string Usuario = Params.Length >= 1 ? Params[1] : string.Empty;
-                    int Cantidad = Params.Length >= 2 ? Convert.ToInt32(Params[2]) : 0;
+                    int.TryParse(Params[2], out int Cantidad);
 
                     if (string.IsNullOrEmpty(Usuario) || Cantidad < 1)
                     {

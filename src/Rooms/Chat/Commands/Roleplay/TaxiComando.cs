@@ -38,9 +38,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 return;
             }
 
-            // Convert.ToInt32 throws on text that is not a number; zero or less is treated like
-            // the current room.
-            var room = Params.Length >= 1 ? Convert.ToInt32(Params[1]) : 0;
+            // Text that is not a number counts as 0; zero or less is treated like the current
+            // room.
+            int.TryParse(Params[1], out var room);
 
             if (room < 1 || room == Session.GetHabbo().CurrentRoomId)
             {
