@@ -87,10 +87,11 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             HabboHotel.Roleplay.Juego.Chat(Session, $"*Agrego una recompensa por {For.GetHabbo().Username} de ${Cantidad}*", 26);
             For.SendWhisper("[RECOMPENSAS] Estan ofreciendo una recompensa por ti.", 1);
 
-            // Every connected client except the target and users asleep is told about the bounty.
+            // Every connected client in a room, except the target and users asleep, is told about
+            // the bounty.
             foreach (GameClient Client in PlusEnvironment.GetGame().GetClientManager().GetClients)
             {
-                if (Client == null || Client.GetHabbo() == null || Client.GetRoleplay() == null || Client == For || Client.GetHabbo().GetRoomUser().IsAsleep)
+                if (Client == null || Client.GetHabbo() == null || Client.GetRoleplay() == null || Client == For || Client.GetHabbo().GetRoomUser() == null || Client.GetHabbo().GetRoomUser().IsAsleep)
                     continue;
 
                 Client.SendWhisper($"[RECOMPENSAS]: {For.GetHabbo().Username} fue agregado a la lista de recompensas por ${Cantidad}.", 1);
