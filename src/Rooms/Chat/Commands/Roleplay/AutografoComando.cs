@@ -47,7 +47,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             // Exactly two tokens are required: the command and the username.
             if (Params.Length != 2)
             {
-                Session.SendWhisper("Uso del comando - :bofetada %usuario%", 1);
+                Session.SendWhisper("Uso del comando - :autografo %usuario%", 1);
                 return;
             }
 

@@ -83,22 +83,22 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 // returns without waiting the two seconds.
                 new Thread(() =>
                 {
-                    // The effect is applied unless the player is driving with no weapon equipped,
-                    // so a driving player's own effect is left alone.
-                    if (!Session.GetRoleplay().Conduciendo || Session.GetRoleplay().ArmaEquipada != null)
+                    // The effect is applied unless the player is driving or armed, so the car's
+                    // or weapon's own effect is left alone.
+                    if (!Session.GetRoleplay().Conduciendo && Session.GetRoleplay().ArmaEquipada == null)
                     {
                         Session.GetHabbo().Effects().ApplyEffect(9);
                     }
-                    if (!Target.GetRoleplay().Conduciendo || Target.GetRoleplay().ArmaEquipada != null)
+                    if (!Target.GetRoleplay().Conduciendo && Target.GetRoleplay().ArmaEquipada == null)
                     {
                         Target.GetHabbo().Effects().ApplyEffect(9);
                     }
                     Thread.Sleep(2000);
-                    if (!Session.GetRoleplay().Conduciendo || Session.GetRoleplay().ArmaEquipada != null)
+                    if (!Session.GetRoleplay().Conduciendo && Session.GetRoleplay().ArmaEquipada == null)
                     {
                         Session.GetHabbo().Effects().ApplyEffect(0);
                     }
-                    if (!Target.GetRoleplay().Conduciendo || Target.GetRoleplay().ArmaEquipada != null)
+                    if (!Target.GetRoleplay().Conduciendo && Target.GetRoleplay().ArmaEquipada == null)
                     {
                         Target.GetHabbo().Effects().ApplyEffect(0);
                     }
