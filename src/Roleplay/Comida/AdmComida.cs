@@ -226,9 +226,7 @@ namespace Plus.HabboHotel.Roleplay.Comida
             {
                 Counter++;
 
-                // Comida does not override ToString, so this appends the type name, not the item
-                // data.
-                str.Append(Comidas.ToString());
+                str.Append(Comidas.Nombre);
                 if (Counter < ToLoad.Count)
                     str.Append(",");
             }
