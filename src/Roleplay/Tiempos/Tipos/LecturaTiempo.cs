@@ -33,6 +33,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                         if (((!this.Client.GetRoleplay().Leyendo || this.Client.GetHabbo().GetRoomUser().IsAsleep) || (!this.Client.GetHabbo().CurrentRoom.RoomData.Description.Contains("lectura") || this.Client.GetRoleplay().Arrestado && !this.Client.GetRoleplay().Fugado)) || this.Client.GetRoleplay().Muerto)
                         {
                             Juego.Chat(this.Client, "*decidio cerrar su libro dejando de leer*", 3);
+                            this.Client.GetRoleplay().Leyendo = false;
                             this.Finalizar();
                         }
                         else
