@@ -528,6 +528,11 @@ namespace Plus.HabboHotel.Rooms
                 RotBody = RotHead = Rotation(dx, dy);
                 IsWalking = X != GoalX || Y != GoalY;
             }
+            // A finished walk drops the moving status, as the hotel's walking does.
+            if (!IsWalking)
+            {
+                Statusses.Remove("mv");
+            }
             UpdateNeeded = true;
         }
 

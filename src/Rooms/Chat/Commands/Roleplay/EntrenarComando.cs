@@ -85,7 +85,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                         Session.SendWhisper("Debes estar mas cerca de las pesas para comenzar a entrenar.");
                         break;
                     }
-                    if (Session.GetRoleplay().FuerzaNivel >= 10 && Session.GetHabbo().VIPRank > 1)
+                    if (Session.GetRoleplay().FuerzaNivel >= 10 && Session.GetHabbo().VIPRank < 2)
                     {
                         Session.SendWhisper("Ya tienes el nivel maximo de fuerza consigue la membresia VIP para aumentar el nivel maximo.");
                         break;
@@ -112,7 +112,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                         Session.SendWhisper("Debes estar mas cerca de la maquina de correr para comenzar a entrenar.");
                         break;
                     }
-                    if (Session.GetRoleplay().DefensaNivel >= 10 && Session.GetHabbo().VIPRank > 1)
+                    if (Session.GetRoleplay().DefensaNivel >= 10 && Session.GetHabbo().VIPRank < 2)
                     {
                         Session.SendWhisper("Ya tienes el nivel maximo de defensa consigue la membresia VIP para aumentar el nivel maximo.");
                         break;

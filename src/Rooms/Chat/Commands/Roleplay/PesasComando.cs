@@ -57,9 +57,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             }
                             else
                             {
-                                // With a VIP rank above 1 the cap is 10; any other rank passes
-                                // here and only meets the cap of 15 below.
-                                if (Session.GetRoleplay().FuerzaNivel >= 10 && Session.GetHabbo().VIPRank > 1)
+                                // Below VIP rank 2 the cap is 10; VIPs pass here and only meet
+                                // the cap of 15 below.
+                                if (Session.GetRoleplay().FuerzaNivel >= 10 && Session.GetHabbo().VIPRank < 2)
                                 {
                                     Session.SendWhisper("Ya tienes el nivel maximo de fuerza consigue la membresia VIP para aumentar el nivel maximo.");                                    
                                 }
