@@ -265,7 +265,8 @@ INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
     (3, 0);
 
 -- Everyday city commands: bank, phone, relations, houses, taxi, emotes, food, study, gym
--- Fabio is a bank teller, Hector a waiter who serves food but not drinks, Gema a citizen.
+-- Fabio is a bank teller, Hector a waiter who serves food but not drinks, Gema a citizen;
+-- Fabio and Gema carry a glock.
 INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room, account_created) VALUES
     (600, 'fabio', 1, 'Ciudadano', 'M', 5000, 1, UNIX_TIMESTAMP() - 864000),
     (601, 'gema', 1, 'Ciudadano', 'F', 5000, 1, UNIX_TIMESTAMP() - 864000),
@@ -311,6 +312,10 @@ INSERT INTO rol_estadisticas (id) VALUES (600), (601), (602);
 INSERT INTO rol_usuarios_mochila (usuario_id, objeto, cantidad) VALUES
     (601, 'Botiquines', 2),
     (601, 'Energizantes', 1);
+
+INSERT INTO rol_usuarios_armas (usuario_id, arma_id, balas_cartucho, balas_inv, efecto, imagen, recarga) VALUES
+    (600, 1, 12, 10, 164, 'glock.png', 3),
+    (601, 1, 12, 24, 164, 'glock.png', 3);
 
 INSERT INTO rol_casas (id, item_id, roomId, owner_id, forsale, price, insideRoom) VALUES
     (600, 0, 1, 600, '0', 0, 600);
