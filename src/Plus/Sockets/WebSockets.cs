@@ -106,6 +106,18 @@ namespace Plus.Sockets
                 {
                     MoverUsuario.Mover(usuario, jsonEntrada.Datos);
                 }
+                else if (jsonEntrada.Evento == "Crear Mafia")
+                {
+                    CrearMafia.NuevaMafia(usuario, jsonEntrada.Datos);
+                }
+                else if (jsonEntrada.Evento == "Usar Objeto")
+                {
+                    Objetos.Usar(usuario, jsonEntrada.Datos);
+                }
+                else if (jsonEntrada.Evento == "Solicitar Taxi")
+                {
+                    Taxi.Solicitar(usuario, jsonEntrada.Datos);
+                }
                 else
                 {
                     WebSockets.log.Info("Evento Desconocido: " + jsonEntrada.Evento);
