@@ -263,3 +263,31 @@ INSERT INTO rol_tiempo (rol_day, rol_month, rol_year, rol_hours, rol_minutes, ro
 INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
     (1, 0),
     (3, 0);
+
+-- The web page channel: Walter and Ximena, a square with a plot sign (Ximena's plot, for sale,
+-- its house room 1103), a market the taxi reaches and an alley it doesn't; Walter is level 3
+-- and carries a glock.
+INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
+    (1100, 'walter', 1, 'Ciudadano', 'M', 5000, 1100),
+    (1101, 'ximena', 1, 'Ciudadano', 'F', 500, 1100);
+
+INSERT INTO rooms (id, caption, description, owner, mapa, width, height, door_x, door_y) VALUES
+    (1100, 'Plaza', 'ciudad calle taxi armas', 3, '1', 12, 12, 0, 0),
+    (1101, 'Mercado', 'ciudad taxi', 3, '1', 10, 10, 0, 0),
+    (1102, 'Callejon', 'ciudad', 3, '1', 8, 8, 0, 0),
+    (1103, '[Interior Casa] Número #1100', 'casa', 1101, '0', 8, 8, 0, 0);
+
+INSERT INTO furniture (id, item_name, public_name, stack_height, interaction_type, interaction_modes_count) VALUES
+    (110000, 'rol_letrero_terreno', 'Letrero de Terreno', 1, 'letrero', 1);
+
+INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES
+    (110000, 3, 110000, 1100, '0', 4, 4, 0, 2);
+
+INSERT INTO rol_casas (id, item_id, roomId, StartX, StartY, EndX, EndY, owner_id, forsale, price, insideRoom) VALUES
+    (1100, 110000, 1100, 4, 4, 7, 6, 1101, '1', 2000, 1103);
+
+INSERT INTO rol_usuarios (id, nivel) VALUES
+    (1100, 3);
+
+INSERT INTO rol_usuarios_armas (usuario_id, arma_id, balas_cartucho, balas_inv, efecto, imagen, recarga) VALUES
+    (1100, 1, 12, 24, 164, 'glock.png', 3);

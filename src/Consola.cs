@@ -22,7 +22,8 @@ namespace Plus
         /// </summary>
         public static Dictionary<InteractionType, IFurniInteractor> Interactores = new Dictionary<InteractionType, IFurniInteractor>
         {
-            { InteractionType.DEFAULT, new InteractorSwitch() }
+            { InteractionType.DEFAULT, new InteractorSwitch() },
+            { InteractionType.LETRERO, new InteractorLetrero() }
         };
 
         public static void RegistrarComandos(CommandManager Comandos)

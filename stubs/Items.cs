@@ -18,7 +18,8 @@ namespace Plus.HabboHotel.Items
     {
         DEFAULT,
         MOODLIGHT,
-        AUTOMOVIL
+        AUTOMOVIL,
+        LETRERO
     }
 
     public class ItemData

@@ -2,6 +2,7 @@ using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.ColisionTiempo;
 using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
+using Plus.Sockets.Eventos;
 
 namespace Plus.HabboHotel.GameClients
 {
@@ -35,6 +36,11 @@ namespace Plus.HabboHotel.GameClients
         partial void OnDisconnect()
         {
             Desconectado = true;
+            // Su sala lo ve desconectarse, salvo si lo sacaron a propósito (Rol.Desconexion).
+            if (!Roleplay.Desconexion)
+            {
+                Desconexion.Desconectado(this);
+            }
             Colisiones.stopTimer();
             Roleplay.AdmTiempos.FinalizarTiempos();
             Roleplay.Guardar();

@@ -55,6 +55,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             }
 
             Session.SendPacket(new MOTDNotificationComposer(LaListaBuscados.ToString()));
+            Plus.Sockets.Eventos.Buscados.DevolverListaBuscados(Session);
             Juego.Chat(Session, "*comenzo a ver la lista de buscados*", BubbleColoresCmd.Only_Yo);
 
             // The 15 cooldown is set only after the list has actually been shown.
