@@ -289,5 +289,7 @@ INSERT INTO rol_casas (id, item_id, roomId, StartX, StartY, EndX, EndY, owner_id
 INSERT INTO rol_usuarios (id, nivel) VALUES
     (1100, 3);
 
+INSERT INTO rol_estadisticas (id) VALUES (1100);
+
 INSERT INTO rol_usuarios_armas (usuario_id, arma_id, balas_cartucho, balas_inv, efecto, imagen, recarga) VALUES
     (1100, 1, 12, 24, 164, 'glock.png', 3);

@@ -37,15 +37,16 @@ namespace Plus.Sockets.Entradas
         {
             // Every ChequearPropiedadesTerrenos call runs its own SELECT, so one purchase reads
             // the same row many times.
-            GameClient usuarioPropietario = PlusEnvironment.GetGame().GetClientManager().GetClientByUserID(Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "owner_id")));
-            int precioTerreno = Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "price"));
-
             // An empty string means no row was found, or the column is NULL.
             if (ChequearPropiedadesTerrenos(Usuario, terrenoId, "id") == "")
             {
                 Usuario.SendWhisper("Lo sientimos, el terreno seleccionado NO existe actualmente.", 1);
-            } 
-            else if (ChequearPropiedadesTerrenos(Usuario, terrenoId, "item_id") == "" ||
+                return;
+            }
+            GameClient usuarioPropietario = PlusEnvironment.GetGame().GetClientManager().GetClientByUserID(Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "owner_id")));
+            int precioTerreno = Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "price"));
+
+            if (ChequearPropiedadesTerrenos(Usuario, terrenoId, "item_id") == "" ||
                 ChequearPropiedadesTerrenos(Usuario, terrenoId, "roomId") == "" ||
                 ChequearPropiedadesTerrenos(Usuario, terrenoId, "StartX") == "" ||
                 ChequearPropiedadesTerrenos(Usuario, terrenoId, "StartY") == "" ||
