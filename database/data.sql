@@ -263,3 +263,61 @@ INSERT INTO rol_tiempo (rol_day, rol_month, rol_year, rol_hours, rol_minutes, ro
 INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
     (1, 0),
     (3, 0);
+
+-- Staff commands and events: purge, 1vs1, Nascar, automatic events, the bomb
+INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
+    (1000, 'tomas', 7, 'Staff', 'M', 5000, 1),
+    (1001, 'ursula', 1, 'Ciudadano', 'F', 500, 1),
+    (1002, 'victor', 1, 'Ciudadano', 'M', 500, 1);
+
+INSERT INTO rooms (id, caption, description, owner, mapa, width, height, door_x, door_y) VALUES
+    (1000, 'Arena 1vs1', '1vs1 golpes', 3, '1', 10, 10, 0, 0),
+    (1001, 'Pista Nascar', 'nascar', 3, '1', 16, 16, 0, 0);
+
+INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
+    ('comando_general_evento', 1, 0),
+    ('comando_eventos_participar', 1, 0),
+    ('comando_evento_abrir_purga', 7, 0),
+    ('comando_evento_cerrar_purga', 7, 0),
+    ('comando_iniciar_evento', 7, 0),
+    ('comando_terminar_evento', 7, 0),
+    ('comando_staff_activar_bomba', 7, 0),
+    ('comando_staff_actualizar_usuario', 7, 0),
+    ('comando_staff_alerta_hotel', 7, 0),
+    ('comando_staff_arresto', 7, 0),
+    ('comando_staff_autos_usuario', 7, 0),
+    ('comando_staff_cambiar_color', 7, 0),
+    ('comando_staff_cambiar_puesto', 7, 0),
+    ('comando_staff_cnn', 7, 0),
+    ('comando_staff_dar_arma', 7, 0),
+    ('comando_staff_dar_auto', 7, 0),
+    ('comando_staff_dar_avion', 7, 0),
+    ('comando_staff_dar_caja', 7, 0),
+    ('comando_staff_dar_estadistica', 7, 0),
+    ('comando_staff_dar_municion', 7, 0),
+    ('comando_staff_enviar_sala', 7, 0),
+    ('comando_staff_enviar_usuario', 7, 0),
+    ('comando_staff_estado', 7, 0),
+    ('comando_staff_filtro', 7, 0),
+    ('comando_staff_incendio_tiempo', 7, 0),
+    ('comando_staff_lista_empleados', 7, 0),
+    ('comando_staff_matar', 7, 0),
+    ('comando_staff_parar_trabajo', 7, 0),
+    ('comando_staff_quitar_objeto', 7, 0),
+    ('comando_staff_respawn', 7, 0),
+    ('comando_staff_revivir_sala', 7, 0),
+    ('comando_staff_trabajar', 7, 0),
+    ('comando_staff_tu_a_mi', 7, 0),
+    ('comando_staff_vip', 7, 0),
+    ('comando_staff_yo_a_ti', 7, 0),
+    ('command_disconnect', 7, 0);
+
+INSERT INTO rol_respawn (tipo, sala_id, pos_x, pos_y, pos_z, rotacion) VALUES
+    ('patrulla', 22, 2, 2, 0, 2),
+    ('patrulla', 22, 2, 4, 0, 2),
+    ('transito', 22, 5, 2, 0, 2),
+    ('swat', 22, 5, 4, 0, 2);
+
+INSERT INTO rol_eventos_automaticos (modo, hora, minuto) VALUES
+    ('unovsuno', 20, 0),
+    ('nascar', 21, 0);

@@ -483,3 +483,21 @@ CREATE TABLE room_items_toner (
     data2 INT NOT NULL DEFAULT 0,
     data3 INT NOT NULL DEFAULT 0
 );
+
+-- Where :respawn places the service vehicles of each tipo (patrulla, transito, ambulancia, swat).
+CREATE TABLE rol_respawn (
+    id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    tipo VARCHAR(20) NOT NULL,
+    sala_id INT NOT NULL DEFAULT 0,
+    pos_x INT NOT NULL DEFAULT 0,
+    pos_y INT NOT NULL DEFAULT 0,
+    pos_z DOUBLE NOT NULL DEFAULT 0,
+    rotacion INT NOT NULL DEFAULT 0
+);
+
+-- The automatic events: modo (unovsuno, nascar) opens at hora:minuto of the city's clock.
+CREATE TABLE rol_eventos_automaticos (
+    modo VARCHAR(20) NOT NULL,
+    hora INT NOT NULL DEFAULT 0,
+    minuto INT NOT NULL DEFAULT 0
+);

@@ -5,6 +5,7 @@ using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Items.Interactor;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Rooms.Chat.Commands;
+using Plus.HabboHotel.Rooms.Chat.Commands.Events;
 using Plus.HabboHotel.Rooms.Chat.Commands.Roleplay;
 using Plus.HabboHotel.Rooms.Chat.Commands.User;
 
@@ -27,18 +28,55 @@ namespace Plus
 
         public static void RegistrarComandos(CommandManager Comandos)
         {
+            Comandos.Register("abrirpurga", new AbrirPurgaComando());
+            Comandos.Register("activarbomba", new ActivarBombaComando());
+            Comandos.Register("actualizarusuario", new ActualizarUsuarioComando());
+            Comandos.Register("alertahotel", new AlertaHotelComando());
             Comandos.Register("armas", new ArmasComando());
+            Comandos.Register("arrestostaff", new ArrestoStaffComando());
             Comandos.Register("autos", new AutosComando());
+            Comandos.Register("autosuario", new AutosUsuarioComando());
+            Comandos.Register("cajamasiva", new CajaMasivaComando());
+            Comandos.Register("cambiarcolor", new CambiarColorComando());
+            Comandos.Register("cambiarpuesto", new CambiarPuestoComando());
             Comandos.Register("cancelarventaterreno", new CancelarVentaTerrenoComando());
+            Comandos.Register("cerrarpurga", new CerrarPurgaComando());
             Comandos.Register("ciudadano", new CiudadanoComando());
+            Comandos.Register("cnn", new CNNComando());
             Comandos.Register("conectados", new ConectadosComando());
+            Comandos.Register("dararma", new DarArmaComando());
+            Comandos.Register("darauto", new DarAutoComando());
+            Comandos.Register("daravion", new DarAvionComando());
+            Comandos.Register("darcaja", new DarCajaComando());
+            Comandos.Register("darestadistica", new DarEstadisticaComando());
+            Comandos.Register("darmunicion", new DarMunicionComando());
+            Comandos.Register("enviarsala", new EnviarSalaoComando());
+            Comandos.Register("enviarusuario", new EnviarUsuarioComando());
+            Comandos.Register("estado", new EstadosComando());
+            Comandos.Register("eventalert", new EventAlertCommand());
+            Comandos.Register("evento", new EventoComando());
+            Comandos.Register("filtro", new FiltroComando());
+            Comandos.Register("incendiotiempo", new IncendioTiempoComando());
+            Comandos.Register("listaempleados", new ListaEmpleadosComando());
             Comandos.Register("mapa", new MapaComando());
+            Comandos.Register("matar", new MatarUsuarioComando());
             Comandos.Register("mochila", new MochilaComando());
+            Comandos.Register("parartrabajarstaff", new PararTrabajarStaffComando());
+            Comandos.Register("participar", new ParticiparComando());
             Comandos.Register("precios", new PreciosComando());
+            Comandos.Register("quitarobjeto", new QuitarObjetoComando());
+            Comandos.Register("respawn", new RespawnComando());
+            Comandos.Register("revivirsala", new RevivirSalaComando());
             Comandos.Register("salaid", new SalaIdComando());
             Comandos.Register("salasactivas", new SalasActivasComando());
+            Comandos.Register("sdc", new SDcComando());
+            Comandos.Register("terminarevento", new TerminarEventoComando());
             Comandos.Register("tiempos", new TiemposComando());
+            Comandos.Register("trabajarstaff", new TrabajarStaffComando());
+            Comandos.Register("tuami", new TuAMiComando());
+            Comandos.Register("vip", new VipComando());
             Comandos.Register("yo", new YoComando());
+            Comandos.Register("yoati", new YoAtiComando());
         }
 
         /// <summary>
