@@ -10,6 +10,7 @@ using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Asaltos;
 using Plus.HabboHotel.Roleplay.Combate;
 using Plus.HabboHotel.Roleplay.Comida;
+using Plus.HabboHotel.Roleplay.Eventos;
 using Plus.HabboHotel.Roleplay.Mafias;
 using Plus.HabboHotel.Roleplay.Tiempo;
 using Plus.Sockets;
@@ -80,6 +81,7 @@ namespace Plus
             RuntimeHelpers.RunClassConstructor(typeof(Juego).TypeHandle);
             Tiempo.SacarHoraGuardada();
             Tiempo.EmpezarTiempo();
+            AdmEventos.Iniciar();
 
             WebSockets.webSocketsIp = Configuracion["websocket.host"];
             WebSockets.webSocketsPort = Convert.ToInt32(Configuracion["websocket.port"]);

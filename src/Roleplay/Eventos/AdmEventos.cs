@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Threading;
+using Plus.Core;
+using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay.Eventos.Tipos;
 
@@ -8,7 +13,9 @@ namespace Plus.HabboHotel.Roleplay.Eventos
 {
     /// <summary>
     /// Los eventos en curso, uno por modo: el primer participante de una sala de evento lo crea
-    /// (ParticiparComando) y cada participante queda unido a él en Rol.Evento.
+    /// (ParticiparComando) y cada participante queda unido a él en Rol.Evento. Un reloj de un
+    /// segundo revisa las partidas (Check las empieza al llenarse y las termina) y anuncia los
+    /// eventos programados a su hora.
     /// </summary>
     public static class AdmEventos
     {
@@ -97,6 +104,58 @@ namespace Plus.HabboHotel.Roleplay.Eventos
             }
             Jugador.GetRoleplay().Evento = Partida;
             return Motivo;
+        }
+        #endregion
+
+        #region Eventos automaticos
+        /// <summary>
+        /// Los eventos programados (rol_eventos_automaticos), a su hora del reloj de la ciudad.
+        /// </summary>
+        public static List<EventosAutomaticos> Programados = new List<EventosAutomaticos>();
+        private static Timer Reloj;
+
+        public static void Iniciar()
+        {
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("SELECT modo, hora, minuto FROM rol_eventos_automaticos");
+                DataTable Filas = dbClient.GetTable();
+                if (Filas != null)
+                {
+                    foreach (DataRow Fila in Filas.Rows)
+                    {
+                        Programados.Add(new EventosAutomaticos(ListaEventos.GetGameModeType(Fila["modo"].ToString()), Convert.ToInt32(Fila["hora"]), Convert.ToInt32(Fila["minuto"])));
+                    }
+                }
+            }
+            Reloj = new Timer(Revisar, null, 1000, 1000);
+        }
+
+        /// <summary>
+        /// Anuncia una vez el evento programado que llega a su hora y revisa las partidas en curso.
+        /// </summary>
+        private static void Revisar(object Estado)
+        {
+            try
+            {
+                foreach (EventosAutomaticos Programado in Programados.ToList())
+                {
+                    bool EsLaHora = Programado.Hour == Tiempo.Tiempo.Rol_Horas && Programado.Minute == Tiempo.Tiempo.Rol_Minutos;
+                    if (EsLaHora && !Programado.Activated)
+                    {
+                        PlusEnvironment.GetGame().GetClientManager().CNN(null, true, "Abrio el evento " + Programado.Mode + ", ve a su sala y usa :participar.");
+                    }
+                    Programado.Activated = EsLaHora;
+                }
+                foreach (IEvento Partida in RunningGames.Values)
+                {
+                    Partida.Check();
+                }
+            }
+            catch (Exception e)
+            {
+                ExceptionLogger.LogRoleplayException(e);
+            }
         }
         #endregion
     }

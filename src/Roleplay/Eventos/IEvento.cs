@@ -21,6 +21,7 @@ namespace Plus.HabboHotel.Roleplay.Eventos
     {
         Eventos GetGameMode();
         bool Finished();
+        void Check();
         bool HasGameStarted();
         bool IsGameStarting();
         int GetPlayerCount();

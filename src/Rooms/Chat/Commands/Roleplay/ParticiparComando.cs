@@ -44,10 +44,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
             else if (Room.Description.Contains("1vs1"))
             {
-                // The first participant creates the game on demand with 40 as its setting; the
-                // check below covers creation failing.
+                // The first participant creates the game on demand for two players, so it starts
+                // when the second joins; the check below covers creation failing.
                 if (!HabboHotel.Roleplay.Eventos.AdmEventos.RunningGames.ContainsKey(HabboHotel.Roleplay.Eventos.Eventos.UnoVsUno))
-                    HabboHotel.Roleplay.Eventos.AdmEventos.CreateGame("unovsuno", 40);
+                    HabboHotel.Roleplay.Eventos.AdmEventos.CreateGame("unovsuno", 2);
 
                 if (HabboHotel.Roleplay.Eventos.AdmEventos.RunningGames.ContainsKey(HabboHotel.Roleplay.Eventos.Eventos.UnoVsUno))
                 {
