@@ -40,11 +40,11 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                 }
                 else
                 {
-                    // Every abort below resets the wait to 1320 s (22 minutes) rather than to
-                    // Juego.IncendioTiempo, so later fires follow this fixed interval.
-                    if (PlusEnvironment.GetGame().GetRoomManager().Count == 0)
+                    // Every abort below resets the wait to Juego.IncendioTiempo minutes; with the
+                    // fires switched off (Juego.Incendios) no fire starts.
+                    if (!Juego.Incendios || PlusEnvironment.GetGame().GetRoomManager().Count == 0)
                     {
-                        TiempoRestante = 1320 * 1000;
+                        TiempoRestante = Juego.IncendioTiempo * 60000;
                         TiempoCuenta = 0;
                         return;
                     }
@@ -52,7 +52,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                     if (Juego.EmpBombero.Count == 0)
                     {
                         PlusEnvironment.GetGame().GetClientManager().StaffAlert(null, "Se reinicio el conteo de incendio por falta de bomberos.");
-                        TiempoRestante = 1320 * 1000;
+                        TiempoRestante = Juego.IncendioTiempo * 60000;
                         TiempoCuenta = 0;
                         return;
                     }
@@ -62,7 +62,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                     if (Juego.Incendio && Juego.IncendioId != 0)
                     {
                         PlusEnvironment.GetGame().GetClientManager().StaffAlert(null, "Se reinicio el conteo de incendio por que hay uno activo actualmente.");
-                        TiempoRestante = 1320 * 1000;
+                        TiempoRestante = Juego.IncendioTiempo * 60000;
                         TiempoCuenta = 0;
                         return;
                     }
@@ -75,7 +75,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                     if (Room == null)
                     {
                         PlusEnvironment.GetGame().GetClientManager().StaffAlert(null, "Se reinicio el conteo de incendio por un error con la sala seleccionada.");
-                        TiempoRestante = 1320 * 1000;
+                        TiempoRestante = Juego.IncendioTiempo * 60000;
                         TiempoCuenta = 0;
                         return;
                     }
@@ -83,7 +83,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                     if (Room.Id == Juego.SalaHospital)
                     {
                         PlusEnvironment.GetGame().GetClientManager().StaffAlert(null, "Se reinicio el conteo de incendio por ser el hospital.");
-                        TiempoRestante = 1320 * 1000;
+                        TiempoRestante = Juego.IncendioTiempo * 60000;
                         TiempoCuenta = 0;
                         return;
                     }
@@ -97,7 +97,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                     // A separate "incendiosala" timer takes over the running fire, so this timer
                     // only schedules the next one.
                     Juego.AdmTiempos.CrearTiempo("incendiosala", 1000, false, Parametros);
-                    TiempoRestante = 1320 * 1000;
+                    TiempoRestante = Juego.IncendioTiempo * 60000;
                     TiempoCuenta = 0;
                 }
             }

@@ -73,9 +73,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     else
                         Juego.Estacionar(client, client.GetHabbo().GetRoomUser(), client.GetHabbo().CurrentRoom, "", false);
 
-                    // This reads the caller's equipped weapon, not the target's, to choose the
-                    // effect put back on the target.
-                    if (Session.GetRoleplay().ArmaEquipada != null) client.GetHabbo().GetRoomUser().ApplyEffect(Session.GetRoleplay().ArmaEquipada.Efecto);
+                    // The target's equipped weapon gives the effect put back on the target.
+                    if (client.GetRoleplay().ArmaEquipada != null) client.GetHabbo().GetRoomUser().ApplyEffect(client.GetRoleplay().ArmaEquipada.Efecto);
                     else client.GetHabbo().GetRoomUser().ApplyEffect(0);
                 }
             }

@@ -26,15 +26,15 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 case "incendios":
                 case "bomberos":
                     // Each use flips the flag, and the alert names the state being switched to.
-                    if (HabboHotel.Roleplay.Juego.Incendio == true)
+                    if (HabboHotel.Roleplay.Juego.Incendios == true)
                     {
                         PlusEnvironment.GetGame().GetClientManager().StaffAlert(Session, Session.GetHabbo().Username + " desactivo los incendios.", 0, true);
-                        HabboHotel.Roleplay.Juego.Incendio = false;
+                        HabboHotel.Roleplay.Juego.Incendios = false;
                     }
                     else
                     {
                         PlusEnvironment.GetGame().GetClientManager().StaffAlert(Session, Session.GetHabbo().Username + " activo los incendios.", 0, true);
-                        HabboHotel.Roleplay.Juego.Incendio = true;
+                        HabboHotel.Roleplay.Juego.Incendios = true;
                     }
                     break;
                 default:

@@ -46,11 +46,11 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     {
                         // Matching items are searched in the room where the command was typed, but
                         // the removal request goes to the loaded vehicle room.
-                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.Id == Juego.FurniPatrulla).ToList().Count > 0)
+                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrulla).ToList().Count > 0)
                         {
                             // ToList copies the matches first, so removing items does not change
                             // the collection being enumerated.
-                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.Id == Juego.FurniPatrulla).ToList())
+                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrulla).ToList())
                                 PatrullasSala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
                         }
                     }
@@ -89,9 +89,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                     if (PatrullasSala != null && Juego.FurniPatrullaTransito > 0)
                     {
-                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.Id == Juego.FurniPatrullaTransito).ToList().Count > 0)
+                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrullaTransito).ToList().Count > 0)
                         {
-                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.Id == Juego.FurniPatrullaTransito).ToList())
+                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrullaTransito).ToList())
                                 PatrullasSala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
                         }
                     }
@@ -125,9 +125,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                     if (PatrullasSala != null && Juego.FurniAmbulancia > 0)
                     {
-                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.Id == Juego.FurniAmbulancia).ToList().Count > 0)
+                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniAmbulancia).ToList().Count > 0)
                         {
-                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.Id == Juego.FurniAmbulancia).ToList())
+                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniAmbulancia).ToList())
                                 PatrullasSala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
                         }
                     }
@@ -160,9 +160,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                     if (PatrullasSala != null && Juego.FurniCamionetaSwat > 0)
                     {
-                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.Id == Juego.FurniCamionetaSwat).ToList().Count > 0)
+                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniCamionetaSwat).ToList().Count > 0)
                         {
-                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.Id == Juego.FurniCamionetaSwat).ToList())
+                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniCamionetaSwat).ToList())
                                 PatrullasSala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
                         }
                     }
