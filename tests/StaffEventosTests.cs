@@ -190,11 +190,14 @@ namespace Plus.Tests
         public void ArrestoStaffLlevaALaPrision()
         {
             Entrar(1, "tomas", "ursula");
+            Cliente("ursula").GetRoleplay().Buscado = true;
+            Juego.ListaBuscados.Add(Cliente("ursula"));
             string Salida = Servidor.Ejecutar("tomas say :arrestostaff ursula abc", "tomas say :arrestostaff tomas 2",
                 "tomas say :arrestostaff ursula 2", "tomas say :arrestostaff ursula 2");
             Rol Ursula = Cliente("ursula").GetRoleplay();
             bool Arrestada = Ursula.Arrestado;
             int Minutos = Ursula.ArrestadoDurante;
+            bool Buscada = Ursula.Buscado || Juego.ListaBuscados.Contains(Cliente("ursula"));
             Ursula.Arrestado = false;
             Ursula.ArrestadoDurante = 0;
             Salir("tomas", "ursula");
@@ -202,6 +205,7 @@ namespace Plus.Tests
             Assert.Contains("[tomas] whisper: No se encontro el usuario o eres tu mismo", Salida);
             Assert.True(Arrestada);
             Assert.Equal(2, Minutos);
+            Assert.False(Buscada);
             Assert.Contains("[ursula] room: 4 Prision", Salida);
             Assert.Contains("[ursula] alert: Fuiste arrestado por tomas durante 2 minutos.", Salida);
             Assert.Contains("[tomas] whisper: El usuario ya esta arrestado", Salida);

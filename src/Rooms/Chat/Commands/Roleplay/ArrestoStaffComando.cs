@@ -144,6 +144,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 client.GetRoleplay().MiRopa = client.GetHabbo().Look;
                 client.GetRoleplay().NivelBuscado = 0;
                 client.GetRoleplay().UltimaSala = 0;
+                client.GetRoleplay().Buscado = false;
+                Juego.ListaBuscados.Remove(client);
 
                 // The arrest flag and duration are set before the prison timer is created and the
                 // player is moved.
