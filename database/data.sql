@@ -263,3 +263,71 @@ INSERT INTO rol_tiempo (rol_day, rol_month, rol_year, rol_hours, rol_minutes, ro
 INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
     (1, 0),
     (3, 0);
+
+-- Shops, trade, cars and planes
+-- Ivan buys, Julia sells in the shops and works the smithy, garage and airport, Kevin is a
+-- traffic officer, Julia2 deals; a petrol pump stands in the petrol station.
+INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
+    (700, 'ivan', 1, 'Ciudadano', 'M', 100000, 1),
+    (701, 'julia', 1, 'Ciudadano', 'F', 1000, 1),
+    (702, 'kevin', 1, 'Ciudadano', 'M', 1000, 1),
+    (703, 'julia2', 1, 'Ciudadano', 'F', 0, 1);
+
+INSERT INTO rol_empresas (id, empresa, sala) VALUES
+    (700, 'Comercio', '*'),
+    (701, 'Transito', '*'),
+    (702, 'Cartel', '*');
+
+INSERT INTO rol_empresas_puestos (id_empleo, id_empleo_puesto, puesto_nombre, puesto_mision, pago, comandos) VALUES
+    (700, 1, 'Vendedor', 'Atender las tiendas', 40, 'armeria,automotriz,aeropuerto,farmacia,herreria,taller'),
+    (701, 1, 'Agente', 'Vigilar el transito', 40, 'transito'),
+    (702, 1, 'Dealer', 'Vender en la calle', 30, 'narco');
+
+INSERT INTO rol_usuarios (id, id_empleo, id_empleo_puesto) VALUES
+    (701, 700, 1),
+    (702, 701, 1),
+    (703, 702, 1);
+
+INSERT INTO rol_estadisticas (id) VALUES (701), (702), (703);
+
+INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES
+    (70000, 1, 201, 13, '0', 5, 5, 0, 0);
+
+INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
+    ('comando_aeropuerto_mejorar_avion', 1, 0),
+    ('comando_aeropuerto_reparar_avion', 1, 0),
+    ('comando_armeria_color_arma', 1, 0),
+    ('comando_armeria_mejorar_arma', 1, 0),
+    ('comando_automoviles_conducir', 1, 0),
+    ('comando_automoviles_estacionarse', 1, 0),
+    ('comando_automoviles_garage', 1, 0),
+    ('comando_automoviles_gasolina', 1, 0),
+    ('comando_aviones_aterrizar', 1, 0),
+    ('comando_aviones_ataque', 1, 0),
+    ('comando_aviones_disparar', 1, 0),
+    ('comando_aviones_hangar', 1, 0),
+    ('comando_aviones_saterrizar', 1, 0),
+    ('comando_aviones_svolar', 1, 0),
+    ('comando_aviones_volar', 1, 0),
+    ('comando_taller_mejorar_auto', 1, 0),
+    ('comando_taller_reparar_auto', 1, 0),
+    ('comando_transito_devolver_auto', 1, 0),
+    ('comando_transito_multa', 1, 0),
+    ('comando_transito_pagar_multa', 1, 0),
+    ('comando_transito_quitar_multa', 1, 0),
+    ('comando_ventas_comprar', 1, 0),
+    ('comando_ventas_comprar_arma', 1, 0),
+    ('comando_ventas_comprar_armamento', 1, 0),
+    ('comando_ventas_comprar_auto', 1, 0),
+    ('comando_ventas_comprar_avion', 1, 0),
+    ('comando_ventas_comprar_medicina', 1, 0),
+    ('comando_ventas_comprar_municion', 1, 0),
+    ('comando_ventas_comprar_proteccion', 1, 0),
+    ('comando_ventas_comprar_tienda', 1, 0),
+    ('comando_ventas_oferta', 1, 0),
+    ('comando_ventas_rechazar', 1, 0),
+    ('comando_ventas_vender_arma', 1, 0),
+    ('comando_ventas_vender_auto', 1, 0),
+    ('comando_ventas_vender_avion', 1, 0),
+    ('comando_ventas_vender_droga', 1, 0),
+    ('comando_ventas_vender_medicina', 1, 0);

@@ -27,17 +27,54 @@ namespace Plus
 
         public static void RegistrarComandos(CommandManager Comandos)
         {
+            Comandos.Register("aceptar", new ComprarComando());
             Comandos.Register("armas", new ArmasComando());
+            Comandos.Register("ataqueavion", new AvionAtaqueComando());
+            Comandos.Register("aterrizar", new AterrizarComando());
             Comandos.Register("autos", new AutosComando());
+            Comandos.Register("aviondisparar", new AvionDispararComando());
             Comandos.Register("cancelarventaterreno", new CancelarVentaTerrenoComando());
             Comandos.Register("ciudadano", new CiudadanoComando());
+            Comandos.Register("colorarma", new ColorArmaComando());
+            Comandos.Register("comprararma", new ComprarArmaComando());
+            Comandos.Register("comprararmamento", new ComprarArmamentoComando());
+            Comandos.Register("comprarauto", new ComprarAutoComando());
+            Comandos.Register("compraravion", new ComprarAvionComando());
+            Comandos.Register("comprarmedicina", new ComprarMedicinaComando());
+            Comandos.Register("comprarmunicion", new ComprarMunicionComando());
+            Comandos.Register("comprarproteccion", new ComprarProteccionComando());
+            Comandos.Register("comprartienda", new ComprarTiendaComando());
+            Comandos.Register("conducir", new ConducirComando());
             Comandos.Register("conectados", new ConectadosComando());
+            Comandos.Register("devolverauto", new DevolverAutoComando());
+            Comandos.Register("estacionarse", new EstacionarseComando());
+            Comandos.Register("garage", new GarageComando());
+            Comandos.Register("gasolina", new GasolinaComando());
+            Comandos.Register("hangar", new HangarComando());
             Comandos.Register("mapa", new MapaComando());
+            Comandos.Register("mejorararma", new MejorarArmaComando());
+            Comandos.Register("mejorarauto", new MejorarAutoComando());
+            Comandos.Register("mejoraravion", new MejorarAvionComando());
             Comandos.Register("mochila", new MochilaComando());
+            Comandos.Register("multa", new MultaComando());
+            Comandos.Register("oferta", new OfertaComando());
+            Comandos.Register("pagarmulta", new PagarMultaComando());
             Comandos.Register("precios", new PreciosComando());
+            Comandos.Register("quitarmulta", new QuitarMultaComando());
+            Comandos.Register("rechazar", new RechazarComando());
+            Comandos.Register("repararauto", new RepararAutoComando());
+            Comandos.Register("repararavion", new RepararAvionComando());
             Comandos.Register("salaid", new SalaIdComando());
             Comandos.Register("salasactivas", new SalasActivasComando());
+            Comandos.Register("saterrizar", new SAterrizarComando());
+            Comandos.Register("svolar", new SVolarComando());
             Comandos.Register("tiempos", new TiemposComando());
+            Comandos.Register("venderarma", new VenderArmaComando());
+            Comandos.Register("venderauto", new VenderAutoComando());
+            Comandos.Register("venderavion", new VenderAvionComando());
+            Comandos.Register("venderdroga", new VenderDrogaComando());
+            Comandos.Register("vendermedicina", new VenderMedicinaComando());
+            Comandos.Register("volar", new VolarComando());
             Comandos.Register("yo", new YoComando());
         }
 
