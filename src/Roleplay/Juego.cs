@@ -201,9 +201,10 @@ namespace Plus.HabboHotel.Roleplay
         }
 
         /// <summary>
-        /// Ends driving for the given vehicle type. Plane and car types also zero the saved room
-        /// and position, write the full state back to their rows, and clear the equipped vehicle.
-        /// Any Tipo not listed is handled as a car.
+        /// Ends driving for the given vehicle type. A plane, and a car parked with Ciudad, stays as
+        /// a floor item on the user's tile, whose room and position are saved; a car parked
+        /// without Ciudad is saved parked nowhere. Planes and cars write the full state back to
+        /// their rows and clear the equipped vehicle. Any Tipo not listed is handled as a car.
         /// </summary>
         public static void Estacionar(GameClient Session, RoomUser SalaUsuario, Room Sala, string Tipo = "", bool Ciudad = false)
         {
@@ -283,12 +284,12 @@ namespace Plus.HabboHotel.Roleplay
                 else
                 {
                     #region Datos
-                    // Room and position are zeroed before the save, so the stored row always
-                    // records the plane as parked nowhere.
-                    Session.GetRoleplay().AvionEquipado.SalaId = 0;
-                    Session.GetRoleplay().AvionEquipado.PosX = 0;
-                    Session.GetRoleplay().AvionEquipado.PosY = 0;
-                    Session.GetRoleplay().AvionEquipado.PosZ = 0.00;
+                    // The plane stays parked on the pilot's tile, as a floor item of the room.
+                    Session.GetRoleplay().AvionEquipado.SalaId = Sala.Id;
+                    Session.GetRoleplay().AvionEquipado.PosX = SalaUsuario.X;
+                    Session.GetRoleplay().AvionEquipado.PosY = SalaUsuario.Y;
+                    Session.GetRoleplay().AvionEquipado.PosZ = SalaUsuario.Z;
+                    PonerFurni(Session, Session.GetRoleplay().AvionEquipado.FurniId, 0, SalaUsuario.X, SalaUsuario.Y, SalaUsuario.Z, SalaUsuario.RotBody, false, Sala.Id);
                     #endregion
 
                     #region Codigo
@@ -339,10 +340,23 @@ namespace Plus.HabboHotel.Roleplay
                 else
                 {
                     #region Datos
-                    Session.GetRoleplay().AutoEquipado.SalaId = 0;
-                    Session.GetRoleplay().AutoEquipado.PosX = 0;
-                    Session.GetRoleplay().AutoEquipado.PosY = 0;
-                    Session.GetRoleplay().AutoEquipado.PosZ = 0.00;
+                    // Parked in the city, the car stays on the driver's tile as a floor item of the
+                    // room; anywhere else it goes back to the garage, parked nowhere.
+                    if (Ciudad)
+                    {
+                        Session.GetRoleplay().AutoEquipado.SalaId = Sala.Id;
+                        Session.GetRoleplay().AutoEquipado.PosX = SalaUsuario.X;
+                        Session.GetRoleplay().AutoEquipado.PosY = SalaUsuario.Y;
+                        Session.GetRoleplay().AutoEquipado.PosZ = SalaUsuario.Z;
+                        PonerFurni(Session, Session.GetRoleplay().AutoEquipado.FurniId, 0, SalaUsuario.X, SalaUsuario.Y, SalaUsuario.Z, SalaUsuario.RotBody, false, Sala.Id);
+                    }
+                    else
+                    {
+                        Session.GetRoleplay().AutoEquipado.SalaId = 0;
+                        Session.GetRoleplay().AutoEquipado.PosX = 0;
+                        Session.GetRoleplay().AutoEquipado.PosY = 0;
+                        Session.GetRoleplay().AutoEquipado.PosZ = 0.00;
+                    }
                     #endregion
 
                     #region Código
@@ -428,6 +442,19 @@ namespace Plus.HabboHotel.Roleplay
                 #endregion
             }
             #endregion
+        }
+
+        /// <summary>
+        /// Takes a parked vehicle off its spot: its floor item is removed from the room it stands in.
+        /// </summary>
+        public static void QuitarVehiculo(GameClient Session, int SalaId, int FurniId, int X, int Y)
+        {
+            Room Sala = PlusEnvironment.GetGame().GetRoomManager().LoadRoom(SalaId);
+            Item Furni = Sala == null ? null : Sala.GetRoomItemHandler().GetFloor.FirstOrDefault(Objeto => Objeto.BaseItem == FurniId && Objeto.GetX == X && Objeto.GetY == Y);
+            if (Furni != null)
+            {
+                QuitarFurni(Session, Furni, false, null, true, SalaId);
+            }
         }
 
         /// <summary>

@@ -90,6 +90,13 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                     if(i.AutoId == Session.GetRoleplay().Garage)
                                     {
                                         Session.GetRoleplay().AutoEquipado = i;
+                                        // A car parked in the city leaves its spot.
+                                        if (i.SalaId != 0)
+                                        {
+                                            Juego.QuitarVehiculo(Session, i.SalaId, i.FurniId, i.PosX, i.PosY);
+                                            i.SalaId = 0;
+                                            Session.GetRoleplay().GuardarAutos(i);
+                                        }
                                         Session.GetHabbo().Effects().ApplyEffect(i.Efecto);
                                         Session.GetRoleplay().Conduciendo = true;
                                         Juego.Chat(Session, "*se sube a su " + i.Garage + "*", 25);                                                                               

@@ -139,6 +139,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                         if (furniOen.BaseItem == r.FurniId && furniOen.RoomId == r.SalaId && furniOen.GetX == r.PosX && furniOen.GetY == r.PosY && furniOen.GetZ == r.PosZ)
                             Juego.QuitarFurni(Session, furniOen, false, null, false, 0);
                     }
+                    // The plane has left its spot.
+                    r.SalaId = 0;
+                    Session.GetRoleplay().GuardarAviones(r);
                 }
             }
 

@@ -69,8 +69,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 return;
             }
 
-            // This repeats the driving check above, so it can never be true at this point.
-            if (Session.GetRoleplay().AutoEquipado != null || Session.GetRoleplay().Conduciendo)
+            if (Session.GetRoleplay().ArmaEquipada != null)
             {
                 Session.SendWhisper("Retira tu arma antes.", 1);
                 return;
@@ -93,6 +92,13 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 if (r.Avion == Session.GetRoleplay().Hangar)
                 {
                     Session.GetRoleplay().AvionEquipado = r;
+                    // A plane parked on a tile leaves its spot.
+                    if (r.SalaId != 0)
+                    {
+                        Juego.QuitarVehiculo(Session, r.SalaId, r.FurniId, r.PosX, r.PosY);
+                        r.SalaId = 0;
+                        Session.GetRoleplay().GuardarAviones(r);
+                    }
                     Session.GetHabbo().Effects().ApplyEffect(r.Efecto);
                     Session.GetRoleplay().Volando = true;
 
