@@ -93,11 +93,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                     Session.GetRoleplay().Trabajando)
                     return;
 
-                // The target's job is checked, but together with the caller's Trabajando flag, not
-                // the target's.
+                // A target working one of these jobs can't be attacked.
                 if ((Juego.EmpleoPermiso(Usuario, "paramedico") || Juego.EmpleoPermiso(Usuario, "transito") ||
                      Juego.EmpleoPermiso(Usuario, "basura") || Juego.EmpleoPermiso(Usuario, "bomberos")) &&
-                    Session.GetRoleplay().Trabajando)
+                    Usuario.GetRoleplay().Trabajando)
                     return;
 
                 Target = Room.GetRoomUserManager().GetRoomUserByHabbo(Usuario.GetHabbo().Id);
@@ -142,11 +141,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                     daño = new Random().Next(1, 7);
                     // Up to six bursts, each one spending one bullet.
                     for (int i = 1; i <= 6; i++) {
-                        // Setting i to 7 ends the loop after this pass, but this pass still runs,
-                        // so a bullet is still fired and counted even when Balas is below 1.
                         if (Session.GetRoleplay().AvionEquipado.Balas < 1) {
                             Session.SendWhisper("Se te terminaron las balas de las metralletas.", 1);
-                            i = 7;
+                            break;
                         }
                         if (distance <= 6) {
                             // A hit that would leave Estado under 1 destroys the plane: it is set
@@ -187,9 +184,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                     }
                     // Missile damage is rolled from 9 to 50 inclusive.
                     daño = new Random().Next(9, 51);
-                    // Each volley uses two missiles, but a stock of exactly 2 is still treated as
-                    // empty because the test is strictly greater than 2.
-                    if (Session.GetRoleplay().AvionEquipado.Misiles > 2) {
+                    // Each volley uses two missiles.
+                    if (Session.GetRoleplay().AvionEquipado.Misiles >= 2) {
                         // Out of range (more than 8 tiles), nothing is said and no missiles are
                         // spent, yet the cooldown below still starts.
                         if (distance <= 8) {
@@ -231,9 +227,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                     for (int i = 1; i <= 4; i++) {
                         if (Session.GetRoleplay().AvionEquipado.Bombas < 1) {
                             Session.SendWhisper("Se te terminaron las bombas en la compuerta.", 1);
-                            // As with the machine guns, setting i to 5 only ends the loop after
-                            // this pass, so the pass still runs and still spends a bomb.
-                            i = 5;
+                            break;
                         }
 
                         if (distance <= 3) {
@@ -446,6 +440,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                                         Usuario.GetHabbo().GetRoomUser().UpdateNeeded = true;
                                     }
 
+                                    // The body waits for a paramedic, as after any other death.
+                                    Usuario.GetRoleplay().MuerteTiempo = 1;
+                                    Usuario.GetRoleplay().AdmTiempos.CrearTiempo("ambulancia", 1000, false);
                                     PlusEnvironment.GetGame().GetClientManager().RadioHospital(Session, true,
                                         Usuario.GetHabbo().Username + " acaba de ser reportado como muerto en la sala " +
                                         Usuario.GetHabbo().CurrentRoomId);

@@ -93,9 +93,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                     else
                                     {                                                                          
                                         // The named weapon must be the one the target has
-                                        // equipped; the target's ArmaEquipada is read here without
-                                        // a null check.
-                                        if (TargetClient.GetRoleplay().ArmaEquipada.Arma == Arma)
+                                        // equipped.
+                                        if (TargetClient.GetRoleplay().ArmaEquipada != null && TargetClient.GetRoleplay().ArmaEquipada.Arma == Arma)
                                         {
                                             CArmas++;
                                             // Every "Arma" upgrade is scanned; CArmas and CMejoras

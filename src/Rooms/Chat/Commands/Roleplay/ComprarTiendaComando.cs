@@ -57,9 +57,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     Session.SendWhisper("Hay un error al comprar este producto, contacta con la administración.");
                     return;
                 }
-                // Ownership is checked against MisAutos by the item's Id, so a rod already held
-                // there blocks a second purchase.
-                if (Session.GetRoleplay().MisAutos.ContainsKey(Arma.Id))
+                // A rod already held blocks a second purchase.
+                if (Session.GetRoleplay().MisArmas.ContainsKey(Arma.Id))
                 {
                     Session.SendWhisper("Ya tienes este producto.");
                     return;

@@ -106,7 +106,6 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                     Session.GetRoleplay().ValoresCarga = 0;
                                     
                                 }
-                                Session.GetRoleplay().CamionValores = false;
                                 Juego.Estacionar(Session, Usuario, Room, "valores", false);
                                 if (Session.GetRoleplay().ArmaEquipada != null)
                                     Usuario.ApplyEffect(Session.GetRoleplay().ArmaEquipada.Efecto);

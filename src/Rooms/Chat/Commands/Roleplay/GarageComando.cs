@@ -29,9 +29,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
         public void Execute(GameClient Session, Room Room, string[] Params)
         {
-            // Both words must appear in the room description; a room that has only one of them is
-            // refused.
-            if (!Room.Description.Contains("casa") || !Room.Description.Contains("automotriz"))
+            // The garage is at home or at the car dealer: a room with neither word is refused.
+            if (!Room.Description.Contains("casa") && !Room.Description.Contains("automotriz"))
             {
                 Session.SendWhisper("En esta sala no se puede conducir.", 1);
                 return;

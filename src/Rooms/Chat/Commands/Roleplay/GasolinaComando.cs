@@ -70,10 +70,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             // the station room.
                             if (Session.GetRoleplay().DistanciaItem(Room, Juego.FurniGasolineria, 1) && Session.GetHabbo().CurrentRoomId == Juego.SalaGasolineria)
                             {
-                                // Only purchases that leave the tank below 100 are allowed.
-                                // Example: at 90 litres, 10 or more is refused as a full tank, 9
-                                // is accepted.
-                                if (Session.GetRoleplay().AutoEquipado.Combustible >= 100 || Cantidad >= 100 - Session.GetRoleplay().AutoEquipado.Combustible)
+                                // Only purchases that fit in the tank are allowed. Example: at
+                                // 90 litres, more than 10 is refused as a full tank, 10 is accepted.
+                                if (Session.GetRoleplay().AutoEquipado.Combustible >= 100 || Cantidad > 100 - Session.GetRoleplay().AutoEquipado.Combustible)
                                 {
                                     Session.SendWhisper("Tu auto tiene tanque lleno.");
                                     return;
@@ -93,7 +92,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             }
                             else
                             {
-                                if (Session.GetRoleplay().AutoEquipado.Combustible >= 100 || Cantidad >= 100 - Session.GetRoleplay().AutoEquipado.Combustible)
+                                if (Session.GetRoleplay().AutoEquipado.Combustible >= 100 || Cantidad > 100 - Session.GetRoleplay().AutoEquipado.Combustible)
                                 {
                                     Session.SendWhisper("Tu auto tiene tanque lleno.");
                                     return;

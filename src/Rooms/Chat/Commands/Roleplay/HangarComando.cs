@@ -72,9 +72,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     else
                     {
                         EstructuraAvion AvionEsp = PlusEnvironment.GetGame().ObAvionesAdministrador().GenObAviones(Params[1]);
-                        // AvionEsp is dereferenced with no null check, so an unknown plane name
-                        // throws here.
-                        if (Session.GetRoleplay().MisAviones.ContainsKey(AvionEsp.Id))
+                        if (AvionEsp != null && Session.GetRoleplay().MisAviones.ContainsKey(AvionEsp.Id))
                         {
                             // Only the plane's name is stored; equipping it happens elsewhere.
                             Session.GetRoleplay().Hangar = AvionEsp.Avion;

@@ -172,11 +172,11 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                                     User.GetRoleplay().ArmaEquipada.TipoCartucho += Convert.ToInt32(ExtraArray[1]);
                                                     if (Convert.ToInt32(ExtraArray[1]) > 0)
                                                     {
-                                                        Session.SendWhisper("Tu arma ahora tiene la capacidad de " + Convert.ToInt32(ExtraArray[1]) + " bala(s) más.");
+                                                        User.SendWhisper("Tu arma ahora tiene la capacidad de " + Convert.ToInt32(ExtraArray[1]) + " bala(s) más.");
                                                     }
                                                     else
                                                     {
-                                                        Session.SendWhisper("Tu arma ahora tiene la capacidad de " + Convert.ToInt32(ExtraArray[1]) + " bala(s) menos.");
+                                                        User.SendWhisper("Tu arma ahora tiene la capacidad de " + Convert.ToInt32(ExtraArray[1]) + " bala(s) menos.");
                                                     }
                                                     break;
                                                 case "recarga":
@@ -185,11 +185,11 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                                     User.GetRoleplay().ArmaEquipada.Recarga += Convert.ToInt32(ExtraArray[1]);
                                                     if (Convert.ToInt32(ExtraArray[1]) > 0)
                                                     {
-                                                        Session.SendWhisper("Tu arma ahora recarga " + Convert.ToInt32(ExtraArray[1]) + " segundo(s) más rapido.");
+                                                        User.SendWhisper("Tu arma ahora recarga " + Convert.ToInt32(ExtraArray[1]) + " segundo(s) más rapido.");
                                                     }
                                                     else
                                                     {
-                                                        Session.SendWhisper("Tu arma ahora recarga " + Convert.ToInt32(ExtraArray[1]) + " segundo(s) menos rapido.");
+                                                        User.SendWhisper("Tu arma ahora recarga " + Convert.ToInt32(ExtraArray[1]) + " segundo(s) menos rapido.");
                                                     }
                                                     break;
                                             }

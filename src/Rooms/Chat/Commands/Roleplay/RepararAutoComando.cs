@@ -95,13 +95,14 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                 // Every vehicle whose name matches is handled, so an owner with two vehicles of
                 // the same name is charged for each one that needs work.
+                var conducido = client.GetRoleplay().AutoEquipado;
                 foreach (var auts in client.GetRoleplay().ObAutos)
                 {
                     if (auts.Auto != auto) continue;
                     encontrado++;
                     editor = PlusEnvironment.GetGame().ObAutosAdministrador().GenObAutos(auts.AutoId);
-                    // The vehicle is only equipped for the length of this pass and is cleared
-                    // again on every branch.
+                    // The vehicle is only equipped for the length of this pass; when nothing is
+                    // repaired the one driven before is equipped again.
                     client.GetRoleplay().AutoEquipado = auts;
                     // A vehicle needs no work only when its condition is full and its armour is at
                     // least the catalogue value.
@@ -110,7 +111,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                         editor.Blindaje)
                     {
                         Session.SendWhisper("El auto de este usuario no necesita reparacion.");
-                        client.GetRoleplay().AutoEquipado = null;
+                        client.GetRoleplay().AutoEquipado = conducido;
                         continue;
                     }
 
@@ -118,10 +119,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     // to the catalogue value.
                     var blindajeporreparar = 100 - client.GetRoleplay().AutoEquipado.Blindaje;
 
-                    // Example: armour 40 and condition 30 gives (100 - 40) * 2 + 30 = 150 in-game
-                    // money.
+                    // Example: armour 40 and condition 30 gives (100 - 40) * 2 + (100 - 30) = 190
+                    // in-game money.
                     var preciorep =
-                        blindajeporreparar * 2 +
+                        blindajeporreparar * 2 + 100 -
                         client.GetRoleplay().AutoEquipado
                             .Estado;
                     if (client.GetHabbo().Credits >= preciorep)
@@ -149,7 +150,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             $"*intento reparar el {auts.Garage} de {client.GetHabbo().Username} pero no tiene suficiente dinero*",
                             3);
                         client.SendWhisper($"Necesitas {preciorep} para reparar tu automovil.");
-                        client.GetRoleplay().AutoEquipado = null;
+                        client.GetRoleplay().AutoEquipado = conducido;
                     }
                 }
 

@@ -289,12 +289,12 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                     dbClient.AddParameter("autoid", Convert.ToInt32(RolRow["auto_id"]));
                                     dbClient.AddParameter("propietarioid", Convert.ToInt32(RolRow["propietario_id"]));
                                     dbClient.RunQuery();
-                                    TargetClient.GetRoleplay().MisAutos.Add(TargetClient.GetRoleplay().RoboAutoAId, new RolAutos(Convert.ToInt32(RolRow["auto_id"]), Convert.ToInt32(RolRow["estado"]),
+                                    TargetClient.GetRoleplay().MisAutos.Add(TmpAuto.Id, new RolAutos(Convert.ToInt32(RolRow["auto_id"]), Convert.ToInt32(RolRow["estado"]),
                                         Convert.ToInt32(RolRow["combustible"]), Convert.ToInt32(RolRow["velocidad"]), Convert.ToInt32(RolRow["efecto"]), Convert.ToInt32(RolRow["sala_id"]),
                                         Convert.ToInt32(RolRow["posicion_x"]), Convert.ToInt32(RolRow["posicion_y"]), Convert.ToDouble(RolRow["posicion_z"]), Convert.ToInt32(RolRow["furni_id"]),
                                         RolRow["mejora"].ToString(), RolRow["imagen"].ToString(), Convert.ToInt32(RolRow["multa"]), false, Convert.ToInt32(RolRow["propietario_id"]), Convert.ToInt32(RolRow["blindaje"]), false));
 
-                                    TargetClient.GetRoleplay().GuardarAutos(TargetClient.GetRoleplay().MisAutos[TargetClient.GetRoleplay().RoboAutoAId]);
+                                    TargetClient.GetRoleplay().GuardarAutos(TargetClient.GetRoleplay().MisAutos[TmpAuto.Id]);
                                 }
                                 // Takes the car out of the in-memory list of the player who had
                                 // it, if that player is online, so they cannot keep driving it
