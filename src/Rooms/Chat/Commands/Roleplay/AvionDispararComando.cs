@@ -489,6 +489,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                                                Usuario.GetRoleplay().VidaMaxima + ")*");
                                 Session.GetRoleplay().ActualizarEstadisticas(Session, Usuario);
                                 NivelesRol.darExperiencia(Session, 1);
+                                // Posted like the protection hits, so the room sees the bomb.
+                                Juego.Chat(Session, Mensaje.ToString(), 3);
                             }
                         }
                         else {

@@ -135,7 +135,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                         Juego.Chat(Session, "*intento mejorar el " + arma + " de " + User.GetHabbo().Username + " pero ya tiene esa mejora*", 3);
                                         User.SendWhisper("Tu arma ya tiene la mejora " + emj.NombreMejora, 1);
                                     }
-                                    else if (emj.Extra.ToString() == "")
+                                    else if (string.Join("", emj.Extra) == "")
                                     {
                                         Session.SendWhisper("El código ingresado peretenece a un color o diseño, no a una mejora.");
                                     }
