@@ -263,3 +263,76 @@ INSERT INTO rol_tiempo (rol_day, rol_month, rol_year, rol_hours, rol_minutes, ro
 INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
     (1, 0),
     (3, 0);
+
+-- Furniture interactions and bots
+INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
+    (1200, 'yago', 1, 'Ciudadano', 'M', 1000, 1),
+    (1201, 'zoe', 1, 'Ciudadano', 'F', 500, 1);
+
+-- Zoe grows crops for the farm (job permission "narco") and is tired.
+INSERT INTO `groups` (id, name, badge) VALUES
+    (1200, 'Granja', 'b0701X');
+
+INSERT INTO rol_empresas (id, empresa, sala) VALUES
+    (1200, 'Granja', '15');
+
+INSERT INTO rol_empresas_puestos (id_empleo, id_empleo_puesto, puesto_nombre, puesto_mision, ropa_hombre, ropa_mujer, pago, comandos) VALUES
+    (1200, 1, 'Cultivador', 'Cultivar la granja', 'ch-3030-82.lg-3023-82', 'ch-3030-82.lg-3023-82', 30, 'narco');
+
+INSERT INTO rol_usuarios (id, id_empleo, id_empleo_puesto, energia) VALUES
+    (1201, 1200, 1, 50);
+
+INSERT INTO rol_estadisticas (id) VALUES (1201);
+
+-- Yago caught some fish, and parked his plane in the airport.
+INSERT INTO rol_usuarios_mochila (usuario_id, objeto, cantidad) VALUES
+    (1200, 'Sardina', 12),
+    (1200, 'Trucha', 3);
+
+INSERT INTO rol_usuarios_aviones (usuario_id, avion_id, sala_id, pos_x, pos_y, pos_z, furni, imagen) VALUES
+    (1200, 1, 7, 5, 5, 0, 111, 'avioneta.png');
+
+-- Each interactor serves the definitions of its interaction type (Consola.Interactores).
+UPDATE furniture SET interaction_type = 'cajero' WHERE id = 1000001;
+UPDATE furniture SET interaction_type = 'piedra' WHERE id = 203;
+UPDATE furniture SET interaction_type = 'cajas' WHERE id IN (208, 209);
+UPDATE furniture SET interaction_type = 'avion' WHERE id IN (111, 112, 113, 114);
+UPDATE furniture SET interaction_type = 'objeto_robado' WHERE id IN (150, 151, 152, 153, 154, 155);
+
+INSERT INTO furniture (id, item_name, public_name, stack_height, interaction_type, interaction_modes_count) VALUES
+    (120001, 'rol_mina', 'Roca de Mina', 1, 'mina', 2),
+    (120002, 'rol_maquina_energia', 'Maquina de Energizantes', 1, 'energia', 1),
+    (120003, 'rol_bote_basura', 'Bote de Basura', 1, 'basura', 2);
+
+INSERT IGNORE INTO furniture (id, item_name, public_name, sprite_id, stack_height, interaction_type, interaction_modes_count) VALUES
+    (77711, 'rol_traga_monedas', 'Maquina Traga Monedas', 0, 1, 'tragamonedas', 1),
+    (55854, 'easter13_sshrooms', 'Hongos', 4982, 0.5, 'cultivo', 2),
+    (18038256, 'gm_saumuraiono', 'Planta de Marihuana', 18038256, 0.5, 'cultivo', 2),
+    (445457, 'rol_rubi', 'Rubi', 0, 0.5, 'default', 1),
+    (9680, 'rol_diamante', 'Diamante', 0, 0.5, 'default', 1),
+    (1000000010, 'rol_tesoro', 'Cofre del Tesoro', 0, 0.5, 'default', 1),
+    (5045, 'rol_corona', 'Corona de Oro', 0, 0.5, 'default', 1);
+
+-- ATM in the bank, mine in the smithy, slot machine and trash can in the street, Yago's boxes
+-- and stolen goods in the parcel office, energy machine in the gym, the rock in prison,
+-- crops on the farm, Yago's plane and one of the government's in the airport.
+INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES
+    (120001, 3, 1000001, 8, '0', 3, 3, 0, 4),
+    (120002, 3, 120001, 16, '0', 4, 4, 0, 4),
+    (120003, 3, 77711, 1, '0', 8, 2, 0, 4),
+    (120004, 1200, 208, 24, '0', 2, 2, 0, 4),
+    (120005, 1200, 209, 24, '0', 4, 2, 0, 4),
+    (120006, 3, 120002, 14, '0', 3, 3, 0, 4),
+    (120007, 3, 203, 4, '0', 5, 5, 0, 4),
+    (120008, 3, 55854, 15, '0', 3, 3, 0, 4),
+    (120009, 3, 18038256, 15, '0', 6, 3, 0, 4),
+    (120010, 1200, 111, 7, '0', 5, 5, 0, 2),
+    (120011, 3, 112, 7, '0', 8, 8, 0, 2),
+    (120012, 3, 120003, 1, '0', 10, 10, 0, 4),
+    (120013, 1200, 155, 24, '0', 6, 6, 0, 4),
+    (120014, 1200, 152, 24, '0', 8, 6, 0, 4);
+
+-- The gunsmith in the armoury and the fish buyer at the lake.
+INSERT INTO bots (id, user_id, room_id, name, ai_type, x, y) VALUES
+    (1200, 0, 5, 'Armero', 'tienda', 5, 1),
+    (1201, 0, 18, 'Pescador', 'pescador', 6, 1);

@@ -483,3 +483,16 @@ CREATE TABLE room_items_toner (
     data2 INT NOT NULL DEFAULT 0,
     data3 INT NOT NULL DEFAULT 0
 );
+
+-- Bots and pets: ai_type 'tienda' and 'pescador' are loaded with their room (Consola.Bots);
+-- pets ('pet') come with their owner.
+CREATE TABLE IF NOT EXISTS bots (
+    id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    user_id INT NOT NULL DEFAULT 0,
+    room_id INT NOT NULL DEFAULT 0,
+    name VARCHAR(100) NOT NULL,
+    ai_type VARCHAR(50) NOT NULL DEFAULT 'generic',
+    x INT NOT NULL DEFAULT 0,
+    y INT NOT NULL DEFAULT 0,
+    z DOUBLE NOT NULL DEFAULT 0
+);

@@ -4,6 +4,8 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Items.Interactor;
 using Plus.HabboHotel.Rooms;
+using Plus.HabboHotel.Rooms.AI;
+using Plus.HabboHotel.Rooms.AI.Types;
 using Plus.HabboHotel.Rooms.Chat.Commands;
 using Plus.HabboHotel.Rooms.Chat.Commands.Roleplay;
 using Plus.HabboHotel.Rooms.Chat.Commands.User;
@@ -22,7 +24,26 @@ namespace Plus
         /// </summary>
         public static Dictionary<InteractionType, IFurniInteractor> Interactores = new Dictionary<InteractionType, IFurniInteractor>
         {
-            { InteractionType.DEFAULT, new InteractorSwitch() }
+            { InteractionType.DEFAULT, new InteractorSwitch() },
+            { InteractionType.CAJERO, new InteractorCajero() },
+            { InteractionType.MINA, new InteractorMina() },
+            { InteractionType.TRAGAMONEDAS, new InteractorTragaMonedas() },
+            { InteractionType.CAJAS, new InteractorCajas() },
+            { InteractionType.ENERGIA, new InteractorEnergia() },
+            { InteractionType.PIEDRA, new InteractorPiedra() },
+            { InteractionType.CULTIVO, new InteractorCultivo() },
+            { InteractionType.AVION, new InteractorAvion() },
+            { InteractionType.BASURA, new InteractorBasura() },
+            { InteractionType.OBJETO_ROBADO, new InteractorObjetoRobado() }
+        };
+
+        /// <summary>
+        /// La inteligencia de cada bot de la tabla bots, según su ai_type.
+        /// </summary>
+        public static Dictionary<string, Func<int, BotAI>> Bots = new Dictionary<string, Func<int, BotAI>>
+        {
+            { "tienda", VirtualId => new TiendaBot(VirtualId) },
+            { "pescador", VirtualId => new PescadorBot(VirtualId) }
         };
 
         public static void RegistrarComandos(CommandManager Comandos)

@@ -8,6 +8,7 @@ using System.Drawing;
 using Plus.Communication.Packets.Outgoing.Rooms.Engine;
 using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
+using Plus.HabboHotel.Items.Interactor;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Rooms.PathFinding;
 using Plus.HabboHotel.Users;
@@ -18,7 +19,17 @@ namespace Plus.HabboHotel.Items
     {
         DEFAULT,
         MOODLIGHT,
-        AUTOMOVIL
+        AUTOMOVIL,
+        CAJERO,
+        MINA,
+        TRAGAMONEDAS,
+        CAJAS,
+        ENERGIA,
+        PIEDRA,
+        CULTIVO,
+        AVION,
+        BASURA,
+        OBJETO_ROBADO
     }
 
     public class ItemData
@@ -138,6 +149,16 @@ namespace Plus.HabboHotel.Items
         public ItemData Data
         {
             get { return GetBaseItem(); }
+        }
+
+        // What a double click, placing or picking up does, by the definition's interaction type.
+        public IFurniInteractor Interactor
+        {
+            get
+            {
+                IFurniInteractor interactor;
+                return GetBaseItem() != null && Consola.Interactores.TryGetValue(GetBaseItem().InteractionType, out interactor) ? interactor : null;
+            }
         }
 
         // Every item covers its own tile.
@@ -300,6 +321,10 @@ namespace Plus.HabboHotel.Items
                 dbClient.RunQuery();
             }
             _room.SendPacket(new ObjectAddComposer(item));
+            if (newItem && item.Interactor != null)
+            {
+                item.Interactor.OnPlace(session, item);
+            }
             return true;
         }
 
@@ -309,6 +334,10 @@ namespace Plus.HabboHotel.Items
             if (_floorItems.TryRemove(id, out item))
             {
                 _room.SendPacket(new ObjectRemoveComposer(id));
+                if (item.Interactor != null)
+                {
+                    item.Interactor.OnRemove(session, item);
+                }
             }
         }
     }

@@ -130,6 +130,7 @@ namespace Plus.HabboHotel.Rooms
             _gameMap = new Gamemap(this);
             _itemHandler = new RoomItemHandling(this);
             _userManager = new RoomUserManager(this);
+            _userManager.LoadBots();
             _cycle = new Timer(state =>
             {
                 _userManager.OnCycle();
@@ -284,6 +285,25 @@ namespace Plus.HabboHotel.Rooms
             _users[user.VirtualId] = user;
             _room.SendPacket(new UsersComposer(user));
             return user;
+        }
+
+        // The room's bots of `bots` whose ai_type names an AI in Consola.Bots, each with its AI.
+        public void LoadBots()
+        {
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                dbClient.SetQuery("SELECT id, name, ai_type, x, y FROM bots WHERE room_id = @room");
+                dbClient.AddParameter("room", _room.Id);
+                foreach (DataRow row in dbClient.GetTable().Rows)
+                {
+                    Func<int, BotAI> ai;
+                    if (Consola.Bots.TryGetValue(row["ai_type"].ToString().ToLower(), out ai))
+                    {
+                        RoomUser user = DeployBot(new RoomBot { Id = Convert.ToInt32(row["id"]), Name = row["name"].ToString(), X = Convert.ToInt32(row["x"]), Y = Convert.ToInt32(row["y"]) });
+                        ai(user.VirtualId).Init(user, _room);
+                    }
+                }
+            }
         }
 
         public void RemoveUserFromRoom(GameClient client, bool notifyClient, bool notifyKick)
