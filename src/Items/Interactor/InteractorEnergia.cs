@@ -74,11 +74,13 @@ namespace Plus.HabboHotel.Items.Interactor
                     // "full" message is shown.
                     if (checked(Session.GetRoleplay().Energia + 25) >= Session.GetRoleplay().EnergiaMaxima)
                     {
+                        Session.GetRoleplay().Energia = Session.GetRoleplay().EnergiaMaxima;
                         Roleplay.Juego.Chat(Session, "*toma una lata de energizante llenando su barra de energia*", 6);
                         Session.SendWhisper("Tu energia esta completa", 0);
                     }
                     else
                     {
+                        Session.GetRoleplay().Energia = checked(Session.GetRoleplay().Energia + 25);
                         Roleplay.Juego.Chat(Session, "*toma una lata de energizante [+ 25 Energia]*", 6);
                         Session.SendWhisper("Ahora tienes " + Session.GetRoleplay().Energia + " de " + Session.GetRoleplay().EnergiaMaxima + " energia posible.");
                     }

@@ -100,9 +100,11 @@ namespace Plus.HabboHotel.Items.Interactor
                     else
                     {
                         // An arrest takes the item without pay and sends the user to prison with a
-                        // 5-count sentence run by the 1000 ms "prision" timer. The return skips
-                        // resetting the selection state and the click cooldown.
+                        // 5-count sentence run by the 1000 ms "prision" timer. The selection is
+                        // cleared; the return skips the click cooldown.
                         Roleplay.Juego.QuitarFurni(Session, Item);
+                        Session.GetRoleplay().VentaRobo = 0;
+                        Session.GetRoleplay().VentaRoboFurni = 0;
                         PlusEnvironment.GetGame().GetClientManager().CNN(Session, true, Session.GetHabbo().Username + " fue arrestado por la policia después de ser sorprendido vendiendo un objeto robado.");
                         Session.GetRoleplay().TerminarAcciones();
                         Session.GetHabbo().Effects().ApplyEffect(0);

@@ -53,6 +53,7 @@ namespace Plus.HabboHotel.Items.Interactor
                     return;
                 }
                 Roleplay.Juego.Chat(Session, "*comenzo a trabajar para reducir su sentencia*", 7);
+                Session.GetRoleplay().PicandoPiedra = true;
                 Session.GetRoleplay().AdmTiempos.CrearTiempo("piedra", 1000, false);
                 Session.GetRoleplay().MultiplesColisiones["picar_piedra_colision"] = 5;
                 Session.GetRoleplay().CheckingMultiCooldown = true;

@@ -134,9 +134,9 @@ namespace Plus.HabboHotel.Rooms.AI.Types
                 }
                 else if (User.GetClient().GetRoleplay().Tienda)
                 {
-                    // The code is looked up with GenObArmas, and the reply names the entry's Arma
-                    // field.
-                    var mejora = PlusEnvironment.GetGame().ObArmasAdministrador().GenObArmas(Message);
+                    // The code is looked up among the weapon upgrades listed above, and the reply
+                    // names the weapon it upgrades.
+                    var mejora = PlusEnvironment.GetGame().ObMejorasAdministrador().Mejoras.Values.FirstOrDefault(x => x.Categoria == "Arma" && x.CodigoMejora == Message);
                     if (mejora == null)
                     {
                         GetRoomUser().Chat("No encontre esa mejora, lo siento " + User.GetUsername() + " por no poder ayudarte", false, 0);
@@ -144,7 +144,7 @@ namespace Plus.HabboHotel.Rooms.AI.Types
                     }
                     else
                     {
-                        GetRoomUser().Chat("Mejorando la " + mejora.Arma + " de " + User.GetUsername(), false, 0);
+                        GetRoomUser().Chat("Mejorando la " + mejora.BaseMejora + " de " + User.GetUsername(), false, 0);
                         GetRoomUser().Chat("*sonrisa*", true, 0);
                     }
 
@@ -227,7 +227,7 @@ namespace Plus.HabboHotel.Rooms.AI.Types
                 }
                 else if (User.GetClient().GetRoleplay().Tienda)
                 {
-                    var mejora = PlusEnvironment.GetGame().ObArmasAdministrador().GenObArmas(Message);
+                    var mejora = PlusEnvironment.GetGame().ObMejorasAdministrador().Mejoras.Values.FirstOrDefault(x => x.Categoria == "Arma" && x.CodigoMejora == Message);
                     if (mejora == null)
                     {
                         GetRoomUser().Chat("No encontre esa mejora, lo siento " + User.GetUsername() + " por no poder ayudarte", false, 0);
@@ -235,7 +235,7 @@ namespace Plus.HabboHotel.Rooms.AI.Types
                     }
                     else
                     {
-                        GetRoomUser().Chat("Mejorando la " + mejora.Arma + " de " + User.GetUsername(), false, 0);
+                        GetRoomUser().Chat("Mejorando la " + mejora.BaseMejora + " de " + User.GetUsername(), false, 0);
                         GetRoomUser().Chat("*sonrisa*", true, 0);
                     }
                     
