@@ -263,3 +263,118 @@ INSERT INTO rol_tiempo (rol_day, rol_month, rol_year, rol_hours, rol_minutes, ro
 INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
     (1, 0),
     (3, 0);
+
+-- Police, crime, court, combat, hospital and pets
+-- Lucas is a police officer, Lucas2 a SWAT agent and Lucas3 a staff officer; Marta is a nurse
+-- and Marta2 a paramedic, Olga a judge and Olga2 a vet. Nico carries a glock and a bat, two protections and marihuana, and owns
+-- the dog Rex (in the alley) and the cat Misi (dead, in his inventory); Nico2 carries a bat.
+INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
+    (800, 'lucas', 1, 'Policia', 'M', 500, 1),
+    (801, 'marta', 1, 'Enfermera', 'F', 500, 2),
+    (802, 'nico', 1, 'Ciudadano', 'M', 500, 1),
+    (803, 'olga', 1, 'Jueza', 'F', 500, 11),
+    (804, 'lucas2', 1, 'Swat', 'M', 500, 1),
+    (805, 'olga2', 1, 'Veterinaria', 'F', 500, 23),
+    (806, 'nico2', 1, 'Ciudadano', 'M', 500, 1),
+    (807, 'marta2', 1, 'Paramedico', 'F', 500, 2),
+    (808, 'lucas3', 7, 'Staff', 'M', 500, 1);
+
+-- The alley allows punches, weapons and robbing players; the jewellery shop can be robbed.
+INSERT INTO rooms (id, caption, description, owner, mapa, width, height, door_x, door_y) VALUES
+    (800, 'Callejon', 'ciudad golpes armas robo', 3, '1', 12, 12, 0, 0),
+    (801, 'Joyeria', 'joyeria taxi robosala', 3, '1', 10, 10, 0, 0);
+
+-- An ATM and a sedan stand in the alley; cars are floor items of interaction "automovil".
+UPDATE furniture SET interaction_type = 'automovil' WHERE id BETWEEN 101 AND 104;
+INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES
+    (80000, 1, 1000001, 800, '0', 3, 3, 0, 2),
+    (80001, 1, 101, 800, '0', 8, 8, 0, 2);
+
+INSERT INTO bots (id, user_id, room_id, name, ai_type, x, y) VALUES
+    (800, 802, 800, 'Rex', 'pet', 5, 5),
+    (801, 802, 0, 'Misi', 'pet', 0, 0);
+
+INSERT INTO bots_petdata (id, vida_actual, vida_maxima) VALUES
+    (800, 50, 50),
+    (801, 0, 40);
+
+INSERT INTO `groups` (id, name, badge) VALUES
+    (800, 'Corte', 'b0801X'),
+    (801, 'Swat', 'b0802X'),
+    (802, 'Veterinaria', 'b0803X'),
+    (803, 'Ambulancias', 'b0804X');
+
+INSERT INTO rol_empresas (id, empresa, sala) VALUES
+    (800, 'Corte', '11'),
+    (801, 'Swat', '*'),
+    (802, 'Veterinaria', '23'),
+    (803, 'Ambulancias', '*');
+
+INSERT INTO rol_empresas_puestos (id_empleo, id_empleo_puesto, puesto_nombre, puesto_mision, ropa_hombre, ropa_mujer, pago, comandos) VALUES
+    (800, 1, 'Jueza', 'Dictar sentencia', 'ch-3030-92.lg-3023-92', 'ch-3030-92.lg-3023-92', 60, 'corte'),
+    (801, 1, 'Agente', 'Controlar motines', 'ch-3030-1408.lg-3023-1408', 'ch-3030-1408.lg-3023-1408', 60, 'swat'),
+    (802, 1, 'Veterinaria', 'Curar mascotas', 'ch-3032-83.lg-3023-83', 'ch-3032-83.lg-3023-83', 40, 'veterinario'),
+    (803, 1, 'Paramedico', 'Llevar a los heridos', 'ch-3032-1408.lg-3023-1408', 'ch-3032-1408.lg-3023-1408', 40, 'paramedico');
+
+INSERT INTO rol_usuarios (id, id_empleo, id_empleo_puesto) VALUES
+    (800, 1, 1),
+    (801, 2, 1),
+    (803, 800, 1),
+    (804, 801, 1),
+    (805, 802, 1),
+    (807, 803, 1),
+    (808, 1, 1);
+
+INSERT INTO rol_estadisticas (id) VALUES (800), (801), (803), (804), (805), (807), (808);
+
+INSERT INTO rol_usuarios_armas (usuario_id, arma_id, balas_cartucho, balas_inv, efecto, imagen, recarga) VALUES
+    (800, 1, 12, 24, 164, 'glock.png', 3),
+    (800, 2, 1, 0, 165, 'paralizadora.png', 5),
+    (802, 1, 12, 24, 164, 'glock.png', 3),
+    (802, 7, 0, 0, 170, 'bate.png', 0),
+    (806, 7, 0, 0, 170, 'bate.png', 0);
+
+INSERT INTO rol_usuarios_mochila (usuario_id, objeto, cantidad) VALUES
+    (802, 'Protecciones', 2),
+    (802, 'Marihuana', 2);
+
+INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
+    ('comando_combate_disparar', 1, 0),
+    ('comando_combate_golpear', 1, 0),
+    ('comando_combate_proteccion', 1, 0),
+    ('comando_combate_quitar', 1, 0),
+    ('comando_combate_recargar', 1, 0),
+    ('comando_combate_usar', 1, 0),
+    ('comando_corte_decision_juicio', 1, 0),
+    ('comando_corte_juicio', 1, 0),
+    ('comando_corte_ser_jurado', 1, 0),
+    ('comando_corte_votar_juicio', 1, 0),
+    ('comando_crimen_fuga', 1, 0),
+    ('comando_crimen_motin', 1, 0),
+    ('comando_crimen_robar', 1, 0),
+    ('comando_crimen_robar_auto', 1, 0),
+    ('comando_crimen_robar_boveda', 1, 0),
+    ('comando_crimen_robar_cajero', 1, 0),
+    ('comando_crimen_robar_sala', 1, 0),
+    ('comando_crimen_usar_droga', 1, 0),
+    ('comando_hospital_ambulancia', 1, 0),
+    ('comando_hospital_curar', 1, 0),
+    ('comando_hospital_vida', 1, 0),
+    ('comando_mascotas_atacar', 1, 0),
+    ('comando_mascotas_dejar_atacar', 1, 0),
+    ('comando_mascotas_dejar_pasear', 1, 0),
+    ('comando_mascotas_pasear', 1, 0),
+    ('comando_policia_apoyo', 1, 0),
+    ('comando_policia_arrestar', 1, 0),
+    ('comando_policia_buscar', 1, 0),
+    ('comando_policia_desparalizar', 1, 0),
+    ('comando_policia_eliminar_buscado', 1, 0),
+    ('comando_policia_escoltar', 1, 0),
+    ('comando_policia_esposar', 1, 0),
+    ('comando_policia_liberar', 1, 0),
+    ('comando_policia_llevar', 1, 0),
+    ('comando_policia_localizar', 1, 0),
+    ('comando_policia_paralizar', 1, 0),
+    ('comando_swat_bomba_gas', 1, 0),
+    ('comando_veterinario_revivir', 1, 0),
+    ('comandos_empresas', 7, 0);

@@ -27,17 +27,55 @@ namespace Plus
 
         public static void RegistrarComandos(CommandManager Comandos)
         {
+            Comandos.Register("ambulancia", new AmbulanciaComando());
+            Comandos.Register("anclar", new AnclajeComandos());
+            Comandos.Register("apoyo", new ApoyoComando());
             Comandos.Register("armas", new ArmasComando());
+            Comandos.Register("arrestar", new ArrestarComando());
+            Comandos.Register("atacar", new AtacarComando());
             Comandos.Register("autos", new AutosComando());
+            Comandos.Register("buscar", new BuscarComando());
             Comandos.Register("cancelarventaterreno", new CancelarVentaTerrenoComando());
             Comandos.Register("ciudadano", new CiudadanoComando());
             Comandos.Register("conectados", new ConectadosComando());
+            Comandos.Register("curar", new CurarComando());
+            Comandos.Register("decisionjuicio", new DecisionJuicioComando());
+            Comandos.Register("dejaratacar", new DejarAtacarComando());
+            Comandos.Register("dejarpasear", new MascotaDejarPasearComando());
+            Comandos.Register("desparalizar", new DesparalizarComando());
+            Comandos.Register("disparar", new DispararComando());
+            Comandos.Register("drogarse", new UsarDrogaComando());
+            Comandos.Register("eliminarbuscado", new EliminarBuscadoComando());
+            Comandos.Register("escoltar", new EscoltarComando());
+            Comandos.Register("esposar", new EsposarComando());
+            Comandos.Register("fuga", new FugaComando());
+            Comandos.Register("gasbomba", new BombaGasComando());
+            Comandos.Register("golpear", new GolpearComando());
+            Comandos.Register("juicio", new JuicioComando());
+            Comandos.Register("liberar", new LiberarComando());
+            Comandos.Register("localizar", new LocalizarComando());
             Comandos.Register("mapa", new MapaComando());
             Comandos.Register("mochila", new MochilaComando());
+            Comandos.Register("motin", new MotinComando());
+            Comandos.Register("paralizar", new ParalizarComando());
+            Comandos.Register("pasearmascota", new MascotaPasearComando());
             Comandos.Register("precios", new PreciosComando());
+            Comandos.Register("proteccion", new ProteccionComando());
+            Comandos.Register("quitar", new QuitarComando());
+            Comandos.Register("recargar", new RecargarComando());
+            Comandos.Register("revivirmascota", new MascotaRevivirComando());
+            Comandos.Register("robar", new RobarComando());
+            Comandos.Register("robarauto", new RobarAutoComando());
+            Comandos.Register("robarboveda", new RobarBovedaComando());
+            Comandos.Register("robarcajero", new RobarCajero());
+            Comandos.Register("robarsala", new RobarSalaComando());
             Comandos.Register("salaid", new SalaIdComando());
             Comandos.Register("salasactivas", new SalasActivasComando());
+            Comandos.Register("serjurado", new SerJuradoComando());
             Comandos.Register("tiempos", new TiemposComando());
+            Comandos.Register("usar", new UsarComando());
+            Comandos.Register("vida", new VidaComando());
+            Comandos.Register("votarjuicio", new VotarJuicioComando());
             Comandos.Register("yo", new YoComando());
         }
 
