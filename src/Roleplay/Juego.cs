@@ -96,6 +96,14 @@ namespace Plus.HabboHotel.Roleplay
                 {
                     Client.SendPacket(new MOTDNotificationComposer(Message));
                 }
+
+                // Quien llega muerto al hospital espera ahí tres minutos a que lo revivan; si
+                // nadie lo hace, MuertoTiempo lo devuelve a la vida.
+                if (RID == SalaHospital && Client.GetRoleplay().Muerto)
+                {
+                    Client.GetRoleplay().MuerteTiempo = 3;
+                    Client.GetRoleplay().AdmTiempos.CrearTiempo("muerto", 1000);
+                }
             }
         }
 

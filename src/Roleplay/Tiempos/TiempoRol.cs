@@ -189,9 +189,11 @@ namespace Plus.HabboHotel.Roleplay.Tiempos
                 // Base //
                 case "hambre": return new HambreTiempo(Tipo, Client, Tiempo, Duracion, Parametros);
                 case "vida": return new VidaTiempo(Tipo, Client, Tiempo, Duracion, Parametros);
+                case "muerto": return new MuertoTiempo(Tipo, Client, Tiempo, Duracion, Parametros);
                 // Prisión //
                 case "prision": return new PrisionTiempo(Tipo, Client, Tiempo, Duracion, Parametros);
                 case "paralizar": return new ParalizarTiempo(Tipo, Client, Tiempo, Duracion, Parametros);
+                case "fuga": return new FugaTiempo(Tipo, Client, Tiempo, Duracion, Parametros);
                 // Robos //
                 case "boveda": return new BovedaTiempo(Tipo, Client, Tiempo, Duracion, Parametros);
                 case "cajero": return new CajeroTiempo(Tipo, Client, Tiempo, Duracion, Parametros);

@@ -40,6 +40,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                                 // Health is set to VidaMaxima, not to its earlier value.
                                 this.Client.GetRoleplay().Vida = this.Client.GetRoleplay().VidaMaxima;
                                 this.Client.GetRoleplay().Muerto = false;
+                                this.Client.GetRoleplay().Paramedico = false;
                                 this.Client.GetHabbo().Motto = this.Client.GetRoleplay().MisionEstatica;
                                 Juego.Poof(this.Client, "poof");
                                 this.Client.GetHabbo().GetRoomUser().UnlockWalking();

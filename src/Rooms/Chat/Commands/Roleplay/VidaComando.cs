@@ -104,6 +104,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     // reversing the death state.
                     TargetClient.GetRoleplay().Vida = TargetClient.GetRoleplay().VidaMaxima;
                     TargetClient.GetRoleplay().Muerto = false;
+                    TargetClient.GetRoleplay().Paramedico = false;
                     TargetClient.GetHabbo().Motto = TargetClient.GetRoleplay().MisionEstatica;
 
                     Juego.InsertarMovimiento(Session.GetHabbo().Id, TargetClient.GetHabbo().Id, 2);
