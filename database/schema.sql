@@ -483,3 +483,22 @@ CREATE TABLE room_items_toner (
     data2 INT NOT NULL DEFAULT 0,
     data3 INT NOT NULL DEFAULT 0
 );
+
+-- Pets (ai_type 'pet') are bots of their owner user_id: in a room at x, y, or in the owner's
+-- inventory with room_id 0; bots_petdata (id = bots.id) keeps the roleplay health.
+CREATE TABLE bots (
+    id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    user_id INT NOT NULL DEFAULT 0,
+    room_id INT NOT NULL DEFAULT 0,
+    name VARCHAR(100) NOT NULL,
+    ai_type VARCHAR(50) NOT NULL DEFAULT 'generic',
+    x INT NOT NULL DEFAULT 0,
+    y INT NOT NULL DEFAULT 0,
+    z DOUBLE NOT NULL DEFAULT 0
+);
+
+CREATE TABLE bots_petdata (
+    id INT NOT NULL PRIMARY KEY,
+    vida_actual INT NOT NULL DEFAULT 50,
+    vida_maxima INT NOT NULL DEFAULT 50
+);

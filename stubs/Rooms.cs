@@ -130,6 +130,10 @@ namespace Plus.HabboHotel.Rooms
             _gameMap = new Gamemap(this);
             _itemHandler = new RoomItemHandling(this);
             _userManager = new RoomUserManager(this);
+            foreach (Pet pet in Pet.Load("room_id", data.Id))
+            {
+                _userManager.DeployPet(pet);
+            }
             _cycle = new Timer(state =>
             {
                 _userManager.OnCycle();
@@ -283,6 +287,18 @@ namespace Plus.HabboHotel.Rooms
             user.Y = bot.Y;
             _users[user.VirtualId] = user;
             _room.SendPacket(new UsersComposer(user));
+            return user;
+        }
+
+        // Puts the pet in the room at its tile, as a bot of its name moved by the pet AI.
+        public RoomUser DeployPet(Pet pet)
+        {
+            RoomUser user = DeployBot(new RoomBot { Id = pet.PetId, Name = pet.Name, X = pet.X, Y = pet.Y });
+            user.IsPet = true;
+            user.PetData = pet;
+            pet.RoomId = _room.Id;
+            pet.PlacedInRoom = true;
+            new PetBot().Init(user, _room);
             return user;
         }
 

@@ -179,6 +179,13 @@ namespace Plus.HabboHotel.Users.Inventory
         public InventoryComponent(Habbo habbo)
         {
             _habbo = habbo;
+            foreach (Pet pet in Pet.Load("user_id", habbo.Id))
+            {
+                if (!pet.PlacedInRoom)
+                {
+                    _pets[pet.PetId] = pet;
+                }
+            }
         }
 
         public void TryAddItem(Item item)

@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using Plus.HabboHotel.GameClients;
 
 namespace Plus.HabboHotel.Rooms.AI
@@ -14,5 +16,11 @@ namespace Plus.HabboHotel.Rooms.AI
         public bool Paseo;
         public bool Atacando;
         public GameClient Objetivo;
+
+        partial void OnLoad(DataRow Fila)
+        {
+            VidaActual = Convert.ToInt32(Fila["vida_actual"]);
+            VidaMaxima = Convert.ToInt32(Fila["vida_maxima"]);
+        }
     }
 }
