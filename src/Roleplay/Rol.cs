@@ -904,9 +904,12 @@ namespace Plus.HabboHotel.Roleplay
             return Sala.GetRoomItemHandler().GetFloor.Any(Objeto => Filtro(Objeto) && Math.Abs(Objeto.GetX - SalaUsuario.X) <= Distancia && Math.Abs(Objeto.GetY - SalaUsuario.Y) <= Distancia);
         }
 
+        /// <summary>
+        /// Los dos usuarios están en la misma sala, a Distancia casillas o menos.
+        /// </summary>
         public bool DistanciaUsuario(RoomUser Uno, RoomUser Dos, int Distancia)
         {
-            return Uno != null && Dos != null && Math.Abs(Uno.X - Dos.X) <= Distancia && Math.Abs(Uno.Y - Dos.Y) <= Distancia;
+            return Uno != null && Dos != null && Uno.RoomId == Dos.RoomId && Math.Abs(Uno.X - Dos.X) <= Distancia && Math.Abs(Uno.Y - Dos.Y) <= Distancia;
         }
         #endregion
     }

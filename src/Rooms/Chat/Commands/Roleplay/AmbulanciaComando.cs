@@ -96,8 +96,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     double Distance = Juego.GetDistanceBetweenPoints2D(MyPoint2D, OtherPoint2D);
 
                     Random random = new Random();
-                    // Random.Next excludes its upper bound, so Regalo falls in 1..49.
-                    int Regalo = random.Next(1, 50);
+                    // Random.Next excludes its upper bound, so Regalo falls in 1..99.
+                    int Regalo = random.Next(1, 100);
 
                     // When the target is more than 2 tiles away, nothing happens and no message is
                     // sent.

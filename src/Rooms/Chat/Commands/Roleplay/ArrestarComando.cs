@@ -113,10 +113,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             TargetClient.GetHabbo().GetRoomUser().Mascota = null;
                         }
 
-                        // This compares against the arresting officer, not the target, so an
-                        // escape in progress is cleared only when the officer is the escape
-                        // helper.
-                        if (Juego.FugaAyudante == Session)
+                        // Arresting the escape helper clears the escape in progress.
+                        if (Juego.FugaAyudante == TargetClient)
                         {
                             Juego.FugaAyudante = null;
                             Juego.FugaUsuario = null;

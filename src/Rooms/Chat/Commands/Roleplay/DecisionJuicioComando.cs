@@ -1,6 +1,7 @@
 using Plus.HabboHotel.GameClients;
 using System;
 using Plus.HabboHotel.Roleplay;
+using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
 using System.Threading;
 
@@ -81,6 +82,14 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             Juego.Chat(Session, "*Tome la decisión de que el acusado " + Juego.JugadorEnJuicio.GetHabbo().Username + " es culpable con " + Juego.JuradoCulpable.Count + " voto(s) a favor y " + Juego.JuradoInocente.Count + " en contra*", 7);
                             Thread.Sleep(500);
                             Juego.Chat(Session, "*Este juicio termino, todos pueden retirarse*", 6);
+
+                            // El culpable vuelve a la prisión a cumplir la sentencia.
+                            TiempoRol Prision;
+                            if (Juego.JugadorEnJuicio.GetRoleplay().AdmTiempos.TiemposActivos.TryGetValue("prision", out Prision))
+                                Prision.Finalizar();
+                            Juego.JugadorEnJuicio.GetRoleplay().ArrestadoDurante = Sentencia;
+                            Juego.JugadorEnJuicio.GetRoleplay().AdmTiempos.CrearTiempo("prision", 1000);
+                            Juego.EnviarUsuario(Juego.JugadorEnJuicio, Juego.SalaPrision);
 
                             // The accused's flag is cleared before the shared reference is nulled,
                             // since afterwards it can no longer be reached.

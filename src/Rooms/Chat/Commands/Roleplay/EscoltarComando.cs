@@ -69,8 +69,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     TargetUser.TeleportEnabled = true;
                     Juego.Chat(Session, "Subio a " + Params[1] + " en la " + NombreLugar + "*", 37);
 
-                    // A 1 ms repeating timer calls AnclarTimer over and over; nothing shown stops
-                    // or disposes it.
+                    // A 1 ms repeating timer calls AnclarTimer over and over, until one of the
+                    // two leaves the room.
                     System.Timers.Timer SussageTimer = new System.Timers.Timer();
                     SussageTimer.Elapsed += (sender, e) => AnclarTimer(sender, e, Session, Room, Params);
                     SussageTimer.Interval = 1;
@@ -89,9 +89,13 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             // holds that username.
             GameClients.GameClient TargetClient2 = PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Params[1]);
             RoomUser TargetUser2 = Room.GetRoomUserManager().GetRoomUserByHabbo(Session.GetHabbo().Id);
-            RoomUser Objetivo = Room.GetRoomUserManager().GetRoomUserByHabbo(TargetClient2.GetHabbo().Id);
+            RoomUser Objetivo = TargetClient2 == null ? null : Room.GetRoomUserManager().GetRoomUserByHabbo(TargetClient2.GetHabbo().Id);
 
-            if (TargetUser2 == null) return;
+            if (TargetUser2 == null || Objetivo == null)
+            {
+                ((System.Timers.Timer)sender).Stop();
+                return;
+            }
 
             if (Juego.EmpleoPermiso(Session, "policia"))
             {

@@ -44,9 +44,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
 			if (Session.GetHabbo().GetRoomUser().Frozen || Session.GetRoleplay().Esposado || Session.GetRoleplay().Muerto){ Session.SendWhisper("No puedes participar en la fuga.", 1); return; }
 
-            // Next(0, 1) excludes its upper bound, so this value is always 0 and the plant line
-            // below is never sent.
-            int AyudandoPolicia = new Random().Next(0, 1);
+            // Next(0, 2) gives 0 or 1, so the plant line below is sent half of the time.
+            int AyudandoPolicia = new Random().Next(0, 2);
 
 			if (Juego.Motin && Juego.MotinPrisioneros.Contains(Session)) { Session.SendWhisper("No puedes escapar de prisión por que estas participando en un motin.", 1); return; }
 			// A break is only allowed while at least Juego.PoliciasFuga police are on duty.

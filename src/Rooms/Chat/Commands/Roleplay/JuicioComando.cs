@@ -88,7 +88,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             Session.SendWhisper("Ya hay un juicion en proceso actualmente");
                             return;
                         }
-                        else if (!Target.GetRoleplay().Arrestado || Target.GetRoleplay().EnJuicio == true || Target.GetRoleplay().Fugado == false)
+                        else if (!Target.GetRoleplay().Arrestado || Target.GetRoleplay().EnJuicio == true || Target.GetRoleplay().Fugado == true)
                         {
                             Session.SendWhisper("El usuario no esta arrestado o ya esta en juicio");
                             return;

@@ -25,7 +25,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             if (!Session.GetRoleplay().MultiplesColisiones.ContainsKey("boveda"))
                 Session.GetRoleplay().MultiplesColisiones.Add("boveda", 0);
 
-            if (Session.GetRoleplay().MultiplesColisiones["boveda"] > 0)
+            if (Session.GetRoleplay().MultiplesColisiones["boveda"] > 0 && !Session.GetRoleplay().RobandoBoveda)
             {
                 Session.SendWhisper(
                     $"Relajate! [{Session.GetRoleplay().MultiplesColisiones["boveda"]}/400]");

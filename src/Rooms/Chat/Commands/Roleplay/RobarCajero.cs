@@ -27,9 +27,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
 		public void Execute(GameClient Session, Room Room, string[] Params)
 		{
-            // The cooldown is checked first, so cancelling a robbery also waits for it to expire.
+            // The cooldown does not hold back a robber who runs the command again to cancel.
             if (!Session.GetRoleplay().MultiplesColisiones.ContainsKey("robar_cajero")) { Session.GetRoleplay().MultiplesColisiones.Add("robar_cajero", 0); }
-            if (Session.GetRoleplay().MultiplesColisiones["robar_cajero"] > 0) { Session.SendWhisper("Relajate! [" + Session.GetRoleplay().MultiplesColisiones["robar_cajero"] + "/600]", 1); return; }
+            if (Session.GetRoleplay().MultiplesColisiones["robar_cajero"] > 0 && !Session.GetRoleplay().RobandoCajero) { Session.SendWhisper("Relajate! [" + Session.GetRoleplay().MultiplesColisiones["robar_cajero"] + "/600]", 1); return; }
 			if (Session.GetRoleplay().Trabajando) { Session.SendWhisper("No puedes hacer esto mientras trabajas.", 1); return; }
 
 			// Running the command during a robbery cancels it and zeroes its timer.

@@ -32,7 +32,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 			if (!Session.GetRoleplay().MultiplesColisiones.ContainsKey("robar_sala"))
 				Session.GetRoleplay().MultiplesColisiones.Add("robar_sala", 0);
 
-			if (Session.GetRoleplay().MultiplesColisiones["robar_sala"] > 0)
+			if (Session.GetRoleplay().MultiplesColisiones["robar_sala"] > 0 && !Session.GetRoleplay().RobandoSala)
 			{
 				Session.SendWhisper("Relajate! [" + Session.GetRoleplay().MultiplesColisiones["robar_sala"] + "/600]", 1);
 				return;

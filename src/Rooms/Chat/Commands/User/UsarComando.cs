@@ -73,8 +73,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.User
                 }
             }
 
-            // GenObArmas can return null for an unknown name, which is handled just below.
-            Arma = PlusEnvironment.GetGame().ObArmasAdministrador().GenObArmas(Params[1]);
+            // GenObArmas can return null for an unknown name, which is handled just below, as is
+            // a missing name.
+            Arma = Params.Length > 1 ? PlusEnvironment.GetGame().ObArmasAdministrador().GenObArmas(Params[1]) : null;
 
             if (Arma == null)
             {
