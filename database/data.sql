@@ -266,8 +266,9 @@ INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
 
 -- Police, crime, court, combat, hospital and pets
 -- Lucas is a police officer, Lucas2 a SWAT agent and Lucas3 a staff officer; Marta is a nurse
--- and Marta2 a paramedic, Olga a judge and Olga2 a vet. Nico carries a glock and a bat, two protections and marihuana, and owns
--- the dog Rex (in the alley) and the cat Misi (dead, in his inventory); Nico2 carries a bat.
+-- and Marta2 a paramedic, Olga a judge and Olga2 a vet. Nico carries a glock, a bat, two
+-- protections and mushrooms, and owns the dog Rex (in the alley) and the cat Misi (dead, in his
+-- inventory); Nico2 carries a bat.
 INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
     (800, 'lucas', 1, 'Policia', 'M', 500, 1),
     (801, 'marta', 1, 'Enfermera', 'F', 500, 2),
@@ -336,7 +337,7 @@ INSERT INTO rol_usuarios_armas (usuario_id, arma_id, balas_cartucho, balas_inv, 
 
 INSERT INTO rol_usuarios_mochila (usuario_id, objeto, cantidad) VALUES
     (802, 'Protecciones', 2),
-    (802, 'Marihuana', 2);
+    (802, 'Hongos', 2);
 
 INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
     ('comando_combate_disparar', 1, 0),

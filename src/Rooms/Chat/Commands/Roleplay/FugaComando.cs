@@ -55,13 +55,14 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 			if(!Session.GetRoleplay().Arrestado && Juego.FugaAyudante != null) { Session.SendWhisper("Ya hay alguien intentando perforar la prisión.", 1); return; }
 
             // The first of the pair to run the command is stored and waits; when the opposite role
-            // runs it, the break starts.
+            // runs it, it is stored too and the break starts.
             if (Session.GetRoleplay().Arrestado)
             {
                 if(!Juego.Fuga && Juego.FugaUsuario == null && Juego.FugaAyudante == null){ 
 	                Juego.FugaUsuario = Session; 
 	                Session.SendWhisper("Bien, ahora solo toca esperar...", 1);
 	            }else if(!Juego.Fuga && Juego.FugaAyudante != null){
+		            Juego.FugaUsuario = Session;
 		            Session.SendWhisper("Comenzando proceso de fuga...", 1); 
 		            Juego.FugaAyudante.SendWhisper("Comenzando proceso de fuga...", 1); 
 		            if(AyudandoPolicia == 1) Juego.Chat(Session, "*saca algo oculto debajo de su ropa y lo planta*", 7);
@@ -76,6 +77,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 	                Juego.FugaAyudante = Session; 
 	                Session.SendWhisper("Bien, ahora solo toca esperar...", 1);
 	            }else if(!Juego.Fuga && Juego.FugaUsuario != null) {
+		            Juego.FugaAyudante = Session;
 		            Session.SendWhisper("Comenzando proceso de fuga...", 1); 
 		            Juego.FugaUsuario.SendWhisper("Comenzando proceso de fuga...", 1); 
 		            if(AyudandoPolicia == 1) Juego.Chat(Session, "*saca algo oculto debajo de su ropa y lo planta*", 7);
