@@ -365,7 +365,7 @@ namespace Plus.Tests
             Salir("nico2");
 
             Assert.Contains("[nico2] whisper: No puedes hacer esto mientras trabajas.", Trabajando);
-            Assert.Contains("le rompe el cristal al automovil", Robo);
+            Assert.Matches("le rompe el cristal al automovil|Lograste abrir la puerta sin ninguna sospecha", Robo);
             Assert.Contains("[nico2] shout nico2: logra robar el automovil haciendose con el*", Fin);
             Assert.Contains("[nico2] inventory add: item", Fin);
             Assert.False(Robando);

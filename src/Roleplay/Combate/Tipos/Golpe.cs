@@ -88,8 +88,7 @@ namespace Plus.HabboHotel.Roleplay.Combate.Tipos
 				}
 				else
 				{
-					// GolpesDados is added here and again after the damage branches, so one landed
-					// hit counts twice for the attacker.
+					// Every landed hit counts once in GolpesDados.
 					Usuario.GetRoleplay().AgregarEstadistica(Rol.TipoEstadistica.GolpesDados, 1);
 
 					// Tipo de arma utilizada //
@@ -525,8 +524,6 @@ namespace Plus.HabboHotel.Roleplay.Combate.Tipos
 					else
 					{
 						// Non-lethal health damage gives 3 experience and adds GolpesRecibidos.
-						// Together with the shared count after this chain, the target gets 2 for
-						// this hit.
 						Objetivo.GetRoleplay().Vida -= danoAplicar;
 						mensaje.Append(", causandole " + danoAplicar + " de daño (" + Objetivo.GetRoleplay().Vida + "/" + Objetivo.GetRoleplay().VidaMaxima + ")*");
 						Usuario.GetRoleplay().ActualizarEstadisticas(Usuario, Objetivo);
@@ -537,8 +534,6 @@ namespace Plus.HabboHotel.Roleplay.Combate.Tipos
 					// Chat colour 3 is used for every hit message in this method.
 					Juego.Chat(Usuario, mensaje.ToString(), 3);
 					PlusEnvironment.GetGame().GetAchievementManager().ProgressAchievement(Usuario, "ACH_Golpes", 1);
-					Usuario.GetRoleplay().AgregarEstadistica(Rol.TipoEstadistica.GolpesDados, 1);
-					Objetivo.GetRoleplay().AgregarEstadistica(Rol.TipoEstadistica.GolpesRecibidos, 1);
 					Usuario.GetRoleplay().Energia -= 5;
 				}
 			}

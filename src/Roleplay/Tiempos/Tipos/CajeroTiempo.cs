@@ -30,6 +30,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                 if (!Client.GetRoleplay().RobandoCajero || Client.GetHabbo().GetRoomUser().IsAsleep || (Client.GetRoleplay().Arrestado && !Client.GetRoleplay().Fugado) || Client.GetRoleplay().Muerto || !Client.GetRoleplay().DistanciaItem(Client.GetHabbo().CurrentRoom, Juego.FurniCajero, 1))
                 {
                     Juego.Chat(Client, "*dejo de robar el cajero*", 3);
+                    Client.GetRoleplay().RobandoCajero = false;
                     Juego.InsertarNoticia(Client.GetHabbo().Username + " intento robar a un cajero en " + Client.GetHabbo().CurrentRoom.RoomData.Name + ".");
                     Finalizar();
                     return;

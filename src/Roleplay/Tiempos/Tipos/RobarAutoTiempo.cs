@@ -40,6 +40,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                 if (!Client.GetRoleplay().RobandoAuto || Client.GetHabbo().GetRoomUser().IsAsleep || Client.GetRoleplay().Arrestado && !Client.GetRoleplay().Fugado || Client.GetRoleplay().Muerto || !Client.GetRoleplay().DistanciaItemInteraccion(Client.GetHabbo().CurrentRoom, InteractionType.AUTOMOVIL, Client.GetRoleplay().RoboAutoFurni))
                 {
                     Juego.Chat(Client, "*dejo de robar el automovil*", 3);
+                    Client.GetRoleplay().RobandoAuto = false;
                     Client.GetRoleplay().RoboAutoTiempo = 0;
                     Client.GetRoleplay().RoboAutoFurni = 0;
                     Juego.InsertarNoticia(Client.GetHabbo().Username + " intento robar un automovil en " + Client.GetHabbo().CurrentRoom.RoomData.Name + ".");

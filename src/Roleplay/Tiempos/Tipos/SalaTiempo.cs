@@ -33,6 +33,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                 else if (!Client.GetRoleplay().RobandoSala || Client.GetHabbo().GetRoomUser().IsAsleep || Client.GetRoleplay().Arrestado && !Client.GetRoleplay().Fugado || Client.GetRoleplay().Muerto || !Client.GetHabbo().CurrentRoom.RoomData.Description.Contains("robosala") || Client.GetRoleplay().ArmaEquipada == null)
                 {
                     Juego.Chat(Client, "*dejo de robar la sala*", 3);
+                    Client.GetRoleplay().RobandoSala = false;
                     Finalizar();
                     return;
                 }
@@ -50,9 +51,9 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                 
                 if (TiempoRestante <= 0)
                 {
-                    // Next(0, 1) always returns 0, so the camera news report further down never
-                    // fires.
-                    int Probabilidad = new Random().Next(0, 1);
+                    // Next(0, 2) gives 0 or 1, so the camera news report further down fires half
+                    // of the time.
+                    int Probabilidad = new Random().Next(0, 2);
                     // Each known shop room id selects its own robbery type, and every other room
                     // falls back to "general".
                     if (Client.GetHabbo().CurrentRoomId == Juego.SalaAeropuerto)

@@ -106,6 +106,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 Mascota.VidaActual = Mascota.VidaMaxima;
                 HabboHotel.Roleplay.Juego.Chat(Session, $"*curo a {Mascota.Name} mascota de {user.GetHabbo().Username}*", 6);
                 Session.GetHabbo().GetStats().AchievementPoints += 30;
+                Session.GetRoleplay().MultiplesColisiones["curar_mascota"] = 5;
+                Session.GetRoleplay().CheckingMultiCooldown = true;
             }
         }
     }

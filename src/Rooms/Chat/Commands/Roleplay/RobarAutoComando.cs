@@ -71,9 +71,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             if (Prueba >= PruebaAuto + 25 || Session.GetHabbo().GetPermissions().HasRight("pruebas"))
                             {
                             	int ValorChance = 1;
-								// Next(1, 2) always returns 1, so the glass-break message and
-								// police alert are always sent on success.
-								int AzarVisual = new Random().Next(1, 2);
+								// Next(1, 3) gives 1 or 2, so the glass-break message and police
+								// alert are sent on half of the successes.
+								int AzarVisual = new Random().Next(1, 3);
 								if(AzarVisual == ValorChance){Juego.Chat(Session, "*le rompe el cristal al automovil*", 7);
                                 PlusEnvironment.GetGame().GetClientManager().RadioPolicia(Session, true, "Tenemos un reporte de robo de automovil en " + Room.Name + " (ID: " + Room.RoomId + ")");}
                                 else{ Session.SendWhisper("Lograste abrir la puerta sin ninguna sospecha", 1); }
