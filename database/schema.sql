@@ -502,9 +502,10 @@ CREATE TABLE rol_eventos_automaticos (
     minuto INT NOT NULL DEFAULT 0
 );
 
--- Bots and pets: ai_type 'tienda' and 'pescador' are loaded with their room (Consola.Bots);
--- pets ('pet') come with their owner.
-CREATE TABLE IF NOT EXISTS bots (
+-- Bots and pets: ai_type 'tienda' and 'pescador' are loaded with their room (Consola.Bots).
+-- Pets (ai_type 'pet') are bots of their owner user_id: in a room at x, y, or in the owner's
+-- inventory with room_id 0; bots_petdata (id = bots.id) keeps the roleplay health.
+CREATE TABLE bots (
     id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     user_id INT NOT NULL DEFAULT 0,
     room_id INT NOT NULL DEFAULT 0,
@@ -513,4 +514,10 @@ CREATE TABLE IF NOT EXISTS bots (
     x INT NOT NULL DEFAULT 0,
     y INT NOT NULL DEFAULT 0,
     z DOUBLE NOT NULL DEFAULT 0
+);
+
+CREATE TABLE bots_petdata (
+    id INT NOT NULL PRIMARY KEY,
+    vida_actual INT NOT NULL DEFAULT 50,
+    vida_maxima INT NOT NULL DEFAULT 50
 );

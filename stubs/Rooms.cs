@@ -131,6 +131,10 @@ namespace Plus.HabboHotel.Rooms
             _itemHandler = new RoomItemHandling(this);
             _userManager = new RoomUserManager(this);
             _userManager.LoadBots();
+            foreach (Pet pet in Pet.Load("room_id", data.Id))
+            {
+                _userManager.DeployPet(pet);
+            }
             _cycle = new Timer(state =>
             {
                 _userManager.OnCycle();
@@ -304,6 +308,18 @@ namespace Plus.HabboHotel.Rooms
                     }
                 }
             }
+        }
+
+        // Puts the pet in the room at its tile, as a bot of its name moved by the pet AI.
+        public RoomUser DeployPet(Pet pet)
+        {
+            RoomUser user = DeployBot(new RoomBot { Id = pet.PetId, Name = pet.Name, X = pet.X, Y = pet.Y });
+            user.IsPet = true;
+            user.PetData = pet;
+            pet.RoomId = _room.Id;
+            pet.PlacedInRoom = true;
+            new PetBot().Init(user, _room);
+            return user;
         }
 
         public void RemoveUserFromRoom(GameClient client, bool notifyClient, bool notifyKick)

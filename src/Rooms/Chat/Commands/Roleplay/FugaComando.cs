@@ -44,9 +44,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
 			if (Session.GetHabbo().GetRoomUser().Frozen || Session.GetRoleplay().Esposado || Session.GetRoleplay().Muerto){ Session.SendWhisper("No puedes participar en la fuga.", 1); return; }
 
-            // Next(0, 1) excludes its upper bound, so this value is always 0 and the plant line
-            // below is never sent.
-            int AyudandoPolicia = new Random().Next(0, 1);
+            // Next(0, 2) gives 0 or 1, so the plant line below is sent half of the time.
+            int AyudandoPolicia = new Random().Next(0, 2);
 
 			if (Juego.Motin && Juego.MotinPrisioneros.Contains(Session)) { Session.SendWhisper("No puedes escapar de prisión por que estas participando en un motin.", 1); return; }
 			// A break is only allowed while at least Juego.PoliciasFuga police are on duty.
@@ -56,13 +55,14 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 			if(!Session.GetRoleplay().Arrestado && Juego.FugaAyudante != null) { Session.SendWhisper("Ya hay alguien intentando perforar la prisión.", 1); return; }
 
             // The first of the pair to run the command is stored and waits; when the opposite role
-            // runs it, the break starts.
+            // runs it, it is stored too and the break starts.
             if (Session.GetRoleplay().Arrestado)
             {
                 if(!Juego.Fuga && Juego.FugaUsuario == null && Juego.FugaAyudante == null){ 
 	                Juego.FugaUsuario = Session; 
 	                Session.SendWhisper("Bien, ahora solo toca esperar...", 1);
 	            }else if(!Juego.Fuga && Juego.FugaAyudante != null){
+		            Juego.FugaUsuario = Session;
 		            Session.SendWhisper("Comenzando proceso de fuga...", 1); 
 		            Juego.FugaAyudante.SendWhisper("Comenzando proceso de fuga...", 1); 
 		            if(AyudandoPolicia == 1) Juego.Chat(Session, "*saca algo oculto debajo de su ropa y lo planta*", 7);
@@ -77,6 +77,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 	                Juego.FugaAyudante = Session; 
 	                Session.SendWhisper("Bien, ahora solo toca esperar...", 1);
 	            }else if(!Juego.Fuga && Juego.FugaUsuario != null) {
+		            Juego.FugaAyudante = Session;
 		            Session.SendWhisper("Comenzando proceso de fuga...", 1); 
 		            Juego.FugaUsuario.SendWhisper("Comenzando proceso de fuga...", 1); 
 		            if(AyudandoPolicia == 1) Juego.Chat(Session, "*saca algo oculto debajo de su ropa y lo planta*", 7);
