@@ -263,3 +263,97 @@ INSERT INTO rol_tiempo (rol_day, rol_month, rol_year, rol_hours, rol_minutes, ro
 INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
     (1, 0),
     (3, 0);
+
+-- Jobs and companies, shifts, cash trucks, fishing, firefighters and fires, mafias and territories
+-- Pablo manages the cash-truck company and founded Los Halcones; Sergio is a firefighter with a
+-- fishing rod; Rosa is a citizen to hire and invite. The truck rooms carry "valores" in their
+-- description: the depot (Paqueteria) and the jeweller's every cargo goes to.
+INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
+    (900, 'pablo', 1, 'Ciudadano', 'M', 5000, 1),
+    (901, 'rosa', 1, 'Ciudadano', 'F', 500, 1),
+    (902, 'sergio', 1, 'Ciudadano', 'M', 5000, 1);
+
+INSERT INTO rooms (id, caption, description, owner, mapa, width, height, door_x, door_y) VALUES
+    (900, 'Joyeria', 'valores taxi', 3, '1', 10, 10, 0, 0),
+    (901, 'Estacion de Bomberos', 'bomberos taxi', 3, '1', 10, 10, 0, 0),
+    (902, 'Callejon', 'taxi', 3, '1', 10, 10, 0, 0),
+    (903, 'Muelle', 'lago taxi', 3, '1', 10, 10, 0, 0);
+
+UPDATE rooms SET description = CONCAT(description, ' valores') WHERE id = 24;
+UPDATE rol_cargas SET sala_entrega = 900;
+
+INSERT IGNORE INTO furniture (id, item_name, public_name, stack_height, interaction_type, interaction_modes_count) VALUES
+    (3530, 'rol_lago_agua', 'Agua del Lago', 0, 'default', 1);
+UPDATE furniture SET interaction_type = 'camion' WHERE id IN (212, 214);
+
+-- The cash truck at the depot, the fire engine at the station, a territory flag and the lake.
+INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES
+    (90000, 3, 212, 24, '0', 1, 1, 0, 2),
+    (90001, 3, 214, 901, '0', 1, 1, 0, 2),
+    (90002, 3, 202, 902, '0', 2, 2, 0, 0),
+    (90003, 3, 3530, 903, '0', 1, 1, 0, 0);
+
+INSERT INTO `groups` (id, name, badge) VALUES
+    (900, 'Valores Seguros', 'b0201X'),
+    (901, 'Bomberos', 'b0301X');
+
+INSERT INTO rol_empresas (id, empresa, sala) VALUES
+    (900, 'Valores Seguros', '24,900'),
+    (901, 'Bomberos', '*');
+
+INSERT INTO rol_empresas_puestos (id_empleo, id_empleo_puesto, puesto_nombre, puesto_mision, ropa_hombre, ropa_mujer, supervisor, gerente, pago, comandos) VALUES
+    (900, 1, 'Chofer', 'Transportar valores', 'ch-3030-64.lg-3023-64', 'ch-3030-64.lg-3023-64', '0', '0', 30, 'valores'),
+    (900, 2, 'Supervisor', 'Vigilar los envios', 'ch-3030-64.lg-3023-64', 'ch-3030-64.lg-3023-64', '1', '0', 45, 'valores'),
+    (900, 3, 'Gerente', 'Dirigir la empresa', 'ch-3030-64.lg-3023-64', 'ch-3030-64.lg-3023-64', '0', '1', 60, 'valores'),
+    (901, 1, 'Bombero', 'Apagar incendios', 'ch-3030-100.lg-3023-100', 'ch-3030-100.lg-3023-100', '0', '0', 40, 'bomberos');
+
+INSERT INTO rol_mafias (id, nombre, descripcion, placa, fundador, fundacion, color_uno, color_dos) VALUES
+    (900, 'Los Halcones', 'La mafia del muelle', 'b0102X', 900, UNIX_TIMESTAMP(), '#0000ff', '#ffffff');
+
+INSERT INTO rol_mafias_puestos (mafia_id, puesto_id, nombre) VALUES
+    (900, 1, 'Reclutado'),
+    (900, 2, 'Fundador');
+
+INSERT INTO rol_usuarios (id, id_empleo, id_empleo_puesto, id_mafia, id_mafia_puesto, nivel) VALUES
+    (900, 900, 3, 900, 2, 3),
+    (901, 0, 0, 0, 0, 1),
+    (902, 901, 1, 0, 0, 3);
+
+INSERT INTO rol_estadisticas (id) VALUES (900), (901), (902);
+
+INSERT INTO rol_usuarios_armas (usuario_id, arma_id, efecto, imagen) VALUES
+    (902, 3, 166, 'cana.png');
+
+INSERT INTO rol_territorios (sala_id, mafia_id) VALUES
+    (902, 0);
+
+INSERT IGNORE INTO server_settings (`key`, `value`) VALUES
+    ('rol.otros.incendio_tiempo', '22');
+
+INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
+    ('comando_trabajo_trabajar', 1, 0),
+    ('comando_trabajo_parar', 1, 0),
+    ('comando_trabajo_contratar', 1, 0),
+    ('comando_trabajo_despedir', 1, 0),
+    ('comando_trabajo_puesto', 1, 0),
+    ('comando_trabajo_renunciar', 1, 0),
+    ('comando_trabajo_sancion', 1, 0),
+    ('comando_empleos_empleados', 1, 0),
+    ('comando_empleos_empresas', 1, 0),
+    ('comando_empleos_mis_comandos', 1, 0),
+    ('comando_empleos_radio', 1, 0),
+    ('comando_empresas_cargar', 1, 0),
+    ('comando_empresas_descargar', 1, 0),
+    ('comando_empresas_pescar', 1, 0),
+    ('comando_bomberos_manguera', 1, 0),
+    ('comando_mafia_crear', 1, 0),
+    ('comando_mafia_invitar', 1, 0),
+    ('comando_mafia_expulsar', 1, 0),
+    ('comando_mafia_ascender', 1, 0),
+    ('comando_mafia_bajar', 1, 0),
+    ('comando_mafia_salir', 1, 0),
+    ('comando_mafia_eliminar', 1, 0),
+    ('comando_mafia', 1, 0),
+    ('comando_mafia_chat', 1, 0),
+    ('comando_mafia_territorio', 1, 0),
+    ('comando_mafia_territorios', 1, 0);

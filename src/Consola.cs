@@ -22,22 +22,49 @@ namespace Plus
         /// </summary>
         public static Dictionary<InteractionType, IFurniInteractor> Interactores = new Dictionary<InteractionType, IFurniInteractor>
         {
-            { InteractionType.DEFAULT, new InteractorSwitch() }
+            { InteractionType.DEFAULT, new InteractorSwitch() },
+            { InteractionType.CAMION, new InteractorCamion() }
         };
 
         public static void RegistrarComandos(CommandManager Comandos)
         {
             Comandos.Register("armas", new ArmasComando());
+            Comandos.Register("ascendermafia", new SubirMafiaComando());
             Comandos.Register("autos", new AutosComando());
+            Comandos.Register("bajarmafia", new BajarMafiaComando());
             Comandos.Register("cancelarventaterreno", new CancelarVentaTerrenoComando());
+            Comandos.Register("cargar", new CargarComando());
+            Comandos.Register("chatmafia", new ChatMafiaComando());
             Comandos.Register("ciudadano", new CiudadanoComando());
             Comandos.Register("conectados", new ConectadosComando());
+            Comandos.Register("contratar", new ContratarComando());
+            Comandos.Register("crearmafia", new CrearMafiaComando());
+            Comandos.Register("descargar", new DescargarComando());
+            Comandos.Register("despedir", new DespedirComando());
+            Comandos.Register("eliminarmafia", new EliminarMafiaComando());
+            Comandos.Register("empleados", new EmpleadosComando());
+            Comandos.Register("empresas", new EmpresasComando());
+            Comandos.Register("expulsarmafia", new ExpulsarMafiaComando());
+            Comandos.Register("invitarmafia", new InvitarMafiaComando());
+            Comandos.Register("mafia", new MafiaComando());
+            Comandos.Register("manguera", new MangueraComando());
             Comandos.Register("mapa", new MapaComando());
+            Comandos.Register("miscomandos", new MisComandosComando());
             Comandos.Register("mochila", new MochilaComando());
+            Comandos.Register("parartrabajo", new PararTrabajoComando());
+            Comandos.Register("pescar", new PescarComando());
             Comandos.Register("precios", new PreciosComando());
+            Comandos.Register("puesto", new PuestoComando());
+            Comandos.Register("radio", new RadioComando());
+            Comandos.Register("renunciar", new RenunciarComando());
             Comandos.Register("salaid", new SalaIdComando());
             Comandos.Register("salasactivas", new SalasActivasComando());
+            Comandos.Register("salirmafia", new SalirMafiaComando());
+            Comandos.Register("sancionar", new SancionarComando());
+            Comandos.Register("territorio", new TerritorioComando());
+            Comandos.Register("territorios", new TerritoriosComando());
             Comandos.Register("tiempos", new TiemposComando());
+            Comandos.Register("trabajar", new TrabajarComando());
             Comandos.Register("yo", new YoComando());
         }
 

@@ -18,7 +18,8 @@ namespace Plus.HabboHotel.Items
     {
         DEFAULT,
         MOODLIGHT,
-        AUTOMOVIL
+        AUTOMOVIL,
+        CAMION
     }
 
     public class ItemData

@@ -36,6 +36,14 @@ namespace Plus.HabboHotel.GameClients
         {
             Desconectado = true;
             Colisiones.stopTimer();
+            // Quien sale trabajando termina su turno: el tiempo "trabajo" lo saca de las listas de
+            // empleados y le devuelve su ropa antes de guardarla.
+            TiempoRol Trabajo;
+            if (Roleplay.Trabajando && Roleplay.AdmTiempos.TiemposActivos.TryGetValue("trabajo", out Trabajo))
+            {
+                Roleplay.Trabajando = false;
+                Trabajo.Execute();
+            }
             Roleplay.AdmTiempos.FinalizarTiempos();
             Roleplay.Guardar();
         }

@@ -650,7 +650,8 @@ namespace Plus.HabboHotel.Roleplay
 
         #region Incendios
         public static bool Incendios = true;
-        public static int IncendioTiempo = 22;
+        // Minutos hasta el primer incendio (rol.otros.incendio_tiempo).
+        public static int IncendioTiempo = Convert.ToInt32(PlusEnvironment.GetSettingsManager().TryGetValue("rol.otros.incendio_tiempo"));
         public static bool Incendio = false;
         public static int IncendioId = 0;
         public static int IncendioNivel = 0;
@@ -966,9 +967,8 @@ namespace Plus.HabboHotel.Roleplay
         {
             string NewFigure;
 
-            string _lF_hr = _Figure;
-            // When a part code is absent, the local keeps the whole figure string, so that part in
-            // the rebuilt figure repeats the entire original look after its prefix.
+            string _lF_hr = null;
+            // A part code that is absent stays null and is left out of the rebuilt figure.
             if (_Figure.ToLower().Contains("hr"))
             {
                 // Regex.Split on "hr" cuts at the first match anywhere in the figure string, so
@@ -979,77 +979,77 @@ namespace Plus.HabboHotel.Roleplay
                 _lF_hr = _sF_hr.Split('.')[0];
             }
 
-            string _lF_hd = _Figure;
+            string _lF_hd = null;
             if (_Figure.ToLower().Contains("hd"))
             {
                 string _sF_hd = Regex.Split(_Figure, "hd")[1];
                 _lF_hd = _sF_hd.Split('.')[0];
             }
 
-            string _lF_he = _Figure;
+            string _lF_he = null;
             if (_Figure.ToLower().Contains("he"))
             {
                 string _sF_he = Regex.Split(_Figure, "he")[1];
                 _lF_he = _sF_he.Split('.')[0];
             }
 
-            string _lF_ha = _Figure;
+            string _lF_ha = null;
             if (_Figure.ToLower().Contains("ha"))
             {
                 string _sF_ha = Regex.Split(_Figure, "ha")[1];
                 _lF_ha = _sF_ha.Split('.')[0];
             }
 
-            string _lF_ea = _Figure;
+            string _lF_ea = null;
             if (_Figure.ToLower().Contains("ea"))
             {
                 string _sF_ea = Regex.Split(_Figure, "ea")[1];
                 _lF_ea = _sF_ea.Split('.')[0];
             }
 
-            string _lF_fa = _Figure;
+            string _lF_fa = null;
             if (_Figure.ToLower().Contains("fa"))
             {
                 string _sF_fa = Regex.Split(_Figure, "fa")[1];
                 _lF_fa = _sF_fa.Split('.')[0];
             }
 
-            string _lF_ch = _Figure;
+            string _lF_ch = null;
             if (_Figure.ToLower().Contains("ch"))
             {
                 string _sF_ch = Regex.Split(_Figure, "ch")[1];
                 _lF_ch = _sF_ch.Split('.')[0];
             }
 
-            string _lF_cc = _Figure;
+            string _lF_cc = null;
             if (_Figure.ToLower().Contains("cc"))
             {
                 string _sF_cc = Regex.Split(_Figure, "cc")[1];
                 _lF_cc = _sF_cc.Split('.')[0];
             }
 
-            string _lF_ca = _Figure;
+            string _lF_ca = null;
             if (_Figure.ToLower().Contains("ca"))
             {
                 string _sF_ca = Regex.Split(_Figure, "ca")[1];
                 _lF_ca = _sF_ca.Split('.')[0];
             }
 
-            string _lF_lg = _Figure;
+            string _lF_lg = null;
             if (_Figure.ToLower().Contains("lg"))
             {
                 string _sF_lg = Regex.Split(_Figure, "lg")[1];
                 _lF_lg = _sF_lg.Split('.')[0];
             }
 
-            string _lF_wa = _Figure;
+            string _lF_wa = null;
             if (_Figure.ToLower().Contains("wa"))
             {
                 string _sF_wa = Regex.Split(_Figure, "wa")[1];
                 _lF_wa = _sF_wa.Split('.')[0];
             }
 
-            string _lF_sh = _Figure;
+            string _lF_sh = null;
             if (_Figure.ToLower().Contains("sh"))
             {
                 string _sF_sh = Regex.Split(_Figure, "sh")[1];
@@ -1059,7 +1059,13 @@ namespace Plus.HabboHotel.Roleplay
             // The trailing '.' lets Poof append an outfit such as "lg-280-83.ch-215-83" directly.
             // The clothing parts that come later in the string appear after the ones taken from
             // the original figure.
-            NewFigure = Convert.ToString("ha" + _lF_ha + ".he" + _lF_he + ".hr" + _lF_hr + ".hd" + _lF_hd + ".ea" + _lF_ea + ".fa" + _lF_fa + ".ch" + _lF_ch + ".cc" + _lF_cc + ".ca" + _lF_ca + ".lg" + _lF_lg + ".wa" + _lF_wa + ".sh" + _lF_sh + ".");
+            NewFigure = "";
+            string[] Partes = { "ha", _lF_ha, "he", _lF_he, "hr", _lF_hr, "hd", _lF_hd, "ea", _lF_ea, "fa", _lF_fa, "ch", _lF_ch, "cc", _lF_cc, "ca", _lF_ca, "lg", _lF_lg, "wa", _lF_wa, "sh", _lF_sh };
+            for (int i = 0; i < Partes.Length; i += 2)
+            {
+                if (Partes[i + 1] != null)
+                    NewFigure += Partes[i] + Partes[i + 1] + ".";
+            }
 
             return NewFigure;
         }

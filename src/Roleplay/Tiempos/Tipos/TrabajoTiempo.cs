@@ -129,7 +129,6 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                             Client.GetRoleplay().ValoresCarga = 0;
                         }
 
-                        Client.GetRoleplay().CamionValores = false;
                         Juego.Estacionar(Client, Client.GetHabbo().GetRoomUser(), Client.GetHabbo().CurrentRoom, "valores", false);
                         if (Client.GetRoleplay().ArmaEquipada != null)
                             Client.GetHabbo().GetRoomUser().ApplyEffect(Client.GetRoleplay().ArmaEquipada.Efecto);
@@ -146,13 +145,12 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                 TiempoCuenta++;
                 TiempoCuenta2++;
                 TiempoRestante = TiempoRestante - 1000;
-                Client.GetRoleplay().TrabajoTiempo--;
 
-                // TiempoCuenta2 runs on its own 60-tick cycle alongside TrabajoTiempo, separate
-                // from the whisper counter.
+                // TiempoCuenta2 runs on its own 60-tick cycle: TrabajoTiempo, the minutes shown,
+                // drops once a minute, separate from the whisper counter.
                 if (TiempoCuenta2 == 60)
                 {
-                    Client.GetRoleplay().TrabajoTiempo++;
+                    Client.GetRoleplay().TrabajoTiempo--;
                     TiempoCuenta2 = 0;
                 }
 

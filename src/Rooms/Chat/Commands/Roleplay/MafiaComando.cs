@@ -31,9 +31,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 Session.SendWhisper("No eres miembro de ninguna mafia.", 1);
                 return;
             }
-            // The value labelled "puntos" in this message is read from MiMafia.Puesto, the same
-            // field that promote and demote overwrite with 1 or 2.
-            Session.SendWhisper("Tu mafia tiene " + Session.GetRoleplay().MiMafia.Muertes + " muertes, " + Session.GetRoleplay().MiMafia.Asesinatos + " asesinatos, " + Session.GetRoleplay().MiMafia.Puesto + " puntos y es nivel " + Session.GetRoleplay().MiMafia.Nivel + ".", 1);
+            Session.SendWhisper("Tu mafia tiene " + Session.GetRoleplay().MiMafia.Muertes + " muertes, " + Session.GetRoleplay().MiMafia.Asesinatos + " asesinatos, " + Session.GetRoleplay().MiMafia.Puntos + " puntos y es nivel " + Session.GetRoleplay().MiMafia.Nivel + ".", 1);
             Session.GetRoleplay().MultiplesColisiones["mafia"] = 10;
             Session.GetRoleplay().CheckingMultiCooldown = true;
         }

@@ -59,11 +59,6 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 }
                 else
                 {
-                    // Pescando and the "pesca" timer are set before the posture check. A refusal
-                    // at the lie/ride/walk check leaves them set and sets no cooldown.
-                    Session.GetRoleplay().Pescando = true;
-                    Session.GetRoleplay().AdmTiempos.CrearTiempo("pesca", 1000);
-
                     if (Session.GetRoomUser().Statusses.ContainsKey("lie")
                    || Session.GetRoomUser().isLying
                    || Session.GetRoomUser().RidingHorse
@@ -104,6 +99,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                             }
                         }
 
+                        Session.GetRoleplay().Pescando = true;
+                        Session.GetRoleplay().AdmTiempos.CrearTiempo("pesca", 1000);
                         Juego.Chat(Session, "*comenzo a pescar*", ChatColor.Red);
 
                         Session.GetRoomUser().ApplyEffect(306);

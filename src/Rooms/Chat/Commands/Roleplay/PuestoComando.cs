@@ -87,9 +87,6 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 				return;
 			}
 
-			// The target's company is cleared before reloading, so if no matching rank row exists
-			// the target is left with no company in memory.
-			Target.GetRoleplay().Empresa = null;
 			Thread.Sleep(1000);
 
 			using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())

@@ -25,11 +25,13 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             if (!Session.GetHabbo().GetPermissions().HasRight("comandos_empresas") && Session.GetRoleplay().Empresa == null)
                 return;
 
-            // By De Morgan this reads: staff, or on duty as police, hospital, paramedic or SWAT.
+            // By De Morgan this reads: staff, or on duty as police, hospital, paramedic, SWAT or
+            // firefighter.
             if (!((!Juego.EmpleoPermiso(Session, "policia") || !Session.GetRoleplay().Trabajando) && 
                 (!Juego.EmpleoPermiso(Session, "hospital") || !Session.GetRoleplay().Trabajando) && 
                 (!Juego.EmpleoPermiso(Session, "paramedico") || !Session.GetRoleplay().Trabajando) &&
-                (!Juego.EmpleoPermiso(Session, "swat") || !Session.GetRoleplay().Trabajando)) || Session.GetHabbo().GetPermissions().HasRight("comandos_empresas"))
+                (!Juego.EmpleoPermiso(Session, "swat") || !Session.GetRoleplay().Trabajando) &&
+                (!Juego.EmpleoPermiso(Session, "bomberos") || !Session.GetRoleplay().Trabajando)) || Session.GetHabbo().GetPermissions().HasRight("comandos_empresas"))
             {
                 // Params[0] is the command itself, so length 1 means no message was typed.
                 if (Params.Length == 1)

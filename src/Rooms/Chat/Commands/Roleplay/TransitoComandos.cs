@@ -127,7 +127,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     Juego.EmpFarmacia.Add(Session);
                 if (Juego.EmpleoPermiso(Session, "restaurante"))
                     Juego.EmpRestaurante.Add(Session);
-                if (Juego.EmpleoPermiso(Session, "bombero"))
+                if (Juego.EmpleoPermiso(Session, "bomberos"))
                     Juego.EmpBombero.Add(Session);
                 if (Juego.EmpleoPermiso(Session, "policia"))
                 {

@@ -1,0 +1,57 @@
+using Plus.HabboHotel.GameClients;
+using Plus.HabboHotel.Roleplay;
+using Plus.HabboHotel.Rooms;
+
+namespace Plus.HabboHotel.Items.Interactor
+{
+    /// <summary>
+    /// Los camiones de empresa (rol.furni.camioneta_valores y rol.furni.camion_bomberos): con un
+    /// doble clic el empleado que está trabajando sube al camión de su empleo; :estacionarse o el
+    /// fin del turno lo bajan.
+    /// </summary>
+    class InteractorCamion : IFurniInteractor
+    {
+        public void OnPlace(GameClient Session, Item Item)
+        {
+        }
+
+        public void OnRemove(GameClient Session, Item Item)
+        {
+        }
+
+        public void OnTrigger(GameClient Session, Item Item, int Request, bool HasRights)
+        {
+            Rol Datos = Session.GetRoleplay();
+            RoomUser Usuario = Session.GetRoomUser();
+            string Empleo = Item.BaseItem == Juego.FurniCamionBomberos ? "bomberos" : "valores";
+            if (Usuario == null)
+                return;
+
+            if (!Session.GetHabbo().GetPermissions().HasRight("comandos_empresas") && !(Juego.EmpleoPermiso(Session, Empleo) && Datos.Trabajando))
+            {
+                Session.SendWhisper("Solo los empleados que estan trabajando pueden usar este camion.", 1);
+                return;
+            }
+            if (!Datos.DistanciaItem(Session.GetHabbo().CurrentRoom, Item.BaseItem, 1))
+            {
+                Usuario.MoveTo(Item.SquareInFront);
+                return;
+            }
+            if (Datos.Conduciendo || Datos.Volando || Datos.CamionValores || Datos.CamionBomberos)
+            {
+                Session.SendWhisper("Ya estas en un vehiculo.", 1);
+                return;
+            }
+
+            if (Empleo == "bomberos")
+                Datos.CamionBomberos = true;
+            else
+                Datos.CamionValores = true;
+            Juego.Chat(Session, "*se sube al auto oficial (" + Item.GetBaseItem().PublicName + ")*", 25);
+        }
+
+        public void OnWiredTrigger(Item Item)
+        {
+        }
+    }
+}
