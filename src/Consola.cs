@@ -36,7 +36,8 @@ namespace Plus
             { InteractionType.CULTIVO, new InteractorCultivo() },
             { InteractionType.AVION, new InteractorAvion() },
             { InteractionType.BASURA, new InteractorBasura() },
-            { InteractionType.OBJETO_ROBADO, new InteractorObjetoRobado() }
+            { InteractionType.OBJETO_ROBADO, new InteractorObjetoRobado() },
+            { InteractionType.CAMION, new InteractorCamion() }
         };
 
         /// <summary>
@@ -62,6 +63,7 @@ namespace Plus
             Comandos.Register("armas", new ArmasComando());
             Comandos.Register("arrestar", new ArrestarComando());
             Comandos.Register("arrestostaff", new ArrestoStaffComando());
+            Comandos.Register("ascendermafia", new SubirMafiaComando());
             Comandos.Register("atacar", new AtacarComando());
             Comandos.Register("ataqueavion", new AvionAtaqueComando());
             Comandos.Register("aterrizar", new AterrizarComando());
@@ -69,6 +71,7 @@ namespace Plus
             Comandos.Register("autos", new AutosComando());
             Comandos.Register("autosuario", new AutosUsuarioComando());
             Comandos.Register("aviondisparar", new AvionDispararComando());
+            Comandos.Register("bajarmafia", new BajarMafiaComando());
             Comandos.Register("besar", new BesarComando());
             Comandos.Register("bloquear", new BloquearComando());
             Comandos.Register("bofetada", new BofetadaComando());
@@ -80,7 +83,9 @@ namespace Plus
             Comandos.Register("cambiarmoneda", new CambiarMonedaComando());
             Comandos.Register("cambiarpuesto", new CambiarPuestoComando());
             Comandos.Register("cancelarventaterreno", new CancelarVentaTerrenoComando());
+            Comandos.Register("cargar", new CargarComando());
             Comandos.Register("cerrarpurga", new CerrarPurgaComando());
+            Comandos.Register("chatmafia", new ChatMafiaComando());
             Comandos.Register("ciudadano", new CiudadanoComando());
             Comandos.Register("cnn", new CNNComando());
             Comandos.Register("colorarma", new ColorArmaComando());
@@ -95,7 +100,9 @@ namespace Plus
             Comandos.Register("comprartienda", new ComprarTiendaComando());
             Comandos.Register("conducir", new ConducirComando());
             Comandos.Register("conectados", new ConectadosComando());
+            Comandos.Register("contratar", new ContratarComando());
             Comandos.Register("correr", new CorrerComando());
+            Comandos.Register("crearmafia", new CrearMafiaComando());
             Comandos.Register("curar", new CurarComando());
             Comandos.Register("dar", new DarComando());
             Comandos.Register("dararma", new DarArmaComando());
@@ -109,11 +116,16 @@ namespace Plus
             Comandos.Register("dejarpasear", new MascotaDejarPasearComando());
             Comandos.Register("depositar", new DepositarComando());
             Comandos.Register("desbloquear", new DesbloquearComando());
+            Comandos.Register("descargar", new DescargarComando());
             Comandos.Register("desparalizar", new DesparalizarComando());
+            Comandos.Register("despedir", new DespedirComando());
             Comandos.Register("devolverauto", new DevolverAutoComando());
             Comandos.Register("disparar", new DispararComando());
             Comandos.Register("drogarse", new UsarDrogaComando());
             Comandos.Register("eliminarbuscado", new EliminarBuscadoComando());
+            Comandos.Register("eliminarmafia", new EliminarMafiaComando());
+            Comandos.Register("empleados", new EmpleadosComando());
+            Comandos.Register("empresas", new EmpresasComando());
             Comandos.Register("entrenar", new EntrenarComando());
             Comandos.Register("enviarsala", new EnviarSalaoComando());
             Comandos.Register("enviarusuario", new EnviarUsuarioComando());
@@ -124,6 +136,7 @@ namespace Plus
             Comandos.Register("estado", new EstadosComando());
             Comandos.Register("eventalert", new EventAlertCommand());
             Comandos.Register("evento", new EventoComando());
+            Comandos.Register("expulsarmafia", new ExpulsarMafiaComando());
             Comandos.Register("fianza", new FianzaComando());
             Comandos.Register("filtro", new FiltroComando());
             Comandos.Register("fuga", new FugaComando());
@@ -134,18 +147,22 @@ namespace Plus
             Comandos.Register("golpear", new GolpearComando());
             Comandos.Register("hangar", new HangarComando());
             Comandos.Register("incendiotiempo", new IncendioTiempoComando());
+            Comandos.Register("invitarmafia", new InvitarMafiaComando());
             Comandos.Register("juicio", new JuicioComando());
             Comandos.Register("lamerpies", new LamerPiesComando());
             Comandos.Register("leer", new LeerComando());
             Comandos.Register("liberar", new LiberarComando());
             Comandos.Register("listaempleados", new ListaEmpleadosComando());
             Comandos.Register("localizar", new LocalizarComando());
+            Comandos.Register("mafia", new MafiaComando());
+            Comandos.Register("manguera", new MangueraComando());
             Comandos.Register("mapa", new MapaComando());
             Comandos.Register("matar", new MatarUsuarioComando());
             Comandos.Register("medicina", new UsarMedicinaComando());
             Comandos.Register("mejorararma", new MejorarArmaComando());
             Comandos.Register("mejorarauto", new MejorarAutoComando());
             Comandos.Register("mejoraravion", new MejorarAvionComando());
+            Comandos.Register("miscomandos", new MisComandosComando());
             Comandos.Register("mochila", new MochilaComando());
             Comandos.Register("moco", new MocoComando());
             Comandos.Register("motin", new MotinComando());
@@ -157,21 +174,26 @@ namespace Plus
             Comandos.Register("pararlectura", new PararLecturaComando());
             Comandos.Register("parartaxi", new PararTaxiComando());
             Comandos.Register("parartrabajarstaff", new PararTrabajarStaffComando());
+            Comandos.Register("parartrabajo", new PararTrabajoComando());
             Comandos.Register("participar", new ParticiparComando());
             Comandos.Register("pasearmascota", new MascotaPasearComando());
             Comandos.Register("patada", new PatearComando());
             Comandos.Register("pesas", new PesasComando());
+            Comandos.Register("pescar", new PescarComando());
             Comandos.Register("policia", new PoliciaComando());
             Comandos.Register("poof", new PoofComando());
             Comandos.Register("precios", new PreciosComando());
             Comandos.Register("proteccion", new ProteccionComando());
+            Comandos.Register("puesto", new PuestoComando());
             Comandos.Register("quitar", new QuitarComando());
             Comandos.Register("quitarmulta", new QuitarMultaComando());
             Comandos.Register("quitarobjeto", new QuitarObjetoComando());
+            Comandos.Register("radio", new RadioComando());
             Comandos.Register("recargar", new RecargarComando());
             Comandos.Register("rechazar", new RechazarComando());
             Comandos.Register("recompensa", new RecompensaComando());
             Comandos.Register("relacion", new RelacionComando());
+            Comandos.Register("renunciar", new RenunciarComando());
             Comandos.Register("repararauto", new RepararAutoComando());
             Comandos.Register("repararavion", new RepararAvionComando());
             Comandos.Register("respawn", new RespawnComando());
@@ -189,7 +211,9 @@ namespace Plus
             Comandos.Register("salasactivas", new SalasActivasComando());
             Comandos.Register("saldo", new SaldoComando());
             Comandos.Register("salir", new SalirComando());
+            Comandos.Register("salirmafia", new SalirMafiaComando());
             Comandos.Register("saltar", new SaltarComando());
+            Comandos.Register("sancionar", new SancionarComando());
             Comandos.Register("saterrizar", new SAterrizarComando());
             Comandos.Register("sdc", new SDcComando());
             Comandos.Register("serjurado", new SerJuradoComando());
@@ -198,7 +222,10 @@ namespace Plus
             Comandos.Register("svolar", new SVolarComando());
             Comandos.Register("taxi", new TaxiComando());
             Comandos.Register("terminarevento", new TerminarEventoComando());
+            Comandos.Register("territorio", new TerritorioComando());
+            Comandos.Register("territorios", new TerritoriosComando());
             Comandos.Register("tiempos", new TiemposComando());
+            Comandos.Register("trabajar", new TrabajarComando());
             Comandos.Register("trabajarstaff", new TrabajarStaffComando());
             Comandos.Register("tuami", new TuAMiComando());
             Comandos.Register("usar", new UsarComando());

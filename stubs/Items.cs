@@ -30,7 +30,8 @@ namespace Plus.HabboHotel.Items
         CULTIVO,
         AVION,
         BASURA,
-        OBJETO_ROBADO
+        OBJETO_ROBADO,
+        CAMION
     }
 
     public class ItemData
