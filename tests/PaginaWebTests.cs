@@ -137,18 +137,18 @@ namespace Plus.Tests
                 Consola.Ejecutar("login walter");
                 Consola.Ejecutar("walter enter 1100");
                 Cliente("walter").GetHabbo().Credits = 5000;
-                Walter.Enviar("Crear Mafia", "Los Halcones,b0202X,#0000ff,#0000ff,b0303X");
+                Walter.Enviar("Crear Mafia", "Los Cuervos,b0202X,#0000ff,#0000ff,b0303X");
                 Assert.True(Texto.Vio("[walter] whisper: El color primario y el secundario no pueden ser los mismos."));
                 Assert.NotNull(Walter.Frame("cerrar_cuadro:CUADRO_MAFIA_C"));
                 Assert.Null(Cliente("walter").GetRoleplay().MiMafia);
 
-                Walter.Enviar("Crear Mafia", "Los Halcones,b0202X,#0000ff,#ffffff,b0303X");
+                Walter.Enviar("Crear Mafia", "Los Cuervos,b0202X,#0000ff,#ffffff,b0303X");
                 Assert.NotNull(Walter.Frame("cerrar_cuadro:CUADRO_MAFIA_C"));
             });
-            Assert.Contains("creo la mafia Los Halcones", Salida);
-            Assert.Equal("Los Halcones", Cliente("walter").GetRoleplay().MiMafia.Nombre);
+            Assert.Contains("creo la mafia Los Cuervos", Salida);
+            Assert.Equal("Los Cuervos", Cliente("walter").GetRoleplay().MiMafia.Nombre);
             Assert.Equal(4000, Cliente("walter").GetHabbo().Credits);
-            Assert.Equal("1100", Servidor.Consulta("SELECT fundador FROM rol_mafias WHERE nombre = 'Los Halcones'"));
+            Assert.Equal("1100", Servidor.Consulta("SELECT fundador FROM rol_mafias WHERE nombre = 'Los Cuervos'"));
 
             Servidor.Ejecutar("walter logout");
             Servidor.Consulta("DELETE p, m FROM rol_mafias m JOIN rol_mafias_puestos p ON p.mafia_id = m.id WHERE m.fundador = 1100");
