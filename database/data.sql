@@ -728,7 +728,7 @@ UPDATE rol_cargas SET sala_entrega = 900;
 
 INSERT IGNORE INTO furniture (id, item_name, public_name, stack_height, interaction_type, interaction_modes_count) VALUES
     (3530, 'rol_lago_agua', 'Agua del Lago', 0, 'default', 1);
-UPDATE furniture SET interaction_type = 'camion' WHERE id IN (212, 214);
+UPDATE furniture SET interaction_type = 'camion' WHERE id IN (204, 205, 206, 207, 212, 213, 214);
 
 -- The cash truck at the depot, the fire engine at the station, a territory flag and the lake.
 INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES

@@ -5,9 +5,9 @@ using Plus.HabboHotel.Rooms;
 namespace Plus.HabboHotel.Items.Interactor
 {
     /// <summary>
-    /// Los camiones de empresa (rol.furni.camioneta_valores y rol.furni.camion_bomberos): con un
-    /// doble clic el empleado que está trabajando sube al camión de su empleo; :estacionarse o el
-    /// fin del turno lo bajan.
+    /// Los autos oficiales (rol.furni.ambulancia, patrulla, camioneta_swat, patrulla_transito,
+    /// camioneta_valores, camion_basura y camion_bomberos): con un doble clic el empleado que está
+    /// trabajando sube al auto de su empleo; :estacionarse o el fin del turno lo bajan.
     /// </summary>
     class InteractorCamion : IFurniInteractor
     {
@@ -23,7 +23,9 @@ namespace Plus.HabboHotel.Items.Interactor
         {
             Rol Datos = Session.GetRoleplay();
             RoomUser Usuario = Session.GetRoomUser();
-            string Empleo = Item.BaseItem == Juego.FurniCamionBomberos ? "bomberos" : "valores";
+            string Empleo = Item.BaseItem == Juego.FurniAmbulancia ? "paramedico" : Item.BaseItem == Juego.FurniPatrulla ? "policia"
+                : Item.BaseItem == Juego.FurniCamionetaSwat ? "swat" : Item.BaseItem == Juego.FurniPatrullaTransito ? "transito"
+                : Item.BaseItem == Juego.FurniCamionBasura ? "basura" : Item.BaseItem == Juego.FurniCamionBomberos ? "bomberos" : "valores";
             if (Usuario == null)
                 return;
 
@@ -37,16 +39,20 @@ namespace Plus.HabboHotel.Items.Interactor
                 Usuario.MoveTo(Item.SquareInFront);
                 return;
             }
-            if (Datos.Conduciendo || Datos.Volando || Datos.CamionValores || Datos.CamionBomberos)
+            if (Datos.Conduciendo || Datos.Volando || Datos.Ambulancia || Datos.Patrulla || Datos.CamionSwat || Datos.PatrullaTransito
+                || Datos.CamionValores || Datos.CamionBasura || Datos.CamionBomberos)
             {
                 Session.SendWhisper("Ya estas en un vehiculo.", 1);
                 return;
             }
 
-            if (Empleo == "bomberos")
-                Datos.CamionBomberos = true;
-            else
-                Datos.CamionValores = true;
+            Datos.Ambulancia = Empleo == "paramedico";
+            Datos.Patrulla = Empleo == "policia";
+            Datos.CamionSwat = Empleo == "swat";
+            Datos.PatrullaTransito = Empleo == "transito";
+            Datos.CamionBasura = Empleo == "basura";
+            Datos.CamionBomberos = Empleo == "bomberos";
+            Datos.CamionValores = Empleo == "valores";
             Juego.Chat(Session, "*se sube al auto oficial (" + Item.GetBaseItem().PublicName + ")*", 25);
         }
 
