@@ -234,18 +234,16 @@ namespace Plus.Tests
         {
             Servidor.Ejecutar("login fabio", "login gema", "fabio enter 1", "gema enter 1");
             string Salida = Servidor.Ejecutar("fabio say :relacion matrimonio gema", "fabio say :relacion novios gema");
-            int Oferta = Rol("gema").OfertaRelacion;
-            // The offer is accepted with :aceptar (the trade issue's word); the couple it makes:
-            Rol("fabio").RelacionId = 601;
-            Rol("gema").RelacionId = 600;
-            Rol("fabio").TipoRelacion = Rol("gema").TipoRelacion = 1;
+            Salida += Servidor.Ejecutar("gema say :aceptar");
+            int Pareja = Rol("fabio").RelacionId * 1000 + Rol("gema").RelacionId;
             Salida += Servidor.Ejecutar("gema say :relacion terminar fabio");
             int Fabio = Rol("fabio").RelacionId, Gema = Rol("gema").RelacionId;
             Servidor.Ejecutar("fabio logout", "gema logout");
 
             Assert.Contains("[fabio] whisper: Necesitan estar en la iglesia para realizar esto.", Salida);
             Assert.Contains("[gema] whisper: fabio esta pidiendo que seas su novi@, usa :aceptar", Salida);
-            Assert.Equal(600, Oferta);
+            Assert.Contains("[fabio] shout gema: acepto y ahora es novi@ de fabio*", Salida);
+            Assert.Equal(601600, Pareja);
             Assert.Contains("[fabio] whisper: gema termino contigo.", Salida);
             Assert.Equal(0, Fabio);
             Assert.Equal(0, Gema);

@@ -423,22 +423,16 @@ namespace Plus.Tests
         }
 
         [Fact]
-        public void AceptarUneAlNovioYALaMafia()
+        public void AceptarCasaEnLaIglesia()
         {
-            Preparar(1, "ivan", "kevin");
-            Jugador("ivan").OfertaRelacion = 702;
-            Jugador("ivan").UltimaOferta = Rol.TipoOferta.Novios;
-            string Salida = Decir("ivan", ":aceptar");
-            Jugador("ivan").OfertaMafia = 1;
-            Jugador("ivan").UltimaOferta = Rol.TipoOferta.Mafia;
-            Salida += Decir("ivan", ":aceptar");
-
-            Assert.Contains("[kevin] shout ivan: acepto y ahora es novi@ de kevin*", Salida);
-            Assert.Equal(702, Jugador("ivan").RelacionId);
-            Assert.Equal(700, Jugador("kevin").RelacionId);
-            Assert.Contains("[kevin] shout ivan: se unio a la mafia Los Lobos*", Salida);
-            Assert.Equal("1 1", Servidor.Consulta("SELECT CONCAT(id_mafia, ' ', id_mafia_puesto) FROM rol_usuarios WHERE id = 700"));
+            Preparar(17, "ivan", "kevin");
+            string Salida = Decir("kevin", ":relacion matrimonio ivan") + Decir("ivan", ":aceptar");
+            int Tipo = Jugador("ivan").TipoRelacion * 10 + Jugador("kevin").TipoRelacion;
             Salir();
+
+            Assert.Contains("[kevin] shout ivan: acepto y ahora es espos@ de kevin*", Salida);
+            Assert.Equal(22, Tipo);
+            Assert.Equal("702 2", Servidor.Consulta("SELECT CONCAT(id_relacion, ' ', relacion) FROM rol_usuarios WHERE id = 700"));
         }
     }
 }

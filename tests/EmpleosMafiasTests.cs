@@ -3,7 +3,6 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Mafias;
 using Plus.HabboHotel.Roleplay.Tiempos;
-using Plus.HabboHotel.Rooms.Chat.Commands.Roleplay;
 using Xunit;
 
 namespace Plus.Tests
@@ -231,9 +230,7 @@ namespace Plus.Tests
         public void UnMiembroSeInvitaAsciendeBajaYSeExpulsa()
         {
             Preparar();
-            string Salida = Servidor.Ejecutar("login pablo", "login rosa", "pablo enter 1", "rosa enter 1", "pablo say :invitarmafia", "pablo say :invitarmafia rosa");
-            // :aceptar is ComprarComando, registered by the trade commands.
-            Salida += Servidor.Capturar(() => new ComprarComando().Execute(Cliente("rosa"), Cliente("rosa").GetHabbo().CurrentRoom, new[] { "aceptar" }));
+            string Salida = Servidor.Ejecutar("login pablo", "login rosa", "pablo enter 1", "rosa enter 1", "pablo say :invitarmafia", "pablo say :invitarmafia rosa", "rosa say :aceptar");
 
             Assert.Contains("[pablo] whisper: Uso del comando - :invitarmafia %usuario%", Salida);
             Assert.Contains("[rosa] whisper: pablo te invito a unirte a la mafia Los Halcones, usa :aceptar para unirte o ignora este mensaje.", Salida);

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Rooms.Chat.Commands.Roleplay;
 using Plus.Sockets;
 using Xunit;
 
@@ -224,10 +223,36 @@ namespace Plus.Tests
         }
 
         [Fact]
+        public void ElCajeroAbreSuPanelYLaPaginaDepositaYRetira()
+        {
+            string Salida = Capturar(Texto =>
+            {
+                Consola.Ejecutar("login walter");
+                Consola.Ejecutar("walter enter 8");
+                Consola.Ejecutar("walter say :cambiarmodo cuadros");
+                Consola.Ejecutar("walter walk 3 2");
+                Assert.True(Hasta(() => Cliente("walter").GetRoomUser().X == 3 && Cliente("walter").GetRoomUser().Y == 2));
+                Rol Datos = Cliente("walter").GetRoleplay();
+                Datos.CuentaBancaria = 0;
+                Cliente("walter").GetHabbo().Credits = 5000;
+                Consola.Ejecutar("walter use 120001");
+                Assert.Equal("mostrarATM:1100,walter,0", Walter.Frame("mostrarATM:"));
+
+                Walter.Enviar("Realizar Accion ATM", "1,300");
+                Assert.True(Hasta(() => Datos.CuentaBancaria == 300));
+                Datos.MultiplesColisiones["cajero_colision"] = 0;
+                Walter.Enviar("Realizar Accion ATM", "2,100");
+                Assert.True(Hasta(() => Datos.CuentaBancaria == 200));
+            });
+            Assert.Contains("[walter] shout walter: hace una transacción y retira $100 en su cuenta bancaria*", Salida);
+            Assert.Equal(4800, Cliente("walter").GetHabbo().Credits);
+            Servidor.Ejecutar("walter logout");
+            Assert.Equal("200", Servidor.Consulta("SELECT cuenta_bancaria FROM rol_usuarios WHERE id = 1100"));
+        }
+
+        [Fact]
         public void BuscadosLeMandaLaListaALaPagina()
         {
-            // The word :buscados is registered with the everyday commands, so the command runs here as
-            // the command manager would run it.
             Servidor.Ejecutar("login walter", "login ximena", "walter enter 1100", "ximena enter 1100");
             GameClient Ximena = Cliente("ximena");
             Ximena.GetRoleplay().Buscado = true;
@@ -239,9 +264,7 @@ namespace Plus.Tests
             }
             try
             {
-                GameClient Jugador = Cliente("walter");
-                Jugador.GetRoleplay().SocketsCuadros = true;
-                Servidor.Capturar(() => new BuscadosComando().Execute(Jugador, Jugador.GetHabbo().CurrentRoom, new[] { "buscados" }));
+                Servidor.Ejecutar("walter say :cambiarmodo cuadros", "walter say :buscados");
 
                 Assert.NotNull(Walter.Frame("abrir_buscados:abrir"));
                 Assert.Equal("buscados:" + Ximena.GetHabbo().Look + ",ximena,2,1100,1", Walter.Frame("buscados:"));

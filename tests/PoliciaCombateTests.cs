@@ -12,8 +12,8 @@ namespace Plus.Tests
     /// <summary>
     /// Police, crime, court, combat, hospital and pets, run through the console as the players
     /// type them. Lucas is a police officer, Lucas2 SWAT, Lucas3 staff; Marta a nurse, Marta2 a
-    /// paramedic; Olga a judge, Olga2 a vet; Nico and Nico2 are citizens. Shifts are started as
-    /// :trabajar leaves them (Trabajando and the job's roster), since jobs are not joined here.
+    /// paramedic; Olga a judge, Olga2 a vet; Nico and Nico2 are citizens. The first arrest starts
+    /// its shift with :trabajar; the others as :trabajar leaves it (Trabajando and the roster).
     /// </summary>
     public class PoliciaCombateTests
     {
@@ -69,8 +69,7 @@ namespace Plus.Tests
         [Fact]
         public void LaPoliciaParalizaEsposaYArrestaYElPresoCumpleSuCondena()
         {
-            Servidor.Ejecutar("login lucas", "login nico", "lucas enter 800", "nico enter 800");
-            DeTurno("lucas", Juego.EmpPolicia);
+            Servidor.Ejecutar("login lucas", "login nico", "lucas enter 800", "nico enter 800", "lucas say :trabajar");
 
             string Errores = Servidor.Ejecutar("lucas say :paralizar nico", "lucas say :esposar nico", "lucas say :arrestar nico 2");
             Servidor.Ejecutar("lucas say :usar paralizadora");

@@ -183,6 +183,8 @@ namespace Plus.Tests
             Assert.Contains("[victor] alert: Fuiste asesinado por tomas", Salida);
             Assert.Contains("[victor] whisper: Fuiste revivido por un staff.", Revive);
             Assert.False(Victor.Muerto);
+            // Revived, a later death waits for the ambulance again.
+            Assert.False(Victor.Paramedico);
             Assert.Equal(Victor.VidaMaxima, Victor.Vida);
         }
 
@@ -330,10 +332,9 @@ namespace Plus.Tests
             bool Purga = Juego.EstadoPurga;
             bool Arrestado = Victor.Arrestado;
             string Repetida = Servidor.Ejecutar("tomas say :abrirpurga");
-            // A crime during the purge pays its points as :robar and the robberies do.
+            // A robbery during the purge pays 1 or 2 points, enough for the reward from 49.
             Victor.PuntosPurga = 49;
-            Juego.RecompensaPurga(Cliente("victor"), 3);
-            string Cerrada = Servidor.Ejecutar("tomas say :cerrarpurga", "tomas say :cerrarpurga");
+            string Cerrada = Servidor.Ejecutar("victor say :robar tomas", "tomas say :cerrarpurga", "tomas say :cerrarpurga");
             int Puntos = Victor.PuntosPurga;
             Salir("tomas", "victor");
 

@@ -48,6 +48,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                     User.GetClient().GetRoleplay().Vida = User.GetClient().GetRoleplay().VidaMaxima;
                     User.GetClient().GetRoleplay().Muerto = false;
+                    User.GetClient().GetRoleplay().Paramedico = false;
                     User.GetClient().GetHabbo().Motto = User.GetClient().GetRoleplay().MisionEstatica;
 
                     Juego.Poof(User.GetClient(), "poof");
