@@ -78,8 +78,11 @@ namespace Plus.Tests
             Assert.True(Datos("nico").Arrestado);
             string Libre = Terminar(Tiempo("nico", "prision"));
             bool Preso = Datos("nico").Arrestado;
+            Servidor.Ejecutar("lucas say :parartrabajo");
             Salir("lucas", "nico");
 
+            // Leaving right after :parartrabajo still closes the shift before saving.
+            Assert.Equal("Ciudadano", Servidor.Consulta("SELECT motto FROM users WHERE id = 800"));
             Assert.Contains("[lucas] whisper: Debes equipar el arma paralizadora.", Errores);
             Assert.Contains("[lucas] whisper: El usuario no esta paralizado.", Errores);
             Assert.Contains("[lucas] whisper: nico no esta esposado.", Errores);

@@ -42,10 +42,11 @@ namespace Plus.HabboHotel.GameClients
                 Desconexion.Desconectado(this);
             }
             Colisiones.stopTimer();
-            // Quien sale trabajando termina su turno: el tiempo "trabajo" lo saca de las listas de
-            // empleados y le devuelve su ropa antes de guardarla.
+            // Quien sale con un turno sin cerrar (trabajando, o recién parado con :parartrabajo)
+            // lo termina: el tiempo "trabajo" lo saca de las listas de empleados y le devuelve su
+            // ropa antes de guardarla.
             TiempoRol Trabajo;
-            if (Roleplay.Trabajando && Roleplay.AdmTiempos.TiemposActivos.TryGetValue("trabajo", out Trabajo))
+            if (Roleplay.AdmTiempos.TiemposActivos.TryGetValue("trabajo", out Trabajo))
             {
                 Roleplay.Trabajando = false;
                 Trabajo.Execute();
