@@ -83,10 +83,13 @@ namespace Plus.Tests
         [Fact]
         public void UnArmaVendidaSeAceptaYSeEntrega()
         {
-            Preparar(5, "ivan", "julia");
-            string Salida = Decir("ivan", ":aceptar") + Decir("julia", ":venderarma ivan laser") + Decir("julia", ":venderarma ivan glock");
+            Limpiar();
+            Entrar(5, "ivan");
+            string Salida = Servidor.Ejecutar("login julia", "julia enter 5", "julia say :trabajar") + Decir("ivan", ":comprararma glock");
+            Salida += Decir("ivan", ":aceptar") + Decir("julia", ":venderarma ivan laser") + Decir("julia", ":venderarma ivan glock");
             Salida += Decir("ivan", ":oferta") + Decir("ivan", ":aceptar");
 
+            Assert.Contains("[ivan] whisper: Hay empleados en la Armeria, pidele a alguno que te venda el arma.", Salida);
             Assert.Contains("[ivan] whisper: No tienes ofertas actualmente.", Salida);
             Assert.Contains("[julia] whisper: No se encontro el arma.", Salida);
             Assert.Contains("[ivan] whisper: Recibiste una oferta de glock por $2500 billetes y 0 roles", Salida);
