@@ -248,7 +248,7 @@ namespace Plus.HabboHotel.Roleplay.Combate.Tipos
 					else if (Objetivo.GetRoleplay().Proteccion > 0)
 					{
 						// When protection breaks, only 1 experience is given plus 5 achievement
-						// points. Unlike health damage, GolpesRecibidos is not added here.
+						// points.
 						if (Objetivo.GetRoleplay().Proteccion - danoAplicar < 1)
 						{
 							Objetivo.GetRoleplay().Proteccion = 0;
@@ -523,17 +523,17 @@ namespace Plus.HabboHotel.Roleplay.Combate.Tipos
 					// Restar la vida normal //
 					else
 					{
-						// Non-lethal health damage gives 3 experience and adds GolpesRecibidos.
+						// Non-lethal health damage gives 3 experience.
 						Objetivo.GetRoleplay().Vida -= danoAplicar;
 						mensaje.Append(", causandole " + danoAplicar + " de daño (" + Objetivo.GetRoleplay().Vida + "/" + Objetivo.GetRoleplay().VidaMaxima + ")*");
 						Usuario.GetRoleplay().ActualizarEstadisticas(Usuario, Objetivo);
-						Objetivo.GetRoleplay().AgregarEstadistica(Rol.TipoEstadistica.GolpesRecibidos, 1);
 						NivelesRol.darExperiencia(Usuario, 3);
 					}
 
 					// Chat colour 3 is used for every hit message in this method.
 					Juego.Chat(Usuario, mensaje.ToString(), 3);
 					PlusEnvironment.GetGame().GetAchievementManager().ProgressAchievement(Usuario, "ACH_Golpes", 1);
+					Objetivo.GetRoleplay().AgregarEstadistica(Rol.TipoEstadistica.GolpesRecibidos, 1);
 					Usuario.GetRoleplay().Energia -= 5;
 				}
 			}
