@@ -243,6 +243,8 @@ namespace Plus.Tests
                 Datos.MultiplesColisiones["cajero_colision"] = 0;
                 Walter.Enviar("Realizar Accion ATM", "2,100");
                 Assert.True(Hasta(() => Datos.CuentaBancaria == 200));
+                // The shout comes after the balance, on the page's thread.
+                Assert.True(Texto.Vio("[walter] shout walter: hace una transacción y retira $100 en su cuenta bancaria*"));
             });
             Assert.Contains("[walter] shout walter: hace una transacción y retira $100 en su cuenta bancaria*", Salida);
             Assert.Equal(4800, Cliente("walter").GetHabbo().Credits);
