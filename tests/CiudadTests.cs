@@ -1,9 +1,8 @@
-using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
 using static Plus.HabboHotel.Roleplay.Rol;
 using Xunit;
+using static Plus.Tests.Servidor;
 
 namespace Plus.Tests
 {
@@ -14,11 +13,6 @@ namespace Plus.Tests
     /// </summary>
     public class CiudadTests
     {
-        private static GameClient Cliente(string Nombre)
-        {
-            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
-        }
-
         private static Rol Rol(string Nombre)
         {
             return Cliente(Nombre).GetRoleplay();
@@ -34,15 +28,6 @@ namespace Plus.Tests
             Usuario.Y = Y;
             Usuario.ClearMovement(false);
             Usuario.RotBody = Rotacion;
-        }
-
-        /// <summary>
-        /// Runs the timer's last second at once and returns what the players received.
-        /// </summary>
-        private static string Terminar(string Nombre, string Tipo)
-        {
-            TiempoRol Tiempo = Rol(Nombre).AdmTiempos.TiemposActivos[Tipo];
-            return Servidor.Capturar(() => { Tiempo.TiempoRestante = 1000; Tiempo.Execute(); });
         }
 
         [Fact]
@@ -399,7 +384,7 @@ namespace Plus.Tests
             int Conocimiento = Hector.Conocimiento;
             Hector.MultiplesColisiones["lectura"] = 0;
             Servidor.Ejecutar("hector say :leer");
-            Salida += Terminar("hector", "lectura");
+            Salida += Terminar(Temporizador("hector", "lectura"));
 
             Hector.MultiplesColisiones["lectura"] = 0;
             Salida += Servidor.Ejecutar(1300, "hector say :leer", "hector enter 1");
@@ -425,7 +410,7 @@ namespace Plus.Tests
             Gema.FuerzaNivel = 1;
             Gema.FuerzaExperiencia = 0;
             string Salida = Servidor.Ejecutar("gema say :entrenar", "gema say :pesas");
-            Salida += Terminar("gema", "entrenamiento");
+            Salida += Terminar(Temporizador("gema", "entrenamiento"));
             int Experiencia = Gema.FuerzaExperiencia;
             Gema.MultiplesColisiones["entrenar"] = 0;
             Gema.FuerzaNivel = 10;
@@ -449,7 +434,7 @@ namespace Plus.Tests
             Poner("fabio", 5, 2);
             Rol("fabio").DefensaNivel = 1;
             string Salida = Servidor.Ejecutar(700, "fabio say :correr");
-            Salida += Terminar("fabio", "entrenamiento");
+            Salida += Terminar(Temporizador("fabio", "entrenamiento"));
             Rol("fabio").MultiplesColisiones["entrenar"] = 0;
             Salida += Servidor.Ejecutar(700, "fabio say :entrenar correr");
             bool Entrenando = Rol("fabio").Entrenando;

@@ -1,7 +1,7 @@
-using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Tiempos;
 using Xunit;
+using static Plus.Tests.Servidor;
 
 namespace Plus.Tests
 {
@@ -14,11 +14,6 @@ namespace Plus.Tests
     public class ComercioTests
     {
         private static readonly string[] Jugadores = { "ivan", "julia", "kevin", "julia2" };
-
-        private static GameClient Cliente(string Nombre)
-        {
-            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
-        }
 
         private static Rol Jugador(string Nombre)
         {

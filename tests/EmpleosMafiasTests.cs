@@ -1,9 +1,9 @@
-using System.Threading;
 using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Mafias;
 using Plus.HabboHotel.Roleplay.Tiempos;
 using Xunit;
+using static Plus.Tests.Servidor;
 
 namespace Plus.Tests
 {
@@ -13,27 +13,6 @@ namespace Plus.Tests
     /// </summary>
     public class EmpleosMafiasTests
     {
-        private static GameClient Cliente(string Nombre)
-        {
-            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
-        }
-
-        private static TiempoRol Tiempo(string Nombre, string Tipo)
-        {
-            return Cliente(Nombre).GetRoleplay().AdmTiempos.TiemposActivos[Tipo];
-        }
-
-        /// <summary>
-        /// Waits up to ten seconds for a walk or a timer to get there.
-        /// </summary>
-        private static void Esperar(System.Func<bool> Condicion)
-        {
-            for (int i = 0; i < 100 && !Condicion(); i++)
-            {
-                Thread.Sleep(100);
-            }
-        }
-
         /// <summary>
         /// Runs the lines and waits for the condition, giving back what the players received.
         /// </summary>
@@ -45,7 +24,7 @@ namespace Plus.Tests
                 {
                     Consola.Ejecutar(Linea);
                 }
-                Esperar(Condicion);
+                Hasta(Condicion);
             });
         }
 
@@ -66,7 +45,7 @@ namespace Plus.Tests
         public void ContratarYUnTurnoPagado()
         {
             Preparar();
-            string Salida = EjecutarHasta(() => Tiempo("rosa", "trabajo").TiempoCuenta >= 2, "login pablo", "login rosa", "pablo enter 24", "rosa enter 24",
+            string Salida = EjecutarHasta(() => Temporizador("rosa", "trabajo").TiempoCuenta >= 2, "login pablo", "login rosa", "pablo enter 24", "rosa enter 24",
                 "pablo say :contratar rosa", "pablo say :contratar rosa 900 1", "rosa say :trabajar");
             Salida += Servidor.Ejecutar("rosa say :tiempos");
 
@@ -78,8 +57,7 @@ namespace Plus.Tests
             Assert.Equal("900", Servidor.Consulta("SELECT id_empleo FROM rol_usuarios WHERE id = 901"));
 
             int Creditos = Cliente("rosa").GetHabbo().Credits;
-            TiempoRol Turno = Tiempo("rosa", "trabajo");
-            string Pago = Servidor.Capturar(() => { Turno.TiempoRestante = 1000; Turno.Execute(); });
+            string Pago = Terminar(Temporizador("rosa", "trabajo"));
             Servidor.Ejecutar("rosa logout", "pablo logout");
 
             Assert.Contains("[rosa] whisper: Recibiste tu pago de 30 y comenzaste un nuevo turno de trabajo", Pago);
@@ -96,8 +74,7 @@ namespace Plus.Tests
                 "rosa say :trabajar", "pablo say :sancionar rosa 1");
             Salida += Servidor.Ejecutar("rosa say :trabajar");
             Rol Rosa = Cliente("rosa").GetRoleplay();
-            TiempoRol Sancion = Tiempo("rosa", "sancion");
-            Salida += Servidor.Capturar(() => { Sancion.TiempoRestante = 1000; Sancion.Execute(); });
+            Salida += Terminar(Temporizador("rosa", "sancion"));
             Salida += Servidor.Ejecutar("rosa say :renunciar", "rosa logout", "pablo logout");
 
             Assert.Contains("[rosa] whisper: Fuiste sancionado durante 1 minutos.", Salida);
@@ -188,9 +165,9 @@ namespace Plus.Tests
             Assert.True(Juego.AdmTiempos.TiemposActivos.ContainsKey("incendiosala"));
 
             Salida += Servidor.Ejecutar("sergio enter " + Juego.IncendioId, "sergio say :manguera");
-            TiempoRol Manguera = Tiempo("sergio", "manguera");
+            TiempoRol Manguera = Temporizador("sergio", "manguera");
             Juego.IncendioNivel = 50;
-            Salida += Servidor.Capturar(() => { Manguera.TiempoCuenta = 9; Manguera.Execute(); Esperar(() => !Juego.Incendio); });
+            Salida += Servidor.Capturar(() => { Manguera.TiempoCuenta = 9; Manguera.Execute(); Hasta(() => !Juego.Incendio); });
             Servidor.Ejecutar("sergio logout");
 
             Assert.Contains("[sergio] whisper: Necesitas estar en una ambulancia para trasladar a alguien.", Salida);
@@ -213,7 +190,7 @@ namespace Plus.Tests
             Salida += Servidor.Ejecutar("sergio walk 2 2", "sergio say :pescar");
             Assert.False(Sergio.Pescando);
             Assert.False(Sergio.AdmTiempos.TiemposActivos.ContainsKey("pesca"));
-            Esperar(() => !Cliente("sergio").GetRoomUser().IsWalking);
+            Hasta(() => !Cliente("sergio").GetRoomUser().IsWalking);
 
             Salida += Servidor.Ejecutar("sergio say :pescar");
             Assert.True(Sergio.Pescando);
@@ -292,10 +269,9 @@ namespace Plus.Tests
         {
             Preparar();
             string Salida = Servidor.Ejecutar("login pablo", "pablo enter 902", "pablo say :territorio", "pablo walk 2 2");
-            Esperar(() => Cliente("pablo").GetRoomUser().X == 2 && Cliente("pablo").GetRoomUser().Y == 2);
+            Hasta(() => Cliente("pablo").GetRoomUser().X == 2 && Cliente("pablo").GetRoomUser().Y == 2);
             Salida += Servidor.Ejecutar("pablo say :territorio");
-            TiempoRol Captura = Tiempo("pablo", "territorio");
-            Salida += Servidor.Capturar(() => { Captura.TiempoRestante = 1000; Captura.Execute(); });
+            Salida += Terminar(Temporizador("pablo", "territorio"));
             string Dueno = Servidor.Consulta("SELECT mafia_id FROM rol_territorios WHERE sala_id = 902");
             Salida += Servidor.Ejecutar("pablo say :territorios", "pablo logout");
             Servidor.Consulta("UPDATE rol_territorios SET mafia_id = 0 WHERE sala_id = 902");

@@ -2,9 +2,9 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Permissions;
 using Plus.HabboHotel.Roleplay;
-using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
 using Xunit;
+using static Plus.Tests.Servidor;
 
 namespace Plus.Tests
 {
@@ -14,11 +14,6 @@ namespace Plus.Tests
     /// </summary>
     public class FurnisBotsTests
     {
-        private static GameClient Cliente(string Nombre)
-        {
-            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
-        }
-
         // Puts the player on the tile at once, without walking there.
         private static void Junto(string Nombre, int X, int Y)
         {
@@ -63,8 +58,7 @@ namespace Plus.Tests
             string Lejos = Servidor.Ejecutar("yago use 120002");
             Junto("yago", 4, 5);
             string Empieza = Servidor.Ejecutar("yago use 120002");
-            TiempoRol Mina = Yago.AdmTiempos.TiemposActivos["mina"];
-            string Fin = Servidor.Capturar(() => { Mina.TiempoRestante = 1000; Mina.Execute(); });
+            string Fin = Terminar(Temporizador("yago", "mina"));
             bool Minando = Yago.Minando;
             Yago.Muerto = Yago.Paramedico = false;
             Yago.Vida = Yago.VidaMaxima;
@@ -152,8 +146,7 @@ namespace Plus.Tests
             string Lejos = Servidor.Ejecutar("yago use 120007");
             Junto("yago", 5, 4);
             string Pica = Servidor.Ejecutar("yago use 120007");
-            TiempoRol Piedra = Yago.AdmTiempos.TiemposActivos["piedra"];
-            string Fin = Servidor.Capturar(() => { Piedra.TiempoRestante = 1000; Piedra.Execute(); });
+            string Fin = Terminar(Temporizador("yago", "piedra"));
             int Sentencia = Yago.ArrestadoDurante;
             Yago.Arrestado = false;
             Yago.ArrestadoDurante = 0;
@@ -176,8 +169,7 @@ namespace Plus.Tests
             Zoe.Trabajando = true;
             string Siembra = Servidor.Ejecutar("zoe use 120008");
             int Hongos = Zoe.MisObjetos(Rol.ObjetoMochila.Hongos);
-            TiempoRol Cultivo = Zoe.AdmTiempos.TiemposActivos["cultivo"];
-            string Cosecha = Servidor.Capturar(() => { Cultivo.TiempoRestante = 1000; Cultivo.Execute(); });
+            string Cosecha = Terminar(Temporizador("zoe", "cultivo"));
             Zoe.Trabajando = false;
             Servidor.Ejecutar("zoe logout");
 

@@ -9,6 +9,7 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Roleplay;
 using Plus.Sockets;
 using Xunit;
+using static Plus.Tests.Servidor;
 
 namespace Plus.Tests
 {
@@ -92,24 +93,6 @@ namespace Plus.Tests
         public PaginaWebTests(Pagina Walter)
         {
             this.Walter = Walter;
-        }
-
-        private static bool Hasta(Func<bool> Condicion)
-        {
-            for (int i = 0; i < 200; i++)
-            {
-                if (Condicion())
-                {
-                    return true;
-                }
-                Thread.Sleep(100);
-            }
-            return false;
-        }
-
-        private static GameClient Cliente(string Nombre)
-        {
-            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
         }
 
         private static string Capturar(Action<Salida> Accion)

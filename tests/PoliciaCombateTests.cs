@@ -6,6 +6,7 @@ using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
 using Plus.HabboHotel.Rooms.AI;
 using Xunit;
+using static Plus.Tests.Servidor;
 
 namespace Plus.Tests
 {
@@ -17,11 +18,6 @@ namespace Plus.Tests
     /// </summary>
     public class PoliciaCombateTests
     {
-        private static GameClient Cliente(string Nombre)
-        {
-            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
-        }
-
         private static Rol Datos(string Nombre)
         {
             return Cliente(Nombre).GetRoleplay();
@@ -30,18 +26,6 @@ namespace Plus.Tests
         private static RoomUser EnSala(string Nombre)
         {
             return Cliente(Nombre).GetRoomUser();
-        }
-
-        private static TiempoRol Tiempo(string Nombre, string Tipo)
-        {
-            return Datos(Nombre).AdmTiempos.TiemposActivos[Tipo];
-        }
-
-        // Runs the timer's last tick now and gives back what the players received.
-        private static string Terminar(TiempoRol Temporizador)
-        {
-            Temporizador.TiempoRestante = 1000;
-            return Servidor.Capturar(Temporizador.Execute);
         }
 
         private static void DeTurno(string Nombre, IList<GameClient> Empleados)
@@ -76,7 +60,7 @@ namespace Plus.Tests
             Datos("lucas").ArmaEquipada.BalasCartucho = 1;
             string Arresto = Servidor.Ejecutar("lucas say :paralizar nico", "lucas say :esposar nico", "lucas say :arrestar nico 2");
             Assert.True(Datos("nico").Arrestado);
-            string Libre = Terminar(Tiempo("nico", "prision"));
+            string Libre = Terminar(Temporizador("nico", "prision"));
             bool Preso = Datos("nico").Arrestado;
             Servidor.Ejecutar("lucas say :parartrabajo");
             Salir("lucas", "nico");
@@ -172,7 +156,7 @@ namespace Plus.Tests
             string Bomba = Servidor.Ejecutar("lucas2 say :gasbomba", "lucas2 say :gasbomba");
             bool Paralizados = EnSala("nico").Frozen && EnSala("nico2").Frozen;
             bool Fuga = Juego.Fuga;
-            string Despierta = Terminar(Tiempo("nico", "paralizar"));
+            string Despierta = Terminar(Temporizador("nico", "paralizar"));
             bool NicoParalizado = EnSala("nico").Frozen;
             Salir("lucas2", "nico", "nico2");
 
@@ -224,7 +208,7 @@ namespace Plus.Tests
             string Fuera = Servidor.Ejecutar("nico2 say :fuga");
             string Inicio = Servidor.Ejecutar("nico2 enter 4", "nico2 say :fuga", "nico say :fuga");
             bool EnCurso = Juego.Fuga;
-            string Fuga = Terminar(Tiempo("nico", "fuga"));
+            string Fuga = Terminar(Temporizador("nico", "fuga"));
             bool Fugado = Datos("nico").Fugado;
             Salir("lucas", "lucas2", "nico", "nico2");
 
@@ -252,7 +236,7 @@ namespace Plus.Tests
             Datos("nico2").Esposado = true;
             Servidor.Ejecutar("lucas say :arrestar nico2 1");
             bool Fuga = Juego.Fuga;
-            string Corte = Servidor.Capturar(Tiempo("nico", "fuga").Execute);
+            string Corte = Servidor.Capturar(Temporizador("nico", "fuga").Execute);
             Salir("lucas", "lucas2", "nico", "nico2");
 
             Assert.False(Fuga);
@@ -287,10 +271,10 @@ namespace Plus.Tests
             string Asalto = Servidor.Ejecutar("nico say :usar glock", "nico say :robarsala");
             Servidor.Ejecutar("nico say :robarsala");
             bool Cancelado = !Datos("nico").RobandoSala;
-            string Deja = Servidor.Capturar(Tiempo("nico", "sala").Execute);
+            string Deja = Servidor.Capturar(Temporizador("nico", "sala").Execute);
             Datos("nico").MultiplesColisiones["robar_sala"] = 0;
             Servidor.Ejecutar("nico say :robarsala");
-            string Fin = Terminar(Tiempo("nico", "sala"));
+            string Fin = Terminar(Temporizador("nico", "sala"));
             bool Robando = Datos("nico").RobandoSala;
             Salir("lucas", "nico");
 
@@ -313,7 +297,7 @@ namespace Plus.Tests
             EnSala("nico").X = 3;
             EnSala("nico").Y = 2;
             string Robo = Servidor.Ejecutar("nico say :robarcajero");
-            string Fin = Terminar(Tiempo("nico", "cajero"));
+            string Fin = Terminar(Temporizador("nico", "cajero"));
             int Despues = Cliente("nico").GetHabbo().Credits;
             Salir("nico");
 
@@ -331,10 +315,10 @@ namespace Plus.Tests
 
             string Fuera = Servidor.Ejecutar("nico say :robarboveda");
             string Robo = Servidor.Ejecutar("nico enter 10", "nico say :robarboveda", "nico say :robarboveda");
-            string Deja = Servidor.Capturar(Tiempo("nico", "boveda").Execute);
+            string Deja = Servidor.Capturar(Temporizador("nico", "boveda").Execute);
             Datos("nico").MultiplesColisiones["boveda"] = 0;
             Servidor.Ejecutar("nico say :robarboveda");
-            string Fin = Terminar(Tiempo("nico", "boveda"));
+            string Fin = Terminar(Temporizador("nico", "boveda"));
             int Despues = Cliente("nico").GetHabbo().Credits;
             Salir("nico");
 
@@ -362,7 +346,7 @@ namespace Plus.Tests
             Ladron.RoboAutoTiempo = 1;
             Ladron.RoboAutoFurni = 101;
             Ladron.AdmTiempos.CrearTiempo("roboauto", 1000);
-            string Fin = Terminar(Tiempo("nico2", "roboauto"));
+            string Fin = Terminar(Temporizador("nico2", "roboauto"));
             bool Robando = Ladron.RobandoAuto;
             Salir("nico2");
 
@@ -404,7 +388,7 @@ namespace Plus.Tests
                 "olga say :votarjuicio culpable", "marta say :votarjuicio culpable", "nico2 say :votarjuicio inocente");
             string Fallo = Servidor.Ejecutar("olga say :decisionjuicio culpable 3");
             int Condena = Datos("nico").ArrestadoDurante;
-            int Restante = Tiempo("nico", "prision").TiempoRestante;
+            int Restante = Temporizador("nico", "prision").TiempoRestante;
             Datos("nico").Arrestado = false;
             Salir("olga", "nico", "marta", "nico2");
 
@@ -472,14 +456,14 @@ namespace Plus.Tests
             Datos("nico2").Proteccion = 0;
 
             string Muerte = Servidor.Ejecutar("nico say :golpear nico2");
-            string Revive = Terminar(Tiempo("nico2", "muerto"));
+            string Revive = Terminar(Temporizador("nico2", "muerto"));
             bool Vivo = !Datos("nico2").Muerto && Datos("nico2").Vida == Datos("nico2").VidaMaxima;
 
             Servidor.Ejecutar("login marta2", "nico2 enter 800");
             DeTurno("marta2", Juego.EmpParamedico);
             Datos("nico2").Vida = 1;
             Servidor.Ejecutar("nico say :golpear nico2");
-            string Ambulancia = Terminar(Tiempo("nico2", "ambulancia"));
+            string Ambulancia = Terminar(Temporizador("nico2", "ambulancia"));
             Salir("nico", "nico2", "marta2");
 
             Assert.Contains("[nico2] forward: 2 Hospital", Muerte);
@@ -523,7 +507,7 @@ namespace Plus.Tests
 
             string Salida = Servidor.Ejecutar("marta say :curar nico", "marta say :curar nico2");
             bool Curandose = Datos("nico2").Curado;
-            string Cura = Terminar(Tiempo("nico2", "vida"));
+            string Cura = Terminar(Temporizador("nico2", "vida"));
             int Vida = Datos("nico2").Vida;
             Salir("marta", "nico", "nico2");
 

@@ -4,6 +4,7 @@ using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Tiempo;
 using Plus.HabboHotel.Roleplay.Tiempos;
 using Xunit;
+using static Plus.Tests.Servidor;
 
 namespace Plus.Tests
 {
@@ -13,11 +14,6 @@ namespace Plus.Tests
     /// </summary>
     public class RolTests
     {
-        private static GameClient Cliente(string Nombre)
-        {
-            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
-        }
-
         [Fact]
         public void YoMuestraLoCargadoDeLaBase()
         {

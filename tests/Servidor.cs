@@ -3,6 +3,8 @@ using System.IO;
 using System.Threading;
 using Plus;
 using Plus.Database.Interfaces;
+using Plus.HabboHotel.GameClients;
+using Plus.HabboHotel.Roleplay.Tiempos;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -75,6 +77,47 @@ namespace Plus.Tests
         public static string Ejecutar(params string[] Lineas)
         {
             return Ejecutar(0, Lineas);
+        }
+
+        /// <summary>
+        /// The connected player of that name, or null.
+        /// </summary>
+        public static GameClient Cliente(string Nombre)
+        {
+            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
+        }
+
+        /// <summary>
+        /// The player's running timer of that type.
+        /// </summary>
+        public static TiempoRol Temporizador(string Nombre, string Tipo)
+        {
+            return Cliente(Nombre).GetRoleplay().AdmTiempos.TiemposActivos[Tipo];
+        }
+
+        /// <summary>
+        /// Runs the timer's last second now and returns what the players received.
+        /// </summary>
+        public static string Terminar(TiempoRol Reloj)
+        {
+            Reloj.TiempoRestante = 1000;
+            return Capturar(Reloj.Execute);
+        }
+
+        /// <summary>
+        /// Waits up to 20 s for a walk, a timer or the page to get there; whether it did.
+        /// </summary>
+        public static bool Hasta(Func<bool> Condicion)
+        {
+            for (int i = 0; i < 200; i++)
+            {
+                if (Condicion())
+                {
+                    return true;
+                }
+                Thread.Sleep(100);
+            }
+            return false;
         }
 
         /// <summary>

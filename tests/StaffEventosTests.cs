@@ -11,6 +11,7 @@ using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
 using Xunit;
 using Modo = Plus.HabboHotel.Roleplay.Eventos.Eventos;
+using static Plus.Tests.Servidor;
 
 namespace Plus.Tests
 {
@@ -20,11 +21,6 @@ namespace Plus.Tests
     /// </summary>
     public class StaffEventosTests
     {
-        private static GameClient Cliente(string Nombre)
-        {
-            return PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Nombre);
-        }
-
         /// <summary>
         /// Logs the players in, alive and free, and walks each into the room.
         /// </summary>
