@@ -9,6 +9,7 @@ using Plus.Communication.Packets.Outgoing;
 using Plus.Communication.Packets.Outgoing.Notifications;
 using Plus.Communication.Packets.Outgoing.Rooms.Chat;
 using Plus.HabboHotel.Rooms;
+using Plus.HabboHotel.Rooms.AI;
 using Plus.HabboHotel.Users;
 
 namespace Plus.HabboHotel.GameClients
@@ -56,7 +57,7 @@ namespace Plus.HabboHotel.GameClients
             SendPacket(new BroadcastMessageAlertComposer(message));
         }
 
-        // Leaves the room, saves the player and closes the session.
+        // Leaves the room, saves the player and the pets of the inventory, and closes the session.
         public void Disconnect(bool log)
         {
             if (_disconnected)
@@ -70,6 +71,10 @@ namespace Plus.HabboHotel.GameClients
             }
             _disconnected = true;
             _habbo.Save(false);
+            foreach (Pet pet in _habbo.GetInventoryComponent().GetPets())
+            {
+                pet.Save();
+            }
             PlusEnvironment.GetGame().GetClientManager().Remove(this);
         }
 

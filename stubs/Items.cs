@@ -336,6 +336,16 @@ namespace Plus.HabboHotel.Items
             if (_floorItems.TryRemove(id, out item))
             {
                 _room.SendPacket(new ObjectRemoveComposer(id));
+                // A picked-up item leaves the room in the database as well.
+                if (wasPicked)
+                {
+                    using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+                    {
+                        dbClient.SetQuery("UPDATE items SET room_id = 0 WHERE id = @id");
+                        dbClient.AddParameter("id", id);
+                        dbClient.RunQuery();
+                    }
+                }
                 if (item.Interactor != null)
                 {
                     item.Interactor.OnRemove(session, item);

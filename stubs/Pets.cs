@@ -1,7 +1,8 @@
 // Stand-in for the hotel core's pets: a pet is its owner's, kept in the owner's inventory or
 // standing in a room as a bot. Pets are the `bots` rows of ai_type 'pet': those of room 0 are
 // loaded into the owner's inventory at login, the others into their room when it loads, where
-// the pet AI is given its turn every room cycle.
+// the pet AI is given its turn every room cycle. Rooms stay loaded, so a pet is let go, and its
+// data saved, only with its owner's logout.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -47,6 +48,18 @@ namespace Plus.HabboHotel.Rooms.AI
 
         // Where the roleplay half of the class reads its columns.
         partial void OnLoad(DataRow row);
+
+        // Writes the pet's data back when the hotel lets the pet go.
+        public void Save()
+        {
+            using (IQueryAdapter dbClient = PlusEnvironment.GetDatabaseManager().GetQueryReactor())
+            {
+                OnSave(dbClient);
+            }
+        }
+
+        // Where the roleplay half of the class writes its columns.
+        partial void OnSave(IQueryAdapter dbClient);
     }
 
     // The pet's AI: the pet stands where it is put; its turn is handed to the roleplay half.

@@ -17,6 +17,7 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Items.Data.Moodlight;
 using Plus.HabboHotel.Items.Data.Toner;
+using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Rooms.AI;
 
 namespace Plus.HabboHotel.Rooms
@@ -563,6 +564,7 @@ namespace Plus.HabboHotel.Rooms
                 Y += dy;
                 RotBody = RotHead = Rotation(dx, dy);
                 IsWalking = X != GoalX || Y != GoalY;
+                OnStep(X - dx, Y - dy);
             }
             // A finished walk drops the moving status, as the hotel's walking does.
             if (!IsWalking)
@@ -570,6 +572,29 @@ namespace Plus.HabboHotel.Rooms
                 Statusses.Remove("mv");
             }
             UpdateNeeded = true;
+        }
+
+        // Each step is told to the roleplay: the player an officer anchors takes the tile the
+        // officer left, and a step onto the lake water starts the lake timer.
+        private void OnStep(int fromX, int fromY)
+        {
+            Rol roleplay = GetClient() == null ? null : GetClient().GetRoleplay();
+            if (roleplay == null)
+            {
+                return;
+            }
+            RoomUser anchored = roleplay.AnclajeTrabajo ? _room.GetRoomUserManager().GetRoomUserByHabbo(roleplay.AncladoUsuarioId) : null;
+            if (anchored != null)
+            {
+                anchored.X = fromX;
+                anchored.Y = fromY;
+                anchored.UpdateNeeded = true;
+            }
+            if (_room.GetRoomItemHandler().GetFloor.Any(i => i.BaseItem == 3530 && i.GetX == X && i.GetY == Y))
+            {
+                roleplay.Lago = true;
+                roleplay.AdmTiempos.CrearTiempo("lago", 1000);
+            }
         }
 
         public void ClearMovement(bool update)

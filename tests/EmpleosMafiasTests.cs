@@ -190,7 +190,8 @@ namespace Plus.Tests
             Salida += Servidor.Ejecutar("sergio walk 2 2", "sergio say :pescar");
             Assert.False(Sergio.Pescando);
             Assert.False(Sergio.AdmTiempos.TiemposActivos.ContainsKey("pesca"));
-            Hasta(() => !Cliente("sergio").GetRoomUser().IsWalking);
+            // The way to the shore crosses the water, and the lake lets go once off it.
+            Hasta(() => !Cliente("sergio").GetRoomUser().IsWalking && !Sergio.Lago);
 
             Salida += Servidor.Ejecutar("sergio say :pescar");
             Assert.True(Sergio.Pescando);
@@ -238,10 +239,28 @@ namespace Plus.Tests
             Servidor.Consulta("UPDATE rol_mafias SET puntos = 0 WHERE id = 900");
 
             Assert.Contains("[pablo] whisper: Tu mafia tiene 0 muertes, 0 asesinatos, 35 puntos y es nivel 1.", Salida);
-            Assert.Contains("[rosa] whisper: [Radio Mafia] Reunion en el muelle", Salida);
+            Assert.Contains("[rosa] whisper: [Radio Mafia] pablo: Reunion en el muelle", Salida);
             Assert.Contains("[rosa] whisper: Salites de la mafia.", Salida);
             Assert.Contains("[rosa] whisper: No perteneces a ninguna mafia.", Salida);
             Assert.Equal("0", Servidor.Consulta("SELECT id_mafia FROM rol_usuarios WHERE id = 901"));
+        }
+
+        [Fact]
+        public void QuienSeQuedaEnElLagoMuereYQuienSaleVive()
+        {
+            Preparar();
+            Servidor.Ejecutar("login sergio", "login rosa", "sergio enter 903", "rosa enter 903", "sergio walk 1 1", "rosa walk 2 2");
+            Assert.True(Hasta(() => Cliente("rosa").GetRoomUser().X == 2 && Cliente("sergio").GetRoleplay().Lago));
+            string Muerte = Terminar(Temporizador("sergio", "lago"));
+            bool RosaSalio = Hasta(() => !Cliente("rosa").GetRoleplay().AdmTiempos.TiemposActivos.ContainsKey("lago"));
+            Rol Rosa = Cliente("rosa").GetRoleplay();
+            Cliente("sergio").GetRoleplay().Muerto = false;
+            Cliente("sergio").GetRoleplay().Vida = 100;
+            Servidor.Ejecutar("rosa logout", "sergio logout");
+
+            Assert.Contains("[rosa] shout sergio: murio por que un tiburon se lo comio :c*", Muerte);
+            Assert.True(RosaSalio);
+            Assert.False(Rosa.Muerto);
         }
 
         [Fact]

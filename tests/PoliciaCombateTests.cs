@@ -89,9 +89,11 @@ namespace Plus.Tests
             string Borrado = Servidor.Ejecutar("lucas say :eliminarbuscado nico", "lucas say :eliminarbuscado nico");
             Assert.DoesNotContain(Cliente("nico"), Juego.ListaBuscados);
             Datos("nico").Arrestado = true;
-            string Otros = Servidor.Ejecutar("lucas say :liberar nico", "lucas say :apoyo", "lucas say :localizar nico", "lucas say :anclar nico");
+            string Otros = Servidor.Ejecutar("lucas say :liberar nico", "lucas say :apoyo", "lucas say :localizar nico", "lucas say :anclar nadie", "lucas say :anclar nico", "lucas walk 3 0");
             Assert.False(Datos("nico").Arrestado);
             Assert.Equal(800, Datos("nico").AncladoTrabajadorId);
+            // The anchored player follows, a tile behind.
+            Assert.True(Hasta(() => EnSala("lucas").X == 3 && EnSala("nico").X == 2 && EnSala("nico").Y == 0));
             Salir("lucas", "nico");
 
             Assert.Contains("[nico] whisper: Fuiste agregado a la lista de buscados por: robo", Buscado);
@@ -100,6 +102,7 @@ namespace Plus.Tests
             Assert.Contains("[nico] shout lucas: libero a nico de la prisión*", Otros);
             Assert.Contains("[lucas] whisper: [Radio Policia] lucas: Solicito apoyo en Callejon(800)", Otros);
             Assert.Contains("[lucas] whisper: [Radio Policia] lucas: Estoy localizando a nico", Otros);
+            Assert.Contains("[lucas] whisper: No se encontro el usuario.", Otros);
         }
 
         [Fact]
@@ -333,27 +336,32 @@ namespace Plus.Tests
         [Fact]
         public void ElRoboDeUnAutoSeEmpiezaEncimaDelAutoYDejaElBotin()
         {
-            Servidor.Ejecutar("login nico2", "nico2 enter 800");
+            Servidor.Ejecutar("login nico", "login nico2", "nico2 enter 800");
             Datos("nico2").Trabajando = true;
             string Trabajando = Servidor.Ejecutar("nico2 say :robarauto");
             Datos("nico2").Trabajando = false;
             EnSala("nico2").X = 8;
             EnSala("nico2").Y = 8;
-            string Robo = Servidor.Ejecutar("nico2 say :robarauto");
-
             Rol Ladron = Datos("nico2");
-            Ladron.RobandoAuto = true;
-            Ladron.RoboAutoTiempo = 1;
-            Ladron.RoboAutoFurni = 101;
-            Ladron.AdmTiempos.CrearTiempo("roboauto", 1000);
+            // The alarm may go off; the thief tries again until the door opens.
+            string Robo = "";
+            for (int i = 0; i < 50 && !Ladron.RobandoAuto; i++)
+            {
+                Ladron.MultiplesColisiones["robar_auto"] = 0;
+                Robo += Servidor.Ejecutar("nico2 say :robarauto");
+            }
+
             string Fin = Terminar(Temporizador("nico2", "roboauto"));
             bool Robando = Ladron.RobandoAuto;
-            Salir("nico2");
+            bool SigueSuyo = Datos("nico").MisAutos.ContainsKey(1);
+            Salir("nico", "nico2");
 
             Assert.Contains("[nico2] whisper: No puedes hacer esto mientras trabajas.", Trabajando);
             Assert.Matches("le rompe el cristal al automovil|Lograste abrir la puerta sin ninguna sospecha", Robo);
             Assert.Contains("[nico2] shout nico2: logra robar el automovil haciendose con el*", Fin);
             Assert.Contains("[nico2] inventory add: item", Fin);
+            Assert.Contains("[nico] whisper: Acaban de robar tu automovil.", Fin);
+            Assert.False(SigueSuyo);
             Assert.False(Robando);
         }
 
@@ -427,8 +435,13 @@ namespace Plus.Tests
             bool Muerto = Datos("nico2").Muerto && EnSala("nico2").Frozen && Datos("nico2").AdmTiempos.TiemposActivos.ContainsKey("ambulancia");
             string Traslado = Servidor.Ejecutar("marta2 say :ambulancia nico", "marta2 say :ambulancia nico2");
             bool Esperando = Datos("nico2").AdmTiempos.TiemposActivos.ContainsKey("muerto");
+            Assert.True(Hasta(() => !Datos("nico2").AdmTiempos.TiemposActivos.ContainsKey("hambre")));
             string Revive = Servidor.Ejecutar("marta say :vida nico2");
             Rol Paciente = Datos("nico2");
+            // Revived, hunger drops again.
+            Paciente.Hambre = 100;
+            Temporizador("nico2", "hambre").TiempoCuenta = 299;
+            Assert.True(Hasta(() => Paciente.Hambre < 100));
             Salir("nico", "nico2", "marta", "marta2");
 
             Assert.Contains("[nico2] shout nico: golpea con su  puño a nico2, causandole", Golpe);
@@ -456,8 +469,10 @@ namespace Plus.Tests
             Datos("nico2").Proteccion = 0;
 
             string Muerte = Servidor.Ejecutar("nico say :golpear nico2");
+            Assert.True(Hasta(() => !Datos("nico2").AdmTiempos.TiemposActivos.ContainsKey("hambre")));
             string Revive = Terminar(Temporizador("nico2", "muerto"));
             bool Vivo = !Datos("nico2").Muerto && Datos("nico2").Vida == Datos("nico2").VidaMaxima;
+            Assert.True(Datos("nico2").AdmTiempos.TiemposActivos.ContainsKey("hambre"));
 
             Servidor.Ejecutar("login marta2", "nico2 enter 800");
             DeTurno("marta2", Juego.EmpParamedico);
@@ -559,6 +574,7 @@ namespace Plus.Tests
             Assert.Contains("[olga2] whisper: No te encuentras en el veterinario.", Fuera);
             Assert.Contains("[nico] shout olga2: curo a Misi mascota de nico*", Cura);
             Assert.Equal(40, Misi.VidaActual);
+            Assert.Equal("40", Servidor.Consulta("SELECT vida_actual FROM bots_petdata WHERE id = 801"));
         }
         #endregion
     }

@@ -164,13 +164,37 @@ namespace Plus.Tests
         }
 
         [Fact]
+        public void ActualizarSusAutosEstacionaElAutoDondeEstaSuDueno()
+        {
+            Servidor.Consulta("DELETE FROM rol_usuarios_autos WHERE usuario_id = 1002");
+            Entrar(1, "victor");
+            Entrar(2, "tomas");
+            Servidor.Ejecutar("tomas say :darauto victor sedan");
+            Cliente("victor").GetRoomUser().X = 3;
+            Cliente("victor").GetRoomUser().Y = 3;
+            Servidor.Ejecutar("tomas say :actualizarusuario victor autos");
+            string Estacionado = Servidor.Consulta("SELECT CONCAT(sala_id, ' ', posicion_x, ' ', posicion_y) FROM rol_usuarios_autos WHERE usuario_id = 1002");
+            Room Calle = Cliente("victor").GetHabbo().CurrentRoom;
+            foreach (Item Auto in Calle.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == 101 && x.GetX == 3 && x.GetY == 3).ToArray())
+            {
+                Calle.GetRoomItemHandler().RemoveFurniture(null, Auto.Id, true);
+            }
+            Servidor.Consulta("DELETE FROM rol_usuarios_autos WHERE usuario_id = 1002");
+            Salir("tomas", "victor");
+
+            Assert.Equal("1 3 3", Estacionado);
+        }
+
+        [Fact]
         public void MatarLlevaAlHospitalYRevivirSalaLoLevanta()
         {
             Entrar(1, "tomas", "victor");
             string Salida = Servidor.Ejecutar("tomas say :matar tomas", "tomas say :matar victor");
             bool Muerto = Cliente("victor").GetRoleplay().Muerto;
+            Assert.True(Hasta(() => !Cliente("victor").GetRoleplay().AdmTiempos.TiemposActivos.ContainsKey("hambre")));
             string Revive = Servidor.Ejecutar("tomas enter 2", "tomas say :revivirsala");
             Rol Victor = Cliente("victor").GetRoleplay();
+            bool ConHambre = Victor.AdmTiempos.TiemposActivos.ContainsKey("hambre");
             Salir("tomas", "victor");
 
             Assert.Contains("[tomas] whisper: No se encontro el usuario o eres tu mismo", Salida);
@@ -182,6 +206,7 @@ namespace Plus.Tests
             // Revived, a later death waits for the ambulance again.
             Assert.False(Victor.Paramedico);
             Assert.Equal(Victor.VidaMaxima, Victor.Vida);
+            Assert.True(ConHambre);
         }
 
         [Fact]
@@ -256,10 +281,11 @@ namespace Plus.Tests
         [Fact]
         public void RespawnColocaLasPatrullasSinRepetirlas()
         {
-            Entrar(22, "tomas");
+            Entrar(1000, "tomas");
             string Salida = Servidor.Ejecutar("tomas say :respawn coches", "tomas say :respawn patrullas", "tomas say :respawn patrullas");
-            Room Sala = Cliente("tomas").GetHabbo().CurrentRoom;
+            Room Sala = PlusEnvironment.GetGame().GetRoomManager().LoadRoom(22);
             Item[] Patrullas = Sala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrulla).ToArray();
+            string EnBase = Servidor.Consulta("SELECT COUNT(*) FROM items WHERE room_id = 22 AND base_item = " + Juego.FurniPatrulla);
             foreach (Item Patrulla in Patrullas)
             {
                 Sala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
@@ -270,6 +296,7 @@ namespace Plus.Tests
             Assert.Contains("[tomas] whisper: Error en la sintaxis del comando - :respawn", Salida);
             Assert.Contains("[tomas] shout tomas: hizo respawn de las patrullas*", Salida);
             Assert.Equal(new[] { (2, 2), (2, 4) }, Patrullas.Select(x => (x.GetX, x.GetY)).OrderBy(x => x).ToArray());
+            Assert.Equal("2", EnBase);
         }
 
         [Fact]

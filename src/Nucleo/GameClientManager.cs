@@ -32,7 +32,7 @@ namespace Plus.HabboHotel.GameClients
 
         public void RadioMafia(GameClient Usuario, string Mensaje, int MafiaId)
         {
-            Avisar(Jugador => Jugador.GetRoleplay().MiMafia != null && Jugador.GetRoleplay().MiMafia.Id == MafiaId, "[Radio Mafia] " + Mensaje);
+            Avisar(Jugador => Jugador.GetRoleplay().MiMafia != null && Jugador.GetRoleplay().MiMafia.Id == MafiaId, "[Radio Mafia] " + Firma(Usuario, false) + Mensaje);
         }
 
         /// <summary>

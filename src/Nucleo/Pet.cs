@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Plus.Database.Interfaces;
 using Plus.HabboHotel.GameClients;
 
 namespace Plus.HabboHotel.Rooms.AI
@@ -21,6 +22,15 @@ namespace Plus.HabboHotel.Rooms.AI
         {
             VidaActual = Convert.ToInt32(Fila["vida_actual"]);
             VidaMaxima = Convert.ToInt32(Fila["vida_maxima"]);
+        }
+
+        partial void OnSave(IQueryAdapter dbClient)
+        {
+            dbClient.SetQuery("UPDATE bots_petdata SET vida_actual = @vida_actual, vida_maxima = @vida_maxima WHERE id = @id");
+            dbClient.AddParameter("vida_actual", VidaActual);
+            dbClient.AddParameter("vida_maxima", VidaMaxima);
+            dbClient.AddParameter("id", PetId);
+            dbClient.RunQuery();
         }
     }
 }

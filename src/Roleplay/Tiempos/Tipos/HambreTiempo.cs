@@ -30,7 +30,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                 // Hunger is paused while the player sleeps.
                 if (Client.GetRoomUser().IsAsleep)
                     return;
-                // Dead or zero-health players stop the timer; it must be recreated after respawn.
+                // Dead or zero-health players stop the timer; each revival creates it again.
                 if (Client.GetRoleplay().Muerto || Client.GetRoleplay().Vida < 1)
                 {
                     Finalizar();

@@ -43,6 +43,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                                 this.Client.GetRoleplay().Paramedico = false;
                                 this.Client.GetHabbo().Motto = this.Client.GetRoleplay().MisionEstatica;
                                 Juego.Poof(this.Client, "poof");
+                                this.Client.GetRoleplay().AdmTiempos.CrearTiempo("hambre", 1000, true);
                                 this.Client.GetHabbo().GetRoomUser().UnlockWalking();
                                 // The stats bar is pushed over the web socket only for clients
                                 // that use it.

@@ -89,10 +89,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                         // driving a stale entry.
                         if (TargetClient.GetRoleplay().AutoEquipado != null)
                         {
-                            // Rooms whose description has "ciudad" pass the staff member's room
-                            // user and true; other rooms pass the target's own user and false.
+                            // Rooms whose description has "ciudad" park the car on the target's
+                            // tile (true); other rooms park it nowhere (false).
                             if (TargetClient.GetHabbo().CurrentRoom.Description.Contains("ciudad"))
-                                Juego.Estacionar(TargetClient, Session.GetHabbo().GetRoomUser(), TargetClient.GetHabbo().CurrentRoom, "", true);
+                                Juego.Estacionar(TargetClient, TargetClient.GetHabbo().GetRoomUser(), TargetClient.GetHabbo().CurrentRoom, "", true);
                             else
                                 Juego.Estacionar(TargetClient, TargetClient.GetHabbo().GetRoomUser(), TargetClient.GetHabbo().CurrentRoom, "", false);
 

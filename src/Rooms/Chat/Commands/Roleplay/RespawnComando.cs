@@ -44,13 +44,12 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     // table still runs in that case.
                     if (PatrullasSala != null && Juego.FurniPatrulla > 0)
                     {
-                        // Matching items are searched in the room where the command was typed, but
-                        // the removal request goes to the loaded vehicle room.
-                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrulla).ToList().Count > 0)
+                        // Matching items are searched in, and removed from, the loaded vehicle room.
+                        if (PatrullasSala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrulla).ToList().Count > 0)
                         {
                             // ToList copies the matches first, so removing items does not change
                             // the collection being enumerated.
-                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrulla).ToList())
+                            foreach (var Patrulla in PatrullasSala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrulla).ToList())
                                 PatrullasSala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
                         }
                     }
@@ -89,9 +88,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                     if (PatrullasSala != null && Juego.FurniPatrullaTransito > 0)
                     {
-                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrullaTransito).ToList().Count > 0)
+                        if (PatrullasSala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrullaTransito).ToList().Count > 0)
                         {
-                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrullaTransito).ToList())
+                            foreach (var Patrulla in PatrullasSala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniPatrullaTransito).ToList())
                                 PatrullasSala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
                         }
                     }
@@ -125,9 +124,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                     if (PatrullasSala != null && Juego.FurniAmbulancia > 0)
                     {
-                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniAmbulancia).ToList().Count > 0)
+                        if (PatrullasSala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniAmbulancia).ToList().Count > 0)
                         {
-                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniAmbulancia).ToList())
+                            foreach (var Patrulla in PatrullasSala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniAmbulancia).ToList())
                                 PatrullasSala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
                         }
                     }
@@ -160,9 +159,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                     if (PatrullasSala != null && Juego.FurniCamionetaSwat > 0)
                     {
-                        if (Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniCamionetaSwat).ToList().Count > 0)
+                        if (PatrullasSala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniCamionetaSwat).ToList().Count > 0)
                         {
-                            foreach (var Patrulla in Room.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniCamionetaSwat).ToList())
+                            foreach (var Patrulla in PatrullasSala.GetRoomItemHandler().GetFloor.Where(x => x.BaseItem == Juego.FurniCamionetaSwat).ToList())
                                 PatrullasSala.GetRoomItemHandler().RemoveFurniture(null, Patrulla.Id, true);
                         }
                     }

@@ -52,6 +52,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     User.GetClient().GetHabbo().Motto = User.GetClient().GetRoleplay().MisionEstatica;
 
                     Juego.Poof(User.GetClient(), "poof");
+                    User.GetClient().GetRoleplay().AdmTiempos.CrearTiempo("hambre", 1000, true);
 
                     // Unfreezing and unlocking walking lets revived players move again, as in the
                     // hospital revive.

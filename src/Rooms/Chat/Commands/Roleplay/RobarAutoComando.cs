@@ -81,6 +81,17 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                 // Theft duration scales with speed, e.g. speed 3 gives 18.
                                 Session.GetRoleplay().RoboAutoTiempo = VA.Velocidad * 6;
                                 Session.GetRoleplay().RoboAutoFurni = Convert.ToInt32(Furni["base_item"]);
+                                // The car parked on this tile, and its owner.
+                                dbClient.SetQuery("SELECT auto_id, propietario_id FROM rol_usuarios_autos WHERE sala_id = @usuario_sala AND posicion_x = @usuario_x AND posicion_y = @usuario_y");
+                                dbClient.AddParameter("usuario_x", CurrentUser.X);
+                                dbClient.AddParameter("usuario_y", CurrentUser.Y);
+                                dbClient.AddParameter("usuario_sala", Room.Id);
+                                DataRow Auto = dbClient.GetRow();
+                                if (Auto != null)
+                                {
+                                    Session.GetRoleplay().RoboAutoAId = Convert.ToInt32(Auto["auto_id"]);
+                                    Session.GetRoleplay().RoboAutoPId = Convert.ToInt32(Auto["propietario_id"]);
+                                }
                                 Session.GetRoleplay().AdmTiempos.CrearTiempo("roboauto", 1000, false);
                             }
                             else

@@ -109,6 +109,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                     Juego.InsertarMovimiento(Session.GetHabbo().Id, TargetClient.GetHabbo().Id, 2);
                     Juego.Poof(TargetClient, "poof");
+                    TargetClient.GetRoleplay().AdmTiempos.CrearTiempo("hambre", 1000, true);
 
                     //Propina
                     if (DineroHosp == 83)
