@@ -363,9 +363,10 @@ INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
     ('comando_movil_responder', 1, 0),
     ('comando_relaciones_relacion', 1, 0);
 
--- The web page channel: Walter and Ximena, a square with a plot sign (Ximena's plot, for sale,
--- its house room 1103), a market the taxi reaches and an alley it doesn't; Walter is level 3
--- and carries a glock.
+-- The web page channel: Walter and Ximena, a square with two plot signs (Ximena's plots for
+-- sale: one with its house room 1103, one with no house yet, which the purchase builds with a
+-- pair of doors), a market the taxi reaches and an alley it doesn't; Walter is level 3 and
+-- carries a glock.
 INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
     (1100, 'walter', 1, 'Ciudadano', 'M', 5000, 1100),
     (1101, 'ximena', 1, 'Ciudadano', 'F', 500, 1100);
@@ -377,13 +378,16 @@ INSERT INTO rooms (id, caption, description, owner, mapa, width, height, door_x,
     (1103, '[Interior Casa] Número #1100', 'casa', 1101, '0', 8, 8, 0, 0);
 
 INSERT INTO furniture (id, item_name, public_name, stack_height, interaction_type, interaction_modes_count) VALUES
+    (1100, 'rol_puerta_casa', 'Puerta de Casa', 1, 'default', 1),
     (110000, 'rol_letrero_terreno', 'Letrero de Terreno', 1, 'letrero', 1);
 
 INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES
-    (110000, 3, 110000, 1100, '0', 4, 4, 0, 2);
+    (110000, 3, 110000, 1100, '0', 4, 4, 0, 2),
+    (110001, 3, 110000, 1100, '0', 8, 8, 0, 2);
 
 INSERT INTO rol_casas (id, item_id, roomId, StartX, StartY, EndX, EndY, owner_id, forsale, price, insideRoom) VALUES
-    (1100, 110000, 1100, 4, 4, 7, 6, 1101, '1', 2000, 1103);
+    (1100, 110000, 1100, 4, 4, 7, 6, 1101, '1', 2000, 1103),
+    (1101, 110001, 1100, 8, 8, 10, 10, 1101, '1', 3000, 0);
 
 INSERT INTO rol_usuarios (id, nivel) VALUES
     (1100, 3);
@@ -394,12 +398,26 @@ INSERT INTO rol_usuarios_armas (usuario_id, arma_id, balas_cartucho, balas_inv, 
     (1100, 1, 12, 24, 164, 'glock.png', 3);
 
 -- Staff commands and events: purge, 1vs1, Nascar, automatic events, the bomb
+-- Tomas is the only staff of rank 8, the rank that holds "pruebas" (the unique box, the
+-- gunsmith's upgrades, the short room robbery). The Nascar race starts with 40 players: the nine
+-- racers and everyone else.
 INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
-    (1000, 'tomas', 7, 'Staff', 'M', 5000, 1),
+    (1000, 'tomas', 8, 'Staff', 'M', 5000, 1),
     (1001, 'ursula', 1, 'Ciudadano', 'F', 500, 1),
-    (1002, 'victor', 1, 'Ciudadano', 'M', 500, 1);
+    (1002, 'victor', 1, 'Ciudadano', 'M', 500, 1),
+    (1003, 'piloto1', 1, 'Piloto', 'M', 500, 1001),
+    (1004, 'piloto2', 1, 'Piloto', 'F', 500, 1001),
+    (1005, 'piloto3', 1, 'Piloto', 'M', 500, 1001),
+    (1006, 'piloto4', 1, 'Piloto', 'F', 500, 1001),
+    (1007, 'piloto5', 1, 'Piloto', 'M', 500, 1001),
+    (1008, 'piloto6', 1, 'Piloto', 'F', 500, 1001),
+    (1009, 'piloto7', 1, 'Piloto', 'M', 500, 1001),
+    (1010, 'piloto8', 1, 'Piloto', 'F', 500, 1001),
+    (1011, 'piloto9', 1, 'Piloto', 'M', 500, 1001);
 
+-- :respawn ambulancias places the ambulances in room 30.
 INSERT INTO rooms (id, caption, description, owner, mapa, width, height, door_x, door_y) VALUES
+    (30, 'Cochera de Ambulancias', 'ambulancias', 3, '0', 10, 10, 0, 0),
     (1000, 'Arena 1vs1', '1vs1 golpes', 3, '1', 10, 10, 0, 0),
     (1001, 'Pista Nascar', 'nascar', 3, '1', 16, 16, 0, 0);
 
@@ -439,26 +457,35 @@ INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
     ('comando_staff_tu_a_mi', 7, 0),
     ('comando_staff_vip', 7, 0),
     ('comando_staff_yo_a_ti', 7, 0),
-    ('command_disconnect', 7, 0);
+    ('command_disconnect', 7, 0),
+    ('pruebas', 8, 0);
 
 INSERT INTO rol_respawn (tipo, sala_id, pos_x, pos_y, pos_z, rotacion) VALUES
     ('patrulla', 22, 2, 2, 0, 2),
     ('patrulla', 22, 2, 4, 0, 2),
     ('transito', 22, 5, 2, 0, 2),
-    ('swat', 22, 5, 4, 0, 2);
+    ('swat', 22, 5, 4, 0, 2),
+    ('ambulancia', 30, 2, 2, 0, 2),
+    ('ambulancia', 30, 2, 4, 0, 2);
 
 INSERT INTO rol_eventos_automaticos (modo, hora, minuto) VALUES
     ('unovsuno', 20, 0),
     ('nascar', 21, 0);
 
 -- Shops, trade, cars and planes
--- Ivan buys, Julia sells in the shops and works the smithy, garage and airport, Kevin is a
--- traffic officer, Julia2 deals; a petrol pump stands in the petrol station.
-INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
-    (700, 'ivan', 1, 'Ciudadano', 'M', 100000, 1),
-    (701, 'julia', 1, 'Ciudadano', 'F', 1000, 1),
-    (702, 'kevin', 1, 'Ciudadano', 'M', 1000, 1),
-    (703, 'julia2', 1, 'Ciudadano', 'F', 0, 1);
+-- Ivan buys, with money and roles (gotw_points) for both armed planes, the caza's camouflage
+-- and a golden glock; Julia sells in the shops and works the smithy, garage and airport, Kevin
+-- is a traffic officer, Julia2 deals; a petrol pump stands in the petrol station.
+INSERT INTO users (id, username, `rank`, motto, gender, credits, gotw_points, home_room) VALUES
+    (700, 'ivan', 1, 'Ciudadano', 'M', 1000000, 50, 1),
+    (701, 'julia', 1, 'Ciudadano', 'F', 1000, 0, 1),
+    (702, 'kevin', 1, 'Ciudadano', 'M', 1000, 0, 1),
+    (703, 'julia2', 1, 'Ciudadano', 'F', 0, 0, 1);
+
+INSERT INTO `groups` (id, name, badge) VALUES
+    (700, 'Comercio', 'b0901X'),
+    (701, 'Transito', 'b0902X'),
+    (702, 'Cartel', 'b0903X');
 
 INSERT INTO rol_empresas (id, empresa, sala) VALUES
     (700, 'Comercio', '*'),
@@ -595,8 +622,8 @@ INSERT INTO bots (id, user_id, room_id, name, ai_type, x, y) VALUES
 -- Police, crime, court, combat, hospital and pets
 -- Lucas is a police officer, Lucas2 a SWAT agent and Lucas3 a staff officer; Marta is a nurse
 -- and Marta2 a paramedic, Olga a judge and Olga2 a vet. Nico carries a glock, a bat, two
--- protections and mushrooms, and owns the dog Rex (in the alley) and the cat Misi (dead, in his
--- inventory); Nico2 carries a bat.
+-- protections and mushrooms, and owns the sedan parked in the alley, the dog Rex (in the alley)
+-- and the cat Misi (dead, in his inventory); Nico2 carries a bat.
 INSERT INTO users (id, username, `rank`, motto, gender, credits, home_room) VALUES
     (800, 'lucas', 1, 'Policia', 'M', 500, 1),
     (801, 'marta', 1, 'Enfermera', 'F', 500, 2),
@@ -613,7 +640,7 @@ INSERT INTO rooms (id, caption, description, owner, mapa, width, height, door_x,
     (800, 'Callejon', 'ciudad golpes armas robo', 3, '1', 12, 12, 0, 0),
     (801, 'Joyeria', 'joyeria taxi robosala', 3, '1', 10, 10, 0, 0);
 
--- An ATM and a sedan stand in the alley; cars are floor items of interaction "automovil".
+-- An ATM and Nico's sedan stand in the alley; cars are floor items of interaction "automovil".
 UPDATE furniture SET interaction_type = 'automovil' WHERE id BETWEEN 101 AND 104;
 INSERT INTO items (id, user_id, base_item, room_id, extra_data, x, y, z, rot) VALUES
     (80000, 1, 1000001, 800, '0', 3, 3, 0, 2),
@@ -666,6 +693,10 @@ INSERT INTO rol_usuarios_armas (usuario_id, arma_id, balas_cartucho, balas_inv, 
 INSERT INTO rol_usuarios_mochila (usuario_id, objeto, cantidad) VALUES
     (802, 'Protecciones', 2),
     (802, 'Hongos', 2);
+
+-- Nico's sedan is parked in the alley: its room, tile and base item are those of item 80001.
+INSERT INTO rol_usuarios_autos (usuario_id, auto_id, propietario_id, velocidad, efecto, sala_id, posicion_x, posicion_y, posicion_z, furni_id, imagen) VALUES
+    (802, 1, 802, 1, 21, 800, 8, 8, 0, 101, 'sedan.png');
 
 INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
     ('comando_combate_disparar', 1, 0),
@@ -798,3 +829,7 @@ INSERT INTO permissions_commands (command, group_id, subscription_id) VALUES
     ('comando_mafia_chat', 1, 0),
     ('comando_mafia_territorio', 1, 0),
     ('comando_mafia_territorios', 1, 0);
+
+-- Every roleplay row keeps its user's look as the clothes a revival puts back (Juego.Poof
+-- "poof"), as the row made at the first login does.
+UPDATE rol_usuarios JOIN users ON users.id = rol_usuarios.id SET rol_usuarios.ropa = users.look;

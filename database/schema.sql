@@ -92,6 +92,12 @@ CREATE TABLE rol_casas (
     type INT NOT NULL DEFAULT 0
 );
 
+-- The house doors' teleport pairs, one row each way (Comprar Terreno).
+CREATE TABLE room_items_tele_links (
+    tele_one_id INT NOT NULL PRIMARY KEY,
+    tele_two_id INT NOT NULL
+);
+
 ALTER TABLE users
     ADD nombre_color VARCHAR(20) NOT NULL DEFAULT '',
     ADD prefijo VARCHAR(20) NOT NULL DEFAULT '',

@@ -276,7 +276,7 @@ namespace Plus.Tests
         public void VipCambiarPuestoYSdc()
         {
             Entrar(1, "tomas", "ursula", "victor");
-            string Salida = Servidor.Ejecutar("tomas say :vip victor 5", "tomas say :vip victor 2", "tomas say :cambiarpuesto victor 7",
+            string Salida = Servidor.Ejecutar("tomas say :vip victor 5", "tomas say :vip victor 2", "tomas say :cambiarpuesto victor 8",
                 "tomas say :cambiarpuesto victor 2", "tomas say :sdc", "tomas say :sdc ursula");
             bool Conectados = Cliente("victor") != null || Cliente("ursula") != null;
             string Vip = Servidor.Consulta("SELECT CONCAT(`rank`, ' ', rank_vip) FROM users WHERE id = 1002");
