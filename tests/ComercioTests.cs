@@ -1,3 +1,4 @@
+using System;
 using Plus.HabboHotel.Roleplay;
 using Plus.HabboHotel.Roleplay.Tiempos;
 using Xunit;
@@ -32,7 +33,7 @@ namespace Plus.Tests
             Servidor.Consulta("DELETE FROM rol_usuarios_aviones WHERE usuario_id BETWEEN 700 AND 799");
             Servidor.Consulta("DELETE FROM rol_usuarios_armas WHERE usuario_id BETWEEN 700 AND 799");
             Servidor.Consulta("DELETE FROM rol_usuarios_mochila WHERE usuario_id BETWEEN 700 AND 799");
-            Servidor.Consulta("UPDATE rol_usuarios SET vida_actual = vida_maxima, id_relacion = 0, relacion = 0, id_mafia = 0, id_mafia_puesto = 0 WHERE id BETWEEN 700 AND 799");
+            Servidor.Consulta("UPDATE rol_usuarios SET vida_actual = vida_maxima, proteccion = 0, id_relacion = 0, relacion = 0, id_mafia = 0, id_mafia_puesto = 0 WHERE id BETWEEN 700 AND 799");
             Servidor.Consulta("UPDATE users SET credits = 100000, gotw_points = 50 WHERE id BETWEEN 700 AND 799");
         }
 
@@ -393,6 +394,22 @@ namespace Plus.Tests
             Assert.True(Jugador("kevin").Muerto);
             Assert.True(Cliente("kevin").GetRoomUser().Frozen);
             Assert.True(Jugador("kevin").AdmTiempos.TiemposActivos.ContainsKey("ambulancia"));
+            Salir();
+        }
+
+        [Fact]
+        public void CadaBombaGritaSoloSuPropioDisparo()
+        {
+            Limpiar();
+            Servidor.Consulta("INSERT INTO rol_usuarios_aviones (usuario_id, avion_id, bombas, efecto, furni) VALUES (700, 3, 8, 33, 113)");
+            Entrar(7, "ivan", "kevin");
+            Jugador("kevin").Trabajando = false;
+            Jugador("kevin").Proteccion = 200;
+            string Salida = Decir("ivan", ":hangar bombardero") + Decir("ivan", ":volar") + Decir("ivan", ":ataqueavion bombas") + Decir("ivan", ":aviondisparar kevin");
+
+            string[] Gritos = Array.FindAll(Salida.Split('\n'), Linea => Linea.StartsWith("[kevin] shout ivan: disparo una bomba"));
+            Assert.Equal(4, Gritos.Length);
+            Assert.All(Gritos, Grito => Assert.Equal(2, Grito.Split("disparo una bomba").Length));
             Salir();
         }
 

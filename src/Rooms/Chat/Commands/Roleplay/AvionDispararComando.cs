@@ -231,8 +231,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                         }
 
                         if (distance <= 3) {
-                            // Mensaje is never cleared between passes, so the text of each bomb
-                            // builds on the last.
+                            Mensaje.Clear();
                             Mensaje.Append("*disparo una bomba en contra de " + Usuario.GetHabbo().Username);
                             if ((Usuario.GetRoleplay().Patrulla || Usuario.GetRoleplay().CamionSwat) &&
                                 Usuario.GetRoleplay().ProteccionAuto > 0) {
@@ -341,8 +340,6 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                                     Mensaje.Append(", dejandolo sin proteccion*");
                                     Session.GetRoleplay().ActualizarEstadisticas(Session, Usuario);
                                     NivelesRol.darExperiencia(Session, 1);
-                                    // The protection branches post the accumulated message on
-                                    // every pass, so later bombs repeat the earlier text.
                                     Juego.Chat(Session, Mensaje.ToString(), 3);
                                 }
                                 else {
