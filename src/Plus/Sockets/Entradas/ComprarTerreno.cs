@@ -43,8 +43,11 @@ namespace Plus.Sockets.Entradas
                 Usuario.SendWhisper("Lo sientimos, el terreno seleccionado NO existe actualmente.", 1);
                 return;
             }
-            GameClient usuarioPropietario = PlusEnvironment.GetGame().GetClientManager().GetClientByUserID(Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "owner_id")));
-            int precioTerreno = Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "price"));
+            int ownerIdTerreno;
+            int.TryParse(ChequearPropiedadesTerrenos(Usuario, terrenoId, "owner_id"), out ownerIdTerreno);
+            GameClient usuarioPropietario = PlusEnvironment.GetGame().GetClientManager().GetClientByUserID(ownerIdTerreno);
+            int precioTerreno;
+            int.TryParse(ChequearPropiedadesTerrenos(Usuario, terrenoId, "price"), out precioTerreno);
 
             if (ChequearPropiedadesTerrenos(Usuario, terrenoId, "item_id") == "" ||
                 ChequearPropiedadesTerrenos(Usuario, terrenoId, "roomId") == "" ||
@@ -64,7 +67,7 @@ namespace Plus.Sockets.Entradas
             {
                 Usuario.SendWhisper("Lo sientimos, el terreno seleccionado está a la desactivado.", 1);
             }
-            else if (Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "owner_id")) == Usuario.GetHabbo().Id)
+            else if (ownerIdTerreno == Usuario.GetHabbo().Id)
             {
                 Usuario.SendWhisper("Lo sientimos, NO puedes comprar tu propio terreno.", 1);
             }
@@ -80,7 +83,7 @@ namespace Plus.Sockets.Entradas
             {
                 // An online seller is paid in memory. An offline seller is paid with a direct
                 // update to the credits column.
-                if (EstadoVendedor(Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "owner_id"))))
+                if (EstadoVendedor(ownerIdTerreno))
                 {
                     usuarioPropietario.GetHabbo().Credits = usuarioPropietario.GetHabbo().Credits + precioTerreno;
                     usuarioPropietario.GetRoleplay().ActualizarCreditos();
@@ -92,7 +95,7 @@ namespace Plus.Sockets.Entradas
                     {
                         dbClient.SetQuery("UPDATE users SET credits = credits + @precioCompra WHERE id = @vendedorID");
                         dbClient.AddParameter("precioCompra", precioTerreno);
-                        dbClient.AddParameter("vendedorID", Convert.ToInt32(ChequearPropiedadesTerrenos(Usuario, terrenoId, "owner_id")));
+                        dbClient.AddParameter("vendedorID", ownerIdTerreno);
                         dbClient.RunQuery();
                     }
                 }
@@ -115,7 +118,7 @@ namespace Plus.Sockets.Entradas
 
                     RoomData TempRoom = PlusEnvironment.GetGame().GetRoomManager().CreateRoom(Usuario, Nombre, Description, Model, Category, MaxUsers, TradeState, "0.0", "0.0", "0.0", 0, 0);
 
-                    // TempRoom is used again below without this null check.
+                    // TempRoom is used again below, under the same null check.
                     if (TempRoom != null)
                     {
                         Usuario.SendPacket(new Communication.Packets.Outgoing.Navigator.FlatCreatedComposer(TempRoom.Id, Nombre));
@@ -138,10 +141,13 @@ namespace Plus.Sockets.Entradas
                     int x2 = 19;
                     int y2 = 20;
 
-                    PonerFurniPort(Usuario, UltimoFurni, BadgeOuter, 0, x, y, 0.00, 2, false, Usuario.GetHabbo().CurrentRoom.Id, true, "''", true);
-                    PonerFurniPort(Usuario, UltimoFurni2, BadgeOuter, 0, x2, y2, 0.00, 0, false, TempRoom.Id, true, "''", true);
+                    if (TempRoom != null)
+                    {
+                        PonerFurniPort(Usuario, UltimoFurni, BadgeOuter, 0, x, y, 0.00, 2, false, Usuario.GetHabbo().CurrentRoom.Id, true, "''", true);
+                        PonerFurniPort(Usuario, UltimoFurni2, BadgeOuter, 0, x2, y2, 0.00, 0, false, TempRoom.Id, true, "''", true);
 
-                    GuardarPortsTerrenos(UltimoFurni, UltimoFurni2);
+                        GuardarPortsTerrenos(UltimoFurni, UltimoFurni2);
+                    }
                 }
 
                 // For an existing interior, only the room's owner is changed.
