@@ -20,7 +20,8 @@ namespace Plus.HabboHotel.Roleplay.Asaltos.Tipos
             int CantidadRobada = 0;
             // The roll is 1 to 99: 60-99 arrests (40 of 99), 30-59 pays money (30 of 99), 1-29
             // gives an item (29 of 99).
-            int Probabilidad = new Random().Next(1, 100);
+            Random Aleatorio = new Random();
+            int Probabilidad = Aleatorio.Next(1, 100);
             // Keys must run from 1 to Count with no gaps, because the draw below picks a key in
             // exactly that range.
             Dictionary<int, int> OpcionesStaticFurni = new Dictionary<int, int>(){
@@ -73,7 +74,7 @@ namespace Plus.HabboHotel.Roleplay.Asaltos.Tipos
             else
             {
                 // Draws 1 to Count (1-6 here), i.e. one table key, not an amount.
-                CantidadRobada = new Random().Next(1, OpcionesStaticFurni.Count + 1);
+                CantidadRobada = Aleatorio.Next(1, OpcionesStaticFurni.Count + 1);
 
                 EstructuraRobo FurniData = PlusEnvironment.GetGame().ObRobosAdministrador().RoboPorFurniOriginal(OpcionesStaticFurni[CantidadRobada]);
                 // With no robbery entry for the chosen furni, the method returns before any chat,
