@@ -40,13 +40,19 @@ namespace Plus.HabboHotel.Roleplay.ColisionTiempo
 
                 ColisionManager.CooldownTick(Session);
 
-                // Re-arms only after a successful tick; an exception is swallowed and the timer
-                // then stops for good.
+                // Re-arms after each tick; on an exception the timer is re-armed in the catch.
                 TimerColisionRol.Change(1000, -1);
             }
-            catch
+            catch (System.Exception e)
             {
-
+                System.Console.WriteLine(e);
+                try
+                {
+                    TimerColisionRol.Change(1000, -1);
+                }
+                catch (System.ObjectDisposedException)
+                {
+                }
             }
         }
 

@@ -12,8 +12,8 @@ namespace Plus.HabboHotel.Roleplay.ColisionTiempo
         public static void CooldownTick(GameClients.GameClient Session)
         {
 
-            // Throws if the session has no roleplay object; Colision swallows that and its timer
-            // stops.
+            // Throws if the session has no roleplay object; Colision logs that and re-arms its
+            // timer.
             if (Session.GetRoleplay().CoolDown > 0)
             {
                 Session.GetRoleplay().CoolDown--;
