@@ -615,13 +615,17 @@ internal class Arma : ICombate
 						GameClient clientByUserID = PlusEnvironment.GetGame().GetClientManager().GetClientByUserID(Bot.PetData.OwnerId);
 						if (clientByUserID != null)
 						{
-							if (clientByUserID.GetHabbo().GetRoomUser().Mascota == Bot)
+							if (clientByUserID.GetHabbo().GetRoomUser() != null && clientByUserID.GetHabbo().GetRoomUser().Mascota == Bot)
 							{
 								clientByUserID.GetHabbo().GetRoomUser().Mascota = null;
 							}
 							clientByUserID.GetHabbo().GetInventoryComponent().TryAddPet(Bot.PetData);
 							Sala.GetRoomUserManager().RemoveBot(Bot.VirtualId, InGame: false);
 							clientByUserID.SendPacket(new PetInventoryComposer(clientByUserID.GetHabbo().GetInventoryComponent().GetPets()));
+						}
+						else
+						{
+							Sala.GetRoomUserManager().RemoveBot(Bot.VirtualId, InGame: false);
 						}
 					}
 					else
