@@ -616,8 +616,8 @@ namespace Plus.HabboHotel.Roleplay.Combate.Tipos
 						}
 						#endregion
 
-						// A pet whose owner is offline keeps its database changes, but it is
-						// neither removed from the room nor returned to an inventory here.
+						// A pet whose owner is offline keeps its database changes and is removed
+						// from the room, but not returned to an inventory here.
 						if (Bot.PetData.OwnerId != Usuario.GetHabbo().Id)
 						{
 							// Mascota fuera del room // Verifica el online del dueño //
@@ -627,13 +627,17 @@ namespace Plus.HabboHotel.Roleplay.Combate.Tipos
 								#region Limpiador de Mascotas de su Inventario //
 								// Clears the owner's reference to the pet only when it points at
 								// this bot, so a different equipped pet is left alone.
-								if (mascotaInventario.GetHabbo().GetRoomUser().Mascota == Bot)
+								if (mascotaInventario.GetHabbo().GetRoomUser() != null && mascotaInventario.GetHabbo().GetRoomUser().Mascota == Bot)
 									mascotaInventario.GetHabbo().GetRoomUser().Mascota = null;
 								#endregion
 
 								mascotaInventario.GetHabbo().GetInventoryComponent().TryAddPet(Bot.PetData);
 								Sala.GetRoomUserManager().RemoveBot(Bot.VirtualId, false);
 								mascotaInventario.SendPacket(new PetInventoryComposer(mascotaInventario.GetHabbo().GetInventoryComponent().GetPets()));
+							}
+							else
+							{
+								Sala.GetRoomUserManager().RemoveBot(Bot.VirtualId, false);
 							}
 						}
 						else
