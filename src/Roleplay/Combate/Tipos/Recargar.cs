@@ -18,9 +18,9 @@ namespace Plus.HabboHotel.Roleplay.Combate.Tipos
             // thread clears it.
             if (Usuario.GetRoleplay().Recargando)
                 return;
-            // ArmaEquipada is dereferenced here before the null check in the else-if, so that
-            // check only guards the later branches.
-            if (Usuario.GetRoleplay().ArmaEquipada.Arma == "paralizadora" || Usuario.GetRoleplay().ArmaEquipada.Arma == "glock")
+            // ArmaEquipada is checked for null here before its name is compared; the check in
+            // the else-if guards the later branches.
+            if (Usuario.GetRoleplay().ArmaEquipada != null && (Usuario.GetRoleplay().ArmaEquipada.Arma == "paralizadora" || Usuario.GetRoleplay().ArmaEquipada.Arma == "glock"))
             {
                 // The lockout length prefers Recarga over TiempoCarga, both given in seconds, with
                 // a 5 s default. For example, Recarga 3 gives 3000 ms.
