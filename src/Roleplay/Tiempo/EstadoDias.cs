@@ -91,6 +91,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempo
                     int SalaActiva = DevolverSalasActivas(Convert.ToInt32(Fila["room_id"])); if (SalaActiva != 0)
                     {
                         Room Sala = PlusEnvironment.GetGame().GetRoomManager().LoadRoom(SalaActiva); Item Iremos = Sala.GetRoomItemHandler().GetItem(Convert.ToInt32(Fila["id"]));
+                        if (Iremos == null) continue;
 
                         // Moodlight data is rebuilt from the item for each row, so a room with
                         // several such items ends up holding the last one processed.
@@ -162,9 +163,8 @@ namespace Plus.HabboHotel.Roleplay.Tiempo
                     {
                         Room Sala = PlusEnvironment.GetGame().GetRoomManager().LoadRoom(SalaActiva);
                         Item Iremos = Sala.GetRoomItemHandler().GetItem(Convert.ToInt32(Fila["id"]));
-                        // return, not continue: a toner missing from the live room stops the
-                        // updates for all later rows.
-                        if (Iremos == null) return;
+                        // A toner missing from the live room is skipped; later rows still update.
+                        if (Iremos == null) continue;
                         Sala.TonerData.Hue = Matiz; Sala.TonerData.Saturation = Saturacion; Sala.TonerData.Lightness = Luminacion; Sala.TonerData.Enabled = 1;
                         Sala.SendPacket(new ObjectUpdateComposer(Iremos, Sala.OwnerId));
                         Iremos.UpdateState();
