@@ -125,9 +125,9 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                                     if (TClient.GetRoleplay().AutoEquipado != null)
                                     {
                                         TClient.GetRoleplay().GuardarAutos(TClient.GetRoleplay().AutoEquipado);
-                                        if (TClient.GetHabbo().CurrentRoom.Description.Contains("ciudad"))
+                                        if (TClient.GetHabbo().CurrentRoom != null && TClient.GetHabbo().CurrentRoom.Description.Contains("ciudad"))
                                             Juego.Estacionar(TClient, TClient.GetHabbo().GetRoomUser(), TClient.GetHabbo().CurrentRoom, "", true);
-                                        else
+                                        else if (TClient.GetHabbo().CurrentRoom != null)
                                             Juego.Estacionar(TClient, TClient.GetHabbo().GetRoomUser(), TClient.GetHabbo().CurrentRoom, "", false);
                                     }
                                     TClient.GetRoleplay().TerminarAcciones();
