@@ -32,6 +32,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                     Juego.Chat(Client, "*dejo de robar el cajero*", 3);
                     Client.GetRoleplay().RobandoCajero = false;
                     Juego.InsertarNoticia(Client.GetHabbo().Username + " intento robar a un cajero en " + Client.GetHabbo().CurrentRoom.RoomData.Name + ".");
+                    Client.GetRoleplay().CajeroTiempo = 0;
                     Finalizar();
                     return;
                 }
