@@ -8,9 +8,8 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
     {
         public EntrenamientoTiempo(string Tipo, GameClient Client, int Tiempo, bool Duracion, object[] Parametros) : base(Tipo, Client, Tiempo, Duracion, Parametros)
         {
-            // A training session always lasts one minute, 60 ticks, whatever EntrenamientoTiempo
-            // holds.
-            TiempoRestante = 60000 * 1;
+            // A training session lasts EntrenamientoTiempo minutes, 60 ticks per minute.
+            TiempoRestante = 60000 * Client.GetRoleplay().EntrenamientoTiempo;
         }
         public override void Execute()
         {
