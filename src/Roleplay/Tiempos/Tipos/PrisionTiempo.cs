@@ -14,8 +14,8 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
         public PrisionTiempo(string Tipo, GameClient Client, int Tiempo, bool Duracion, object[] Parametros) : base(Tipo, Client, Tiempo, Duracion, Parametros)
         {
             this.TiempoOriginal = 5;
-            // The length is read once, at creation. For example, 4 minutes gives 240000 ms.
-            // Reductions made later by stone breaking do not shorten this timer.
+            // The length is read at creation. For example, 4 minutes gives 240000 ms.
+            // Reductions made later by stone breaking shorten this timer on the next tick.
             this.TiempoRestante = this.Client.GetRoleplay().ArrestadoDurante * 60000;
         }
 
@@ -40,6 +40,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempos.Tipos
                         }
                         else
                         {
+                            this.TiempoRestante = Math.Min(this.TiempoRestante, this.Client.GetRoleplay().ArrestadoDurante * 60000 - this.TiempoCuenta * 1000);
                             this.TiempoCuenta++;
                             this.TiempoRestante -= 1000;
                             if (this.TiempoCuenta == 60)
