@@ -451,16 +451,12 @@ namespace Plus.HabboHotel.Rooms.AI.Types
             if (this.GetBotData() == null)
                 return;
             // SpeechTimer counts down one step per tick and is reset to SpeakingInterval after
-            // each check, so lines come at most once per interval. With AutomaticChat off the
-            // return also skips the walking logic for this tick and leaves SpeechTimer at zero, so
-            // the check repeats on every tick.
+            // each check, so lines come at most once per interval. With AutomaticChat off no line
+            // is spoken, but SpeechTimer is still reset and the walking logic still runs.
             if (this.SpeechTimer <= 0)
             {
-                if (GetBotData().RandomSpeech.Count > 0)
+                if (GetBotData().RandomSpeech.Count > 0 && this.GetBotData().AutomaticChat)
                 {
-                    if (!this.GetBotData().AutomaticChat)
-                        return;
-
                     RandomSpeech Speech = this.GetBotData().GetRandomSpeech();
 
                     string Text = PlusEnvironment.GetGame().GetChatManager().GetFilter().CheckMessage(Speech.Message);
