@@ -72,10 +72,11 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Events
                                     // Every client's thread repeats this clear and sets
                                     // EstadoPurga, which has the same effect each time.
                                     Juego.ListaBuscados.Clear();
-                                    if (Client.GetRoleplay().Arrestado)
+                                    var Rp = Client.GetRoleplay();
+                                    if (Rp != null && Rp.Arrestado)
                                     {
-                                        Client.GetRoleplay().Arrestado = false;
-                                        Client.GetRoleplay().ArrestadoDurante = 0;
+                                        Rp.Arrestado = false;
+                                        Rp.ArrestadoDurante = 0;
                                     }
                                     Juego.EstadoPurga = true;
 
