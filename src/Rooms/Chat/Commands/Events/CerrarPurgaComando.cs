@@ -39,6 +39,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Events
 
                     Client.SendWhisper("Un administrador termino el evento de purga!", 34);
 
+                    if (Client.GetRoleplay() == null) { continue; }
+
                     // Clients below 50 keep their points. Rewarded clients are reset to 0, so they
                     // are not paid twice if the command runs again after a failed pass.
                     if (Client.GetRoleplay().PuntosPurga >= 50)
@@ -82,11 +84,14 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Events
                     
                 }
 
-                // This is reached only if every client was processed. Any exception is swallowed
-                // and leaves EstadoPurga true, so the command can be retried.
+                // This is reached only if every client was processed. Any exception is reported to
+                // the caller and leaves EstadoPurga true, so the command can be retried.
                 Juego.EstadoPurga = false;
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                Session.SendWhisper("Error al cerrar la purga. La purga sigue abierta, intenta de nuevo.");
+            }
         }
     }
 }
