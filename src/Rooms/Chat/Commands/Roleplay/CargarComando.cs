@@ -58,9 +58,8 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 else
                 {
                     Random Random = new Random();
-                    // Random.Next excludes its upper bound, so this picks levels 1 to Count-1. The
-                    // highest entry is never chosen, and a Count of 1 always gives 1.
-                    int Nivel = Random.Next(1, PlusEnvironment.GetGame().ObCargasAdministrador().Cargas.Count);
+                    // Random.Next excludes its upper bound, so Count + 1 picks levels 1 to Count.
+                    int Nivel = Random.Next(1, PlusEnvironment.GetGame().ObCargasAdministrador().Cargas.Count + 1);
                     EstructuraCarga Carga = PlusEnvironment.GetGame().ObCargasAdministrador().ObtenerCarga(Nivel);
                     if (Carga != null)
                     {
