@@ -93,9 +93,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
             Juego.Chat(Session, Comida.ComerTexto, 6);
 
-            // Foods whose Hambre is 100 or more add no hunger at all. Otherwise the total is
+            // Foods whose Hambre is 0 or less add no hunger at all. Otherwise the total is
             // capped at 100; for example 90 + 30 gives 100.
-            if (Comida.Hambre < 100)
+            if (Comida.Hambre > 0)
             {
                 int Hambre = Session.GetRoleplay().Hambre + Comida.Hambre;
                 if (Hambre >= 100) Session.GetRoleplay().Hambre = 100;
