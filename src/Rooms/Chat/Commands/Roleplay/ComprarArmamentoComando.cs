@@ -48,9 +48,11 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             TipoAvion = PlusEnvironment.GetGame().ObAvionesAdministrador().GenObAviones(Params[1]);
 
             string Tipo = Params[2];
-            // Convert.ToInt32 throws FormatException on non-numeric text and OverflowException
-            // past Int32 range, before the clamp below runs.
-            int Cantidad = Convert.ToInt32(Params[3]);
+            // Non-numeric text and values past Int32 range get the usage message, before the
+            // clamp below runs.
+            int Cantidad;
+            if (!int.TryParse(Params[3], out Cantidad))
+            { Session.SendWhisper("Uso del comando - :comprararmamento %avion% %tipo% %cantidad%", 1); return; }
 
             int Costo = 0;
 
