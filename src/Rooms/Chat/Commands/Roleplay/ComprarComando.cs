@@ -223,11 +223,13 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay {
                     if (Fila != null) {
                         Session.GetRoleplay().MiMafia = Session.GetRoleplay().CargarMafia(Fila, 1);
                         Session.GetRoleplay().GuardarEstadoEmpleo();
+                    } else {
+                        Session.SendWhisper("No se encontro la mafia.", 1);
+                        return;
                     }
                 }
-                // The rank and the cleared offer are saved even when no row was found, and the
-                // message below reads MiMafia.Nombre, which is null when the player had no gang
-                // before.
+                // The rank and the cleared offer are saved only once the row was found, and the
+                // message below reads the newly loaded MiMafia.Nombre.
                 Session.GetRoleplay().MafiaPuesto = 1;
                 Session.GetRoleplay().GuardarEstadoMafia();
                 Session.GetRoleplay().OfertaMafia = 0;
