@@ -40,8 +40,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             string Medicina = (Params.Length >= 1) ? Params[1] : "";
 
             // Params.Length is already 3, so the conditional always converts Params[2]. A
-            // non-numeric value throws.
-            int Cantidad = (Params.Length >= 2) ? Convert.ToInt32(Params[2]) : 0;
+            // non-numeric or out-of-range value shows the usage message.
+            int Cantidad = 0;
+            if (Params.Length >= 2 && !int.TryParse(Params[2], out Cantidad))
+            { Session.SendWhisper("Uso del comando - :comprarmedicina %medicina% %cantidad%", 1); return; }
 
             int Costo = 0;
 
