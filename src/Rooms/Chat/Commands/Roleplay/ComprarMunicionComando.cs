@@ -35,8 +35,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
             string Arma = Params[1];
 
-            // A non-numeric or out-of-range quantity throws here before the clamp.
-            int Cantidad = Convert.ToInt32(Params[2]);
+            // A non-numeric or out-of-range quantity is rejected here before the clamp.
+            int Cantidad;
+            if (!int.TryParse(Params[2], out Cantidad))
+            { Session.SendWhisper("Uso del comando - :comprarmunicion %arma% %cantidad%", 1); return; }
 
             int Costo = 0;
             int Cartucho = 0;
