@@ -74,7 +74,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 {
                     // The car is equipped right away only in a room whose description contains
                     // "auto" and only if no car is already equipped.
-                    if (client.GetHabbo().CurrentRoom.RoomData.Description.Contains("auto") && client.GetRoleplay().AutoEquipado == null)
+                    if (client.GetHabbo().CurrentRoom != null && client.GetHabbo().CurrentRoom.RoomData.Description.Contains("auto") && client.GetRoleplay().AutoEquipado == null)
                     {
                         client.GetRoleplay().AutoEquipado = auto;
                         client.GetRoleplay().Conduciendo = true;
