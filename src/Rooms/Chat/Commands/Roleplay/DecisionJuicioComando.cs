@@ -81,6 +81,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                             Juego.Chat(Session, "*Tome la decisión de que el acusado " + Juego.JugadorEnJuicio.GetHabbo().Username + " es culpable con " + Juego.JuradoCulpable.Count + " voto(s) a favor y " + Juego.JuradoInocente.Count + " en contra*", 7);
                             Thread.Sleep(500);
+                            Juego.JugadorEnJuicio.GetRoleplay().Arrestado = true;
                             Juego.Chat(Session, "*Este juicio termino, todos pueden retirarse*", 6);
 
                             // El culpable vuelve a la prisión a cumplir la sentencia.
