@@ -59,7 +59,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             {
                 if (!sala.Description.Contains("auto"))
                 {
-                    if (client.GetRoleplay().AutoEquipado.Combustible < 5) client.GetHabbo().GetRoomUser().CanWalk = true;
+                    if (client.GetRoleplay().AutoEquipado != null && client.GetRoleplay().AutoEquipado.Combustible < 5) client.GetHabbo().GetRoomUser().CanWalk = true;
                     else
                     {
                         client.GetHabbo().GetRoomUser().FastWalking = false;
@@ -81,7 +81,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
             // A pet out with the player is sent back to the inventory and removed from the old
             // room, so it does not stay behind as a bot there.
-            if (client.GetHabbo().GetRoomUser().Mascota != null)
+            if (client.GetHabbo().GetRoomUser() != null && client.GetHabbo().GetRoomUser().Mascota != null)
             {
                 client.GetHabbo().GetRoomUser().Mascota.PetData.RoomId = 0;
                 client.GetHabbo().GetRoomUser().Mascota.PetData.PlacedInRoom = false;
