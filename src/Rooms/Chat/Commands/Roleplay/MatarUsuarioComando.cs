@@ -61,13 +61,13 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 client.GetRoleplay().GuardarAutos(client.GetRoleplay().AutoEquipado);
                 // Parking behaves differently in rooms whose description contains "ciudad"; only
                 // the last flag differs between the two calls.
-                if (client.GetHabbo().CurrentRoom.Description.Contains("ciudad")) Juego.Estacionar(client, client.GetHabbo().GetRoomUser(), client.GetHabbo().CurrentRoom, "", true); else Juego.Estacionar(client, client.GetHabbo().GetRoomUser(), client.GetHabbo().CurrentRoom, "", false);
+                if (client.GetHabbo().CurrentRoom != null) { if (client.GetHabbo().CurrentRoom.Description.Contains("ciudad")) Juego.Estacionar(client, client.GetHabbo().GetRoomUser(), client.GetHabbo().CurrentRoom, "", true); else Juego.Estacionar(client, client.GetHabbo().GetRoomUser(), client.GetHabbo().CurrentRoom, "", false); }
             }
             // Any running actions are ended before the death state is set.
             client.GetRoleplay().TerminarAcciones();
             // Si tiene la mascota en la sala
 
-            if (client.GetHabbo().GetRoomUser().Mascota != null)
+            if (client.GetHabbo().GetRoomUser() != null && client.GetHabbo().GetRoomUser().Mascota != null)
             {
                 // Clearing the room link and placed flag first makes the pet go into inventory as
                 // unplaced.
