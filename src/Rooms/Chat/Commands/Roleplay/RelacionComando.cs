@@ -190,9 +190,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                     Mysql.AddParameter("idjugador", Session.GetRoleplay().RelacionId);
 
                                     // An empty username means no user row was found for the
-                                    // partner id; the caller's relationship then stays as it is.
+                                    // partner id; then, or when another name was typed, the
+                                    // caller's relationship stays as it is.
                                     Username = Mysql.GetString();
-                                    if (Username != "")
+                                    if (Username != "" && string.Equals(Username, Params[2], StringComparison.OrdinalIgnoreCase))
                                     {
                                         Juego.Chat(Session, "decide terminar su relacion con " + Username + "*", 6);
                                         Mysql.SetQuery("UPDATE rol_usuarios SET id_relacion = '0', relacion = '0' WHERE id = @jugadorid");
@@ -247,7 +248,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                                     Mysql.AddParameter("idjugador", Session.GetRoleplay().RelacionId);
 
                                     Username = Mysql.GetString();
-                                    if (Username != "")
+                                    if (Username != "" && string.Equals(Username, Params[2], StringComparison.OrdinalIgnoreCase))
                                     {
                                         Juego.Chat(Session, "decide firmar su divorcio con " + Username + "*", 6);
                                         Mysql.SetQuery("UPDATE rol_usuarios SET id_relacion = '0', relacion = '0' WHERE id = @jugadorid");
