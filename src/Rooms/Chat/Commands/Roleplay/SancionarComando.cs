@@ -37,8 +37,13 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
 				string Usuario = Params.Length >= 1 ? Params[1] : String.Empty;
 				// Params.Length is 3 here, so the default of 1 is never used; non-numeric input
-				// throws.
-				int Tiempo = Params.Length >= 2 ? Convert.ToInt32(Params[2]) : 1;
+				// is rejected with the usage message.
+				int Tiempo = 1;
+				if (Params.Length >= 2 && !int.TryParse(Params[2], out Tiempo))
+				{
+					Session.SendWhisper("Uso del comando - :sancionar %usuario% %tiempo%", 1);
+					return;
+				}
 
 				if (string.IsNullOrEmpty(Usuario))
 				{
