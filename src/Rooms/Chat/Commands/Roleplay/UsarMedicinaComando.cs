@@ -166,7 +166,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 default:
                     {
                         Session.SendWhisper("Uso del comando - :medicina %botiquin/energia%", 0);
-                        break;
+                        return;
                     }
             }
             // This point award and the cooldown below run after every case that breaks out of the
