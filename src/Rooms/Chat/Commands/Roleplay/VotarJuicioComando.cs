@@ -77,11 +77,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
                 default:
                     Session.SendWhisper("Culpable o inocente, no hay más.");
-                    break;
+                    return;
             }
 
-            // Points and cooldown are applied even when the vote word was invalid and nothing was
-            // recorded.
+            // Points and cooldown are applied only once a vote has been recorded.
             Session.GetHabbo().GetStats().AchievementPoints = checked(Session.GetHabbo().GetStats().AchievementPoints + 10);
 
             // Sets a 15-unit cooldown; the shared cooldown checker is switched on to count it
