@@ -256,14 +256,9 @@ namespace Plus.HabboHotel.Rooms.AI.Types
             // turn, even when there is no speech to say.
             if (SpeechTimer <= 0)
             {
-                if (GetBotData().RandomSpeech.Count > 0)
+                // With automatic chat off no line is spoken, but the walking part still runs.
+                if (GetBotData().RandomSpeech.Count > 0 && GetBotData().AutomaticChat)
                 {
-                    // This returns from the whole tick, so the walking part is skipped too.
-                    // SpeechTimer is not reset, so this repeats on every tick while automatic chat
-                    // stays off.
-                    if (!GetBotData().AutomaticChat)
-                        return;
-
                     RandomSpeech Speech = GetBotData().GetRandomSpeech();
                     string ToSay = PlusEnvironment.GetGame().GetChatManager().GetFilter().CheckMessage(Speech.Message);
 
