@@ -18,8 +18,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
             if (Params.Length != 3) { return; }
 
             string Usuario = Params.Length >= 1 ? Params[1] : "";
-            // Convert.ToInt32 throws on non-numeric input instead of falling back to a default.
-            int Rango = Params.Length >= 2 ? System.Convert.ToInt32(Params[2]) : 1;
+            // A non-numeric rank returns without any message too.
+            int Rango = 1;
+            if (Params.Length >= 2 && !int.TryParse(Params[2], out Rango)) { return; }
 
             GameClient TmpClient = PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Usuario);
 

@@ -51,9 +51,15 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
             string Usuario = Params.Length >= 1 ? Params[1] : string.Empty;
             // The Empleo and Puesto arguments are parsed only for holders of the right. Managers'
-            // values are ignored and replaced by their company id and position 1.
-            int Empleo = Session.GetHabbo().GetPermissions().HasRight("comandos_empresas") ? Convert.ToInt32(Params[2]) : Session.GetRoleplay().Empresa.Id;
-            int Puesto = Session.GetHabbo().GetPermissions().HasRight("comandos_empresas") ? Convert.ToInt32(Params[3]) : 1;
+            // values are ignored and replaced by their company id and position 1. A non-numeric
+            // argument gets the usage message.
+            int Empleo = Session.GetHabbo().GetPermissions().HasRight("comandos_empresas") ? 0 : Session.GetRoleplay().Empresa.Id;
+            int Puesto = 1;
+            if (Session.GetHabbo().GetPermissions().HasRight("comandos_empresas") && (!int.TryParse(Params[2], out Empleo) || !int.TryParse(Params[3], out Puesto)))
+            {
+                Session.SendWhisper("Uso del comando - :contratar %usuario% %empleo% %puesto%");
+                return;
+            }
 
             if (string.IsNullOrEmpty(Usuario))
             {

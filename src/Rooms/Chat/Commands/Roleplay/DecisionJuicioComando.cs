@@ -44,8 +44,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     if (Params.Length != 3) { Session.SendWhisper(":decisionjuicio %decision% %sentencia%"); return; }
 
                     string Decision = Params.Length >= 1 ? Params[1] : "";
-                    // A non-numeric sentence throws here, before any trial check runs.
-                    int Sentencia = Convert.ToInt32(Params[2]);
+                    // A non-numeric sentence gets the usage line here, before any trial check runs.
+                    int Sentencia;
+                    if (!int.TryParse(Params[2], out Sentencia)) { Session.SendWhisper(":decisionjuicio %decision% %sentencia%"); return; }
 
                     if (!Juego.Juicio)
                     {

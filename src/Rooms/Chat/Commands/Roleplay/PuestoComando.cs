@@ -29,7 +29,7 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 				return;
 			}
 
-			// Requires exactly user and rank; a non-numeric rank makes Convert.ToInt32 throw.
+			// Requires exactly user and rank; a non-numeric rank gets the usage message too.
 			if (Params.Length != 3)
 			{
 				Session.SendWhisper("Uso del comando - :puesto %usuario% %puesto%", 1);
@@ -37,7 +37,12 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 			}
 
 			string Usuario = Params.Length >= 1 ? Params[1] : string.Empty;
-			int Puesto = Params.Length >= 2 ? Convert.ToInt32(Params[2]) : 0;
+			int Puesto = 0;
+			if (Params.Length >= 2 && !int.TryParse(Params[2], out Puesto))
+			{
+				Session.SendWhisper("Uso del comando - :puesto %usuario% %puesto%", 1);
+				return;
+			}
 
 			if (!Session.GetRoleplay().MultiplesColisiones.ContainsKey("empleo_puesto"))
 				Session.GetRoleplay().MultiplesColisiones.Add("empleo_puesto", 0);

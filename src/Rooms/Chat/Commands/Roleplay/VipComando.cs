@@ -32,8 +32,10 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                 return;
 
             string Usuario = Params.Length >= 1 ? Params[1] : "";
-            // A non-numeric level throws here, because Convert.ToInt32 does not fall back.
-            int Nuevo = Params.Length >= 2 ? Convert.ToInt32(Params[2]) : 1;
+            // A non-numeric level returns here, as a wrong argument count does.
+            int Nuevo = 1;
+            if (Params.Length >= 2 && !int.TryParse(Params[2], out Nuevo))
+                return;
 
             // Only online users can be changed, since the lookup goes through connected clients.
             GameClient user = PlusEnvironment.GetGame().GetClientManager().GetClientByUsername(Usuario);
