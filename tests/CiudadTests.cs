@@ -221,7 +221,9 @@ namespace Plus.Tests
             string Salida = Servidor.Ejecutar("fabio say :relacion matrimonio gema", "fabio say :relacion novios gema");
             Salida += Servidor.Ejecutar("gema say :aceptar");
             int Pareja = Rol("fabio").RelacionId * 1000 + Rol("gema").RelacionId;
-            Salida += Servidor.Ejecutar("gema say :relacion terminar fabio");
+            Servidor.Ejecutar("fabio logout");
+            // Another name, offline, is not the partner: the pair stays.
+            Salida += Servidor.Ejecutar("gema say :relacion terminar tomas", "login fabio", "fabio enter 1", "gema say :relacion terminar fabio");
             int Fabio = Rol("fabio").RelacionId, Gema = Rol("gema").RelacionId;
             Servidor.Ejecutar("fabio logout", "gema logout");
 
@@ -229,6 +231,7 @@ namespace Plus.Tests
             Assert.Contains("[gema] whisper: fabio esta pidiendo que seas su novi@, usa :aceptar", Salida);
             Assert.Contains("[fabio] shout gema: acepto y ahora es novi@ de fabio*", Salida);
             Assert.Equal(601600, Pareja);
+            Assert.Contains("[gema] alert: No se encontro el usuario", Salida);
             Assert.Contains("[fabio] whisper: gema termino contigo.", Salida);
             Assert.Equal(0, Fabio);
             Assert.Equal(0, Gema);
@@ -316,12 +319,13 @@ namespace Plus.Tests
             Rol Gema = Rol("gema");
             Gema.Vida = 40;
             Gema.EliminarObjeto(ObjetoMochila.Botiquines, Gema.MisObjetos(ObjetoMochila.Botiquines) - 1);
-            string Salida = Servidor.Ejecutar("gema say :medicina", "gema say :medicina botiquin");
+            string Salida = Servidor.Ejecutar("gema say :medicina", "gema say :medicina jarabe", "gema say :medicina botiquin");
             int Vida = Gema.Vida, Botiquines = Gema.MisObjetos(ObjetoMochila.Botiquines);
             Gema.MultiplesColisiones["usar_meidicna"] = 0;
             Salida += Servidor.Ejecutar("gema say :medicina botiquin", "gema logout");
 
             Assert.Contains("[gema] whisper: Uso del comando - :medicina %medicina%", Salida);
+            Assert.Contains("[gema] whisper: Uso del comando - :medicina %botiquin/energia%", Salida);
             Assert.Contains("[gema] shout gema: usa un botiquin recuperando " + (Vida - 40) + " de salud*", Salida);
             Assert.InRange(Vida, 50, 89);
             Assert.Equal(0, Botiquines);

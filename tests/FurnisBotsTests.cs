@@ -2,6 +2,7 @@ using Plus.HabboHotel.GameClients;
 using Plus.HabboHotel.Items;
 using Plus.HabboHotel.Permissions;
 using Plus.HabboHotel.Roleplay;
+using Plus.HabboHotel.Roleplay.Tiempos;
 using Plus.HabboHotel.Rooms;
 using Xunit;
 using static Plus.Tests.Servidor;
@@ -143,11 +144,15 @@ namespace Plus.Tests
             string Libre = Servidor.Ejecutar("yago use 120007");
             Yago.Arrestado = true;
             Yago.ArrestadoDurante = 5;
+            Yago.AdmTiempos.CrearTiempo("prision", 1000, false);
             string Lejos = Servidor.Ejecutar("yago use 120007");
             Junto("yago", 5, 4);
             string Pica = Servidor.Ejecutar("yago use 120007");
             string Fin = Terminar(Temporizador("yago", "piedra"));
             int Sentencia = Yago.ArrestadoDurante;
+            TiempoRol Prision = Temporizador("yago", "prision");
+            Capturar(Prision.Execute);
+            int Restante = Prision.TiempoRestante;
             Yago.Arrestado = false;
             Yago.ArrestadoDurante = 0;
             Servidor.Ejecutar("yago logout");
@@ -157,6 +162,8 @@ namespace Plus.Tests
             Assert.Contains("[yago] shout yago: comenzo a trabajar para reducir su sentencia*", Pica);
             Assert.Contains("[yago] whisper: Se te reducio un minuto de sentencia en la prision.", Fin);
             Assert.Equal(4, Sentencia);
+            // The minute taken off also comes off the jail timer.
+            Assert.InRange(Restante, 1, 240000);
         }
 
         [Fact]

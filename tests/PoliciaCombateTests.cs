@@ -393,8 +393,11 @@ namespace Plus.Tests
 
             string Citacion = Servidor.Ejecutar("marta say :serjurado", "olga say :juicio nico");
             string Votos = Servidor.Ejecutar("marta say :serjurado", "nico2 say :serjurado", "olga say :decisionjuicio culpable 3",
-                "olga say :votarjuicio culpable", "marta say :votarjuicio culpable", "nico2 say :votarjuicio inocente");
+                "olga say :votarjuicio culpable", "marta say :votarjuicio culpable", "nico2 say :votarjuicio quizas", "nico2 say :votarjuicio inocente");
+            // His time ran out during the trial; the guilty verdict jails him again.
+            Datos("nico").Arrestado = false;
             string Fallo = Servidor.Ejecutar("olga say :decisionjuicio culpable 3");
+            bool Preso = Datos("nico").Arrestado;
             int Condena = Datos("nico").ArrestadoDurante;
             int Restante = Temporizador("nico", "prision").TiempoRestante;
             Datos("nico").Arrestado = false;
@@ -405,9 +408,11 @@ namespace Plus.Tests
             Assert.Contains("[nico] forward: 11 Corte", Citacion);
             Assert.Contains("[olga] whisper: Espera a que el jurado vote para tomar una decisión", Votos);
             Assert.Contains("[olga] whisper: No eres parte del jurado", Votos);
+            Assert.Contains("[nico2] whisper: Culpable o inocente, no hay más.", Votos);
             Assert.Contains("[marta] shout nico2: 1 voto(s) inocente", Votos);
             Assert.Contains("es culpable con 1 voto(s) a favor y 1 en contra*", Fallo);
             Assert.Contains("[nico] forward: 4 Prision", Fallo);
+            Assert.True(Preso);
             Assert.Equal(3, Condena);
             Assert.InRange(Restante, 177000, 180000);
             Assert.False(Juego.Juicio);
