@@ -90,13 +90,13 @@ namespace Plus.HabboHotel.Roleplay.Tiempo
                     // is how DevolverSalasActivas decides it, not by whether the room is loaded.
                     int SalaActiva = DevolverSalasActivas(Convert.ToInt32(Fila["room_id"])); if (SalaActiva != 0)
                     {
-                        Room Sala = PlusEnvironment.GetGame().GetRoomManager().LoadRoom(SalaActiva); Item Iremos = Sala.GetRoomItemHandler().GetItem(Convert.ToInt32(Fila["id"]));
-                        if (Iremos == null) continue;
+                        Room Sala = PlusEnvironment.GetGame().GetRoomManager().LoadRoom(SalaActiva); Item Objeto = Sala.GetRoomItemHandler().GetItem(Convert.ToInt32(Fila["id"]));
+                        if (Objeto == null) continue;
 
                         // Moodlight data is rebuilt from the item for each row, so a room with
                         // several such items ends up holding the last one processed.
-                        if (Iremos.GetBaseItem().InteractionType == InteractionType.MOODLIGHT)
-                            Sala.MoodlightData = new Items.Data.Moodlight.MoodlightData(Iremos.Id);
+                        if (Objeto.GetBaseItem().InteractionType == InteractionType.MOODLIGHT)
+                            Sala.MoodlightData = new Items.Data.Moodlight.MoodlightData(Objeto.Id);
 
                         if (Sala.Description.Contains("calle"))
                         {
@@ -105,8 +105,8 @@ namespace Plus.HabboHotel.Roleplay.Tiempo
                             if (Sala.MoodlightData == null) return;
                             Sala.MoodlightData.Enabled = true; Sala.MoodlightData.CurrentPreset = Presente;
                             Sala.MoodlightData.UpdatePreset(Presente, ColorCodigo, Intensidad, SoloFondo, false);
-                            Iremos.ExtraData = Sala.MoodlightData.GenerateExtraData();
-                            Iremos.UpdateState();
+                            Objeto.ExtraData = Sala.MoodlightData.GenerateExtraData();
+                            Objeto.UpdateState();
                         }
                     }
                     else
@@ -162,12 +162,12 @@ namespace Plus.HabboHotel.Roleplay.Tiempo
                     int SalaActiva = DevolverSalasActivas(Convert.ToInt32(Fila["room_id"])); if (SalaActiva != 0)
                     {
                         Room Sala = PlusEnvironment.GetGame().GetRoomManager().LoadRoom(SalaActiva);
-                        Item Iremos = Sala.GetRoomItemHandler().GetItem(Convert.ToInt32(Fila["id"]));
+                        Item Objeto = Sala.GetRoomItemHandler().GetItem(Convert.ToInt32(Fila["id"]));
                         // A toner missing from the live room is skipped; later rows still update.
-                        if (Iremos == null) continue;
+                        if (Objeto == null) continue;
                         Sala.TonerData.Hue = Matiz; Sala.TonerData.Saturation = Saturacion; Sala.TonerData.Lightness = Luminacion; Sala.TonerData.Enabled = 1;
-                        Sala.SendPacket(new ObjectUpdateComposer(Iremos, Sala.OwnerId));
-                        Iremos.UpdateState();
+                        Sala.SendPacket(new ObjectUpdateComposer(Objeto, Sala.OwnerId));
+                        Objeto.UpdateState();
                     }
                 }
             }

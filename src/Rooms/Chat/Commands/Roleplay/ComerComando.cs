@@ -39,14 +39,14 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
 
             // When several food items share that tile, the last one found in the floor list is
             // used.
-            foreach (Item avv in Room.GetRoomItemHandler().GetFloor)
+            foreach (Item Objeto in Room.GetRoomItemHandler().GetFloor)
             {
-                if (avv.GetX == u.SquareInFront.X && avv.GetY == u.SquareInFront.Y)
+                if (Objeto.GetX == u.SquareInFront.X && Objeto.GetY == u.SquareInFront.Y)
                 {
-                    if (AdmComida.ObComida(avv.BaseItem) != null)
+                    if (AdmComida.ObComida(Objeto.BaseItem) != null)
                     {
-                        Servido = avv;
-                        Furni = avv.BaseItem;
+                        Servido = Objeto;
+                        Furni = Objeto.BaseItem;
                     }
                 }
             }

@@ -131,9 +131,9 @@ namespace Plus.HabboHotel.Rooms.Chat.Commands.Roleplay
                     }
                     // ToList copies the item collection first, because QuitarFurni removes items
                     // from the room during the loop.
-                    foreach(Item avv in Session.GetHabbo().CurrentRoom.GetRoomItemHandler().GetWallAndFloor.ToList())
+                    foreach(Item Objeto in Session.GetHabbo().CurrentRoom.GetRoomItemHandler().GetWallAndFloor.ToList())
                     {
-                        furniOen = avv;
+                        furniOen = Objeto;
                         // The furni must match the plane's base item, room and exact X, Y and Z,
                         // so other furni of the same kind elsewhere is kept.
                         if (furniOen.BaseItem == r.FurniId && furniOen.RoomId == r.SalaId && furniOen.GetX == r.PosX && furniOen.GetY == r.PosY && furniOen.GetZ == r.PosZ)
