@@ -248,6 +248,14 @@ namespace Plus.Tests
             Gasolina.TiempoCuenta = 59;
             Gasolina.Execute();
             Assert.InRange(Jugador("ivan").AutoEquipado.Combustible, 88, 89);
+
+            // The driving flag with no car equipped, and the swat van, end without saving a car.
+            Jugador("ivan").AutoEquipado = null;
+            Jugador("ivan").Patrulla = true;
+            Salida = Capturar(() => Juego.Estacionar(Cliente("ivan"), Cliente("ivan").GetRoomUser(), Cliente("ivan").GetHabbo().CurrentRoom, "swat"));
+            Salida += Capturar(() => Juego.Estacionar(Cliente("ivan"), Cliente("ivan").GetRoomUser(), Cliente("ivan").GetHabbo().CurrentRoom));
+            Assert.False(Jugador("ivan").Patrulla);
+            Assert.Contains("[ivan] whisper: No estas conduciendo.", Salida);
             Salir();
         }
 

@@ -255,15 +255,13 @@ namespace Plus.HabboHotel.Roleplay
             #region Swat
             else if (Tipo == "swat")
             {
-                // The swat branch checks Patrulla but clears EnPatrulla, so Patrulla is left set
-                // afterwards.
                 if (!Session.GetRoleplay().Patrulla)
                 {
                     Session.SendWhisper("No estas conduciendo.", 1);
 
                 }
                 else 
-                    Session.GetRoleplay().EnPatrulla = false;
+                    Session.GetRoleplay().Patrulla = false;
 
             }
             #endregion
@@ -338,9 +336,8 @@ namespace Plus.HabboHotel.Roleplay
             //Auto
             else
             {
-                // The save branch runs whenever either Conduciendo is true or a car is equipped.
-                // If Conduciendo is true but AutoEquipado is null, the next line throws.
-                if (!Session.GetRoleplay().Conduciendo && Session.GetRoleplay().AutoEquipado == null)
+                // The save branch runs only while driving with a car equipped.
+                if (!Session.GetRoleplay().Conduciendo || Session.GetRoleplay().AutoEquipado == null)
                 {
                     Session.SendWhisper("No estas conduciendo.", 1);
 
