@@ -180,6 +180,15 @@ namespace Plus.Tests
 
             Assert.NotEqual(Antes, Ahora);
             Assert.Equal(Tiempo.Rol_Horas + ":" + Tiempo.Rol_Minutos, Ahora);
+
+            // The lighting pass dims the street's lamp and leaves the one of Ana's house alone.
+            Servidor.Consulta("INSERT INTO items (id, base_item, room_id) VALUES (99001, 1805, 3), (99002, 1805, 1100)");
+            Servidor.Consulta("INSERT INTO room_items_moodlight (item_id, preset_one) VALUES (99001, '#FF0000,200,0'), (99002, '#FF0000,200,0')");
+            EstadoDias.CambiarInterruptores(1, "#000000", 60, false);
+            string Lamparas = Servidor.Consulta("SELECT GROUP_CONCAT(preset_one ORDER BY item_id SEPARATOR ' ') FROM room_items_moodlight WHERE item_id IN (99001, 99002)");
+            Servidor.Consulta("DELETE FROM items WHERE id IN (99001, 99002)");
+            Servidor.Consulta("DELETE FROM room_items_moodlight WHERE item_id IN (99001, 99002)");
+            Assert.Equal("#FF0000,200,0 #000000,60,0", Lamparas);
         }
     }
 }

@@ -73,8 +73,8 @@ namespace Plus.HabboHotel.Roleplay.Tiempo
         }
 
         /// <summary>
-        /// Sets the given preset on every item of base 1805 across all rooms. Live rooms get it in
-        /// memory and on the client; the others only get the stored row updated.
+        /// Sets the given preset on every item of base 1805 in the street rooms. Live rooms get it
+        /// in memory and on the client; the others only get the stored row updated.
         /// </summary>
         public static void CambiarInterruptores(int Presente, string ColorCodigo, int Intensidad, bool SoloFondo)
         {
@@ -109,7 +109,7 @@ namespace Plus.HabboHotel.Roleplay.Tiempo
                             Objeto.UpdateState();
                         }
                     }
-                    else
+                    else if (EsUnaCalle(Convert.ToInt32(Fila["room_id"])))
                     {
                         // Presets outside 1 to 3 fall back to preset one.
                         string Opcions;
